@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// Inspector-wired references for an icon that can be toggled chosen or unchosen through its two
+/// buttons.
+/// </summary>
+public class V_CommonIconSelect : MonoBehaviour {
+	public MVCEventTrigger IconBtn;
+	public UISprite Icon;
+	public UISprite IconBg;
+	public UILabel Nums;
+	public UILabel Name;
+	public UIAtlas[] Atlas;
+	public UISprite Tag;
+	public GameObject SuitEffect;
+	public MVCEventTrigger EnChooseBtn;
+	public MVCEventTrigger UnChooseBtn;
+}

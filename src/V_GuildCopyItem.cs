@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class V_GuildCopyItem : MonoBehaviour
+{
+    /// <summary>
+    /// One copy entry. GrayColor tints it when unavailable.
+    /// </summary>
+    public MVCEventTrigger IconBtn;
+    public MVCEventTrigger CheckDropBtn;
+    public UILabel Name;
+    public UISprite Icon;
+    public UITexture BossIcon;
+    public UILabel TeamNum;
+    public UILabel ConditionDesc;
+
+    public GrayColor GrayColor;
+}

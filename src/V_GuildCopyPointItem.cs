@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class V_GuildCopyPointItem : MonoBehaviour
+{
+    /// <summary>
+    /// One team row on a copy point.
+    /// </summary>
+    public MVCEventTrigger JoinBtn;
+    public MVCEventTrigger FightBtn;
+    public UILabel Number;
+    public UILabel TeamName;
+    public UILabel CaptainName;
+    public UILabel CaptainLevel;
+    public UILabel GuildName;
+    public UILabel FightValue;
+    public GameObject WaitFightBtn;
+    public GameObject FirstLine;
+
+    public UISprite UserIcon;
+
+    public UILabel TeamsNum;
+}

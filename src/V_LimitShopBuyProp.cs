@@ -1,0 +1,25 @@
+using UnityEngine;
+
+/// <summary>
+/// View holder for the quantity dialog; PropTipObj is shown only when the price grows with
+/// purchases.
+/// </summary>
+public class V_LimitShopBuyProp : MonoBehaviour
+{
+	public MVCEventTrigger BuyPropClose;
+	public MVCEventTrigger PropConfirmBtn;
+	public MVCEventTrigger PropCancelBtn;
+	public MVCEventTrigger PropDecBtn;
+	public MVCEventTrigger PropDecTenBtn;
+	public MVCEventTrigger PropAddBtn;
+	public MVCEventTrigger PropAddTenBtn;
+	public UILabel BuyPropNums;
+	public UILabel PropPrice;
+	public UILabel PropName;
+	public UILabel PropNums;
+	public GameObject PropTipObj;
+	public V_LimitShopBuyProp ()
+	{
+	}
+
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Inspector-wired references for a sign-in list with item and reward templates.
+/// </summary>
+public class V_SignIn : MonoBehaviour {
+	public MVCEventTrigger CloseBtn;
+	public UIScrollView ScrollView;
+	public UIGrid Grid;
+	public Transform SignInItemMC;
+	public Transform SignInRewardMC;
+}
