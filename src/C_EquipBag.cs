@@ -1,6 +1,3 @@
-using Com.Game.Manager;
-using Com.Game.Module;
-using Com.Game.Data;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,5 @@
-using Spine;
 using UnityEngine;
+using SimpleJSON;
 
 /// <summary>
 /// Builds the friends screen and passes tab alerts and more-friend requests on to the model.

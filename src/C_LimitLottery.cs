@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Message;
 
 /// <summary>
 /// Controller that builds the model before the view and then wires them together. init runs only

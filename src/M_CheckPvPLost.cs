@@ -1,4 +1,5 @@
 using UnityEngine;
+using SimpleJSON;
 
 /// <summary>
 /// Model for the PvP loss screen. It links to upgrade screens, the shop, pets, the opponent's

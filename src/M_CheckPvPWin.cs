@@ -1,5 +1,5 @@
 using UnityEngine;
-using UILabel = UIRichLabel;
+using SimpleJSON;
 
 /// <summary>
 /// Model for the PvP win screen. It behaves like the loss screen but has fewer buttons.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MVC;
 
 /// <summary>
 /// Model for the tournament description panel; its only behaviour is closing itself.

@@ -1,10 +1,7 @@
 using UnityEngine;
 using System.Collections;
-using MVC;
 using System.Collections.Generic;
 using SimpleJSON;
-using Module.Log;
-using Module.ResManager;
 
 /// <summary>
 /// Model for the closing-stage screen: the last four players, two semifinals, the final and the

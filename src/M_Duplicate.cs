@@ -164,11 +164,11 @@ public class M_Duplicate : ModelBase
            uiPanel = Viewer.Scrollview.GetComponent<UIPanel>();
            if (uiPanel.clipOffset.y <= 0)
            {
-               ((copyList[1] as C_NormalCopy).Viewer.EffectObj.SetActive(false));
+               (copyList[1] as C_NormalCopy).Viewer.EffectObj.SetActive(false);
            }
            else
            {
-               ((copyList[1] as C_NormalCopy).Viewer.EffectObj.SetActive(true));
+               (copyList[1] as C_NormalCopy).Viewer.EffectObj.SetActive(true);
            }
         }
         

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System;
 using SimpleJSON;
-using UI;
 
 /// <summary>
 /// Model for the battle-won result screen: fills rewards, stars, enemy name and level progress,

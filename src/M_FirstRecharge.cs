@@ -1,5 +1,5 @@
 using UnityEngine;
-using UILabel = UIRichLabel;
+using SimpleJSON;
 using System.Collections;
 
 /// <summary>

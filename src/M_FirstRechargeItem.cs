@@ -1,5 +1,5 @@
 using UnityEngine;
-using UILabel = UIRichLabel;
+using SimpleJSON;
 
 /// <summary>
 /// One reward cell in the first-purchase list. It resolves the name, count and icon from an id and

@@ -1,4 +1,5 @@
 using UnityEngine;
+using SimpleJSON;
 
 /// <summary>
 /// Model for the free VIP reward. It sends 11-10 to claim the reward and shows the rewards on

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Text;
-using Welrovo.Util;
 using SimpleJSON;
 
 /// <summary>

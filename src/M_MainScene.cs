@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using SimpleJSON;
-using CaltavexFW.Framework.Message;
 
 public class M_MainScene : ModelBase
 {

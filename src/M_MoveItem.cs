@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Kit;
 using SimpleJSON;
 
 public class M_MoveItem : ModelBase

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Mono.Data.SqliteClient;
 using System.Collections.Generic;
 using System.Text;
 using SimpleJSON;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Mono.Data.SqliteClient;
 using SimpleJSON;
 
 public class NetDataPack

@@ -1,5 +1,3 @@
-using ACT;
-using Cross;
 /// <summary>
 /// Routes a numeric feature id to the screen for that feature, after checking that the feature is
 /// enabled and unlocked for the player.

@@ -1,6 +1,4 @@
 using UnityEngine;
-using UILabel = UIRichLabel;
-using Spine;
 
 public class V_FirstRecharge : ViewBase
 {
@@ -15,14 +13,14 @@ public class V_FirstRecharge : ViewBase
     
     public Transform RewardWindow;
     public GrayColor Gray;
-    public UILabel RecieveLabel;
+    public UIRichLabel RecieveLabel;
     
     /// <summary>
     /// These arrays are indexed by hero entry and evolution entry, so each needs enough slots for
     /// the data.
     /// </summary>
     public UITexture[] HeroTextures;
-    public UILabel[] HeroForwardLvs;
+    public UIRichLabel[] HeroForwardLvs;
     public Transform[] HeroIconTrsfs;
     public MVCEventTrigger[] HeroIconBtns;
     public GameObject[] SelectFocusObjs;

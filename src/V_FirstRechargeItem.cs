@@ -1,10 +1,9 @@
 using UnityEngine;
-using UILabel = UIRichLabel;
 
 public class V_FirstRechargeItem : ViewBase
 {
-    public UILabel Name;
-    public UILabel Count;
+    public UIRichLabel Name;
+    public UIRichLabel Count;
     public UISprite Icon;
     public UISprite IconBorder;
     public MVCEventTrigger IconBtn;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Message;
 
 /// <summary>
 /// Scene references for the limit-hero screen. They are assigned in the editor and read by
