@@ -23,7 +23,7 @@ public class ActivityCopyInfoItem : MonoBehaviour
 	
 	private void init()
 	{
-		ChallengeBtn.onClick.Add(new EventDelegate(this, "on_ChallengeBtn_click", new DataCenter.EventData(this, null)));
+		ChallengeBtn.onClick.Add(new EventDelegate(this, "on_ChallengeBtn_click", new EventData(this, null)));
 		_root = SceneConfig.instance()._root;
 	}
 	

@@ -421,3 +421,155 @@ public class FightParseState_wait : FightParseStateBase
 		_parent.next();
 	}
 }
+
+/// <summary>
+/// The battle script (DTS) interpreter. It reads the lexer's words in order: ";" ends a statement
+/// and clears the stack; any other word is a command, run by its FightParseState_&lt;word&gt; state
+/// or, for add, animation, delete_after, button, camera and skip_fight_end, here. Every word read
+/// is pushed on the stack; a command pops the words it read and pushes "nil". Words that are no
+/// command (such as the text after "log") are passed over one by one. A command that calls
+/// no_next holds the script until someone calls next().
+/// </summary>
+public class FightParse
+{
+	public MainCore _root;
+	public M_Battle _parent;
+	// Set by the skip button: the words up to "skip_fight_end" are passed over unplayed.
+	public bool IsSkipping;
+	
+	private System.Collections.Generic.List<string> _words = new System.Collections.Generic.List<string>();
+	private int _index;
+	private System.Collections.Generic.List<string> _stack = new System.Collections.Generic.List<string>();
+	private bool _wait;
+	private bool _running;
+	private static System.Collections.Generic.Dictionary<string, System.Type> _states;
+	
+	public virtual void std_in( FightLexer _lexer )
+	{
+		_words = _lexer.Words;
+		_index = 0;
+		next();
+	}
+	
+	public virtual void next()
+	{
+		_wait = false;
+		// A next() from inside a running command only clears the hold; the running loop goes on.
+		if( _running ) return;
+		_running = true;
+		try
+		{
+			while( !_wait && _index < _words.Count )
+			{
+				run_word( _words[_index++] );
+			}
+		}
+		finally
+		{
+			_running = false;
+		}
+	}
+	
+	public virtual void no_next()
+	{
+		_wait = true;
+	}
+	
+	// The next word of the statement, or "" at its ";" (which is left for the interpreter).
+	public virtual string get_next_word()
+	{
+		if( _index >= _words.Count || _words[_index] == ";" ) return string.Empty;
+		string _w = _words[_index++];
+		stack_push( _w );
+		return _w;
+	}
+	
+	public virtual string get_next_word_cmd()
+	{
+		return get_next_word();
+	}
+	
+	public virtual void stack_push( string _s )
+	{
+		_stack.Add( _s );
+	}
+	
+	public virtual void stack_pop_num( int _num )
+	{
+		int n = System.Math.Min( _num, _stack.Count );
+		_stack.RemoveRange( _stack.Count - n, n );
+	}
+	
+	private void run_word( string _word )
+	{
+		if( IsSkipping && _word != "skip_fight_end" ) return;
+		if( _word == ";" )
+		{
+			_stack.Clear();
+			return;
+		}
+		int _at = _stack.Count;
+		stack_push( _word );
+		System.Type _type;
+		if( states().TryGetValue( _word, out _type ) )
+		{
+			FightParseStateBase _sm = System.Activator.CreateInstance( _type ) as FightParseStateBase;
+			_sm._parent = this;
+			_parent.SM = _sm;
+			_sm.run();
+			return;
+		}
+		switch( _word )
+		{
+		case "add":
+			C_FightCard _card = new C_FightCard();
+			_card.Build();
+			_card.Modeler._parent = _parent;
+			_parent.set_now_card( _card.Modeler );
+			break;
+		case "animation":
+			_parent.NowCard.play_animation( get_next_word() );
+			break;
+		case "delete_after":
+			_parent.StartCoroutine( delete_after( _parent.NowCard, float.Parse( get_next_word() ) ) );
+			break;
+		case "button":
+			switch( get_next_word_cmd() )
+			{
+			case "show_speed": _parent.show_speedup_bt(); break;
+			case "hide_speed": _parent.hide_speedup_bt(); break;
+			case "show_skip": _parent.show_skipfight_bt(); break;
+			case "hide_skip": _parent.hide_skipfight_bt(); break;
+			}
+			break;
+		case "camera":
+			if( get_next_word_cmd() == "animation" ) _parent.play_camera_animation( get_next_word() );
+			break;
+		case "skip_fight_end":
+			IsSkipping = false;
+			break;
+		}
+		_stack.RemoveRange( _at, _stack.Count - _at );
+		stack_push( "nil" );
+	}
+	
+	private System.Collections.IEnumerator delete_after( M_FightCard _card, float _sec )
+	{
+		yield return new WaitForSeconds( _sec );
+		_parent.CardList.Remove( _card );
+		_card.Controler.Destroy();
+	}
+	
+	private static System.Collections.Generic.Dictionary<string, System.Type> states()
+	{
+		if( _states == null )
+		{
+			_states = new System.Collections.Generic.Dictionary<string, System.Type>();
+			foreach( System.Type t in typeof(FightParse).Assembly.GetTypes() )
+			{
+				if( t.Name.StartsWith( "FightParseState_" ) ) _states[t.Name.Substring( 16 )] = t;
+			}
+		}
+		return _states;
+	}
+}

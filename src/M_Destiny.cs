@@ -56,8 +56,8 @@ public class M_Destiny : ModelBase
 	
 	public void init()
 	{
-		Viewer.ReturnBtn.onClick.Add(new EventDelegate(this,"on_ReturnBtn_click",new DataCenter.EventData(this,null)));
-		Viewer.DestinyMiddleClick.onClick.Add(new EventDelegate(this,"on_DestinyMiddle_click",new DataCenter.EventData(this,null)));
+		Viewer.ReturnBtn.onClick.Add(new EventDelegate(this,"on_ReturnBtn_click",new EventData(this,null)));
+		Viewer.DestinyMiddleClick.onClick.Add(new EventDelegate(this,"on_DestinyMiddle_click",new EventData(this,null)));
 		
 		EventCenter.instance().asyn_add(this,"Php_24_1");
 		EventCenter.instance().asyn_add(this,"Php_24_1_error");
@@ -170,7 +170,7 @@ public class M_Destiny : ModelBase
 		resetShowDestinyView();
 	}
 	
-	public void on_ReturnBtn_click(DataCenter.EventData e)
+	public void on_ReturnBtn_click(EventData e)
 	{
 		_root.MVCManagerInc.add_control_json(_root.MVCConfig["Home"]);
 	}
@@ -179,7 +179,7 @@ public class M_Destiny : ModelBase
 	/// The collider is disabled first so that repeated taps cannot queue several advances. Each
 	/// failed check turns it back on, and a success leaves it off until the animation finishes.
 	/// </summary>
-	public void on_DestinyMiddle_click(DataCenter.EventData e)
+	public void on_DestinyMiddle_click(EventData e)
 	{
 		(Viewer.DestinyMiddle.transform.GetComponent("BoxCollider") as BoxCollider).enabled = false;
 		
@@ -222,7 +222,7 @@ public class M_Destiny : ModelBase
 	/// Reply to 24-1, the current node and the star count. setMiddleInfo runs before setTopInfo,
 	/// but setTopInfo reads totalStars, which is set above it.
 	/// </summary>
-	public void Php_24_1(DataCenter.EventData e)
+	public void Php_24_1(EventData e)
 	{
 		JSONNode temp = (e.Data as JSONNode)["content"];
 		id = temp["destiny_id"].AsInt;
@@ -241,7 +241,7 @@ public class M_Destiny : ModelBase
 		Viewer.PlayerPic.MakePixelPerfect();
 	}
 	
-	public void Php_24_1_error(DataCenter.EventData e)
+	public void Php_24_1_error(EventData e)
 	{
 		
 	}
@@ -250,7 +250,7 @@ public class M_Destiny : ModelBase
 	/// Reply to 24-2, the advance. After updating the heroes, bonuses and purse, it requests 24-1
 	/// again to reload the node and its neighbours.
 	/// </summary>
-	public void Php_24_2(DataCenter.EventData e)
+	public void Php_24_2(EventData e)
 	{
 		JSONNode temp = (e.Data as JSONNode)["content"];
 		JSONNode temp1 = temp["buffdata"];
@@ -262,7 +262,7 @@ public class M_Destiny : ModelBase
 		destinyInit();
 	}
 	
-	public void Php_24_2_error(DataCenter.EventData e)
+	public void Php_24_2_error(EventData e)
 	{
 		
 	}

@@ -1,0 +1,142 @@
+// Stand-in for UnityEngine.GameObject: components, activation (Unity 4 `active` too), Find, messages.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public sealed class GameObject : Object
+	{
+		[NonSerialized] internal List<Component> components = new List<Component>();
+		[NonSerialized] internal bool activeSelfFlag = true;
+		[NonSerialized] internal bool isTemplate;      // a Resources template: kept out of the scene
+		[NonSerialized] internal bool fromPlaceholder; // GetComponent adds a filled component when missing
+		[NonSerialized] internal bool wasActive;       // activeInHierarchy as last processed
+		[NonSerialized] Transform trans;
+		public int layer;
+		public string tag = "Untagged";
+
+		public GameObject() : this("New Game Object") { }
+		public GameObject(string name) : this(name, true) { }
+		public GameObject(string name, params Type[] components) : this(name, true)
+		{
+			foreach (Type t in components) AddComponent(t);
+		}
+		internal GameObject(string name, bool register)
+		{
+			this.name = name;
+			trans = new Transform();
+			trans.gameObjectRef = this;
+			components.Add(trans);
+			if (register) Engine.Register(this);
+			wasActive = activeInHierarchy;
+		}
+
+		public Transform transform { get { return trans; } }
+		public GameObject gameObject { get { return this; } }
+		public bool activeSelf { get { return activeSelfFlag; } }
+		public bool activeInHierarchy
+		{
+			get
+			{
+				if (destroyed || isTemplate || !activeSelfFlag) return false;
+				Transform p = trans.parent;
+				return p == null || p.gameObject.activeInHierarchy;
+			}
+		}
+		[Obsolete] public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
+		public void SetActive(bool value)
+		{
+			if (activeSelfFlag == value) return;
+			activeSelfFlag = value;
+			Engine.RefreshActivation(this);
+		}
+		public void SetActiveRecursively(bool state)
+		{
+			foreach (Transform t in trans.GetComponentsInChildren<Transform>(true)) t.gameObject.activeSelfFlag = state;
+			Engine.RefreshActivation(this);
+		}
+		public bool CompareTag(string t) { return tag == t; }
+
+		public Component AddComponent(Type componentType)
+		{
+			var c = (Component)Activator.CreateInstance(componentType);
+			Attach(c);
+			return c;
+		}
+		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+		public Component AddComponent(string className)
+		{
+			Type t = Engine.FindType(className);
+			if (t == null) { Debug.LogError("AddComponent: no type " + className); return null; }
+			return AddComponent(t);
+		}
+		internal void Attach(Component c)
+		{
+			c.gameObjectRef = this;
+			components.Add(c);
+			if (activeInHierarchy) Engine.Activate(c);
+		}
+
+		internal Component Find(Type type)
+		{
+			foreach (Component c in components) if (type.IsInstanceOfType(c) && !c.destroyed) return c;
+			return null;
+		}
+		public Component GetComponent(Type type)
+		{
+			Component c = Find(type);
+			if (c == null && fromPlaceholder && !destroyed && !type.IsAbstract && Placeholders.CanAdd(type)) c = Placeholders.AddFilled(this, type, 1);
+			return c;
+		}
+		// Never adds a placeholder component: for probes.
+		public bool TryGetComponent<T>(out T component) { component = (T)(object)Find(typeof(T)); return component != null; }
+		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
+		public Component GetComponent(string type)
+		{
+			Type t = Engine.FindType(type);
+			return t == null ? null : GetComponent(t);
+		}
+		public Component[] GetComponents(Type type) { return components.Where(c => type.IsInstanceOfType(c) && !c.destroyed).ToArray(); }
+		public T[] GetComponents<T>() { return GetComponents(typeof(T)).Cast<T>().ToArray(); }
+		public T GetComponentInChildren<T>() { return trans.GetComponentInChildren<T>(); }
+		public Component GetComponentInChildren(Type t) { return trans.GetComponentInChildren(t); }
+		public T[] GetComponentsInChildren<T>() { return trans.GetComponentsInChildren<T>(false); }
+		public T[] GetComponentsInChildren<T>(bool includeInactive) { return trans.GetComponentsInChildren<T>(includeInactive); }
+		public T GetComponentInParent<T>() { return trans.GetComponentInParent<T>(); }
+
+		public void SendMessage(string methodName) { Messages.Send(this, methodName, null, false, SendMessageOptions.RequireReceiver); }
+		public void SendMessage(string methodName, object value) { Messages.Send(this, methodName, value, true, SendMessageOptions.RequireReceiver); }
+		public void SendMessage(string methodName, SendMessageOptions options) { Messages.Send(this, methodName, null, false, options); }
+		public void SendMessage(string methodName, object value, SendMessageOptions options) { Messages.Send(this, methodName, value, true, options); }
+		public void BroadcastMessage(string methodName) { Messages.Broadcast(this, methodName, null, false, SendMessageOptions.RequireReceiver); }
+		public void BroadcastMessage(string methodName, object value) { Messages.Broadcast(this, methodName, value, true, SendMessageOptions.RequireReceiver); }
+		public void BroadcastMessage(string methodName, SendMessageOptions options) { Messages.Broadcast(this, methodName, null, false, options); }
+		public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { Messages.Broadcast(this, methodName, value, true, options); }
+		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		{
+			bool any = false;
+			for (Transform t = trans; t != null; t = t.parent) any |= Messages.Send(t.gameObject, methodName, value, value != null, SendMessageOptions.DontRequireReceiver);
+			if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
+		}
+
+		// Finds an active object by name, or by path "root/child/...".
+		public static GameObject Find(string name)
+		{
+			if (string.IsNullOrEmpty(name)) return null;
+			string[] parts = name.TrimStart('/').Split(new[] { '/' }, 2);
+			foreach (GameObject go in Engine.Scene())
+			{
+				if (!go.activeInHierarchy) continue;
+				if (parts.Length == 1) { if (go.name == name) return go; continue; }
+				if (go.name != parts[0] || (name.StartsWith("/") && go.transform.parent != null)) continue;
+				Transform t = go.transform.Find(parts[1]);
+				if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+			}
+			return null;
+		}
+		public static GameObject FindWithTag(string tag) { return Engine.Scene().FirstOrDefault(g => g.activeInHierarchy && g.tag == tag); }
+		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
+		public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.Scene().Where(g => g.activeInHierarchy && g.tag == tag).ToArray(); }
+	}
+}

@@ -1,0 +1,165 @@
+// Placeholder assets: a prefab path whose last segment names a MonoBehaviour gives a template carrying it, inspector
+// fields filled with child objects; optional values come from <exe dir>/Resources/<path>.json.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.Json;
+
+namespace UnityEngine
+{
+	static class Placeholders
+	{
+		public const int ArrayLength = 10; // default length of filled arrays
+		const int MaxDepth = 2;
+		static Dictionary<string, Object> cache = new Dictionary<string, Object>();
+
+		internal static void Clear() { cache.Clear(); }
+
+		internal static Object Load(string path, Type type)
+		{
+			string key = path + "|" + type.FullName;
+			Object o;
+			if (cache.TryGetValue(key, out o) && o) return o;
+			string last = path.Substring(path.LastIndexOf('/') + 1);
+			if (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+			{
+				var g = new GameObject(last) { isTemplate = true, wasActive = false, fromPlaceholder = true };
+				Type t = Engine.FindType(last);
+				if (t != null && typeof(MonoBehaviour).IsAssignableFrom(t))
+				{
+					Component c = AddFilled(g, t, 0);
+					string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".json");
+					if (File.Exists(file))
+						using (var doc = JsonDocument.Parse(File.ReadAllText(file))) Apply(c, g, doc.RootElement);
+				}
+				o = typeof(Component).IsAssignableFrom(type) ? (Object)g.GetComponent(type) : g;
+			}
+			else if (typeof(Object).IsAssignableFrom(type) && !type.IsAbstract)
+			{
+				o = (Object)Activator.CreateInstance(type);
+				o.name = path;
+			}
+			return cache[key] = o;
+		}
+
+		internal static bool CanAdd(Type t)
+		{
+			t = Concrete(t);
+			return t != null && typeof(Component).IsAssignableFrom(t) && t != typeof(Transform) && t.GetConstructor(Type.EmptyTypes) != null;
+		}
+
+		// An abstract component type (e.g. UITweener) is stood in for by its first concrete subclass by name.
+		static Dictionary<Type, Type> concrete = new Dictionary<Type, Type>();
+		static Type Concrete(Type t)
+		{
+			if (!t.IsAbstract) return t;
+			Type c;
+			if (!concrete.TryGetValue(t, out c))
+				concrete[t] = c = t.Assembly.GetTypes().Where(x => t.IsAssignableFrom(x) && !x.IsAbstract && x.GetConstructor(Type.EmptyTypes) != null)
+					.OrderBy(x => x.Name, StringComparer.Ordinal).FirstOrDefault();
+			return c;
+		}
+
+		internal static Component AddFilled(GameObject g, Type t, int depth)
+		{
+			var c = (Component)Activator.CreateInstance(Concrete(t));
+			if (depth < MaxDepth) Fill(c, g, depth);
+			g.Attach(c);
+			return c;
+		}
+
+		static IEnumerable<FieldInfo> Fields(Type type)
+		{
+			for (Type t = type; t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
+					if (!f.IsInitOnly && !f.IsNotSerialized) yield return f;
+		}
+
+		// Fills an object's public fields: objects/components get child objects named after the field.
+		static void Fill(object target, GameObject host, int depth)
+		{
+			foreach (FieldInfo f in Fields(target.GetType()))
+			{
+				Type ft = f.FieldType;
+				if (f.GetValue(target) != null) continue;
+				if (ft.IsArray)
+				{
+					Type et = ft.GetElementType();
+					int n = IsObject(et) ? ArrayLength : 0;
+					var a = Array.CreateInstance(et, n);
+					for (int i = 0; i < n; i++) a.SetValue(Make(et, host, f.Name + "[" + i + "]", depth), i);
+					f.SetValue(target, a);
+				}
+				else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(target, Activator.CreateInstance(ft));
+				else if (IsObject(ft) || IsPlain(ft)) f.SetValue(target, Make(ft, host, f.Name, depth));
+			}
+		}
+		static bool IsObject(Type t) { return t == typeof(GameObject) || CanAdd(t) || t == typeof(Transform); }
+		static bool IsPlain(Type t) { return t.IsClass && t.IsSerializable && t.Namespace == null && !typeof(Object).IsAssignableFrom(t) && !typeof(Delegate).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null; }
+
+		// A child object `name` under host carrying what type t needs; a plain serializable class
+		// gets its object fields pointed at that one child.
+		static object Make(Type t, GameObject host, string name, int depth)
+		{
+			var g = new GameObject(name) { fromPlaceholder = true };
+			g.transform.SetParent(host.transform, false);
+			if (t == typeof(GameObject)) return g;
+			if (t == typeof(Transform)) return g.transform;
+			if (typeof(Component).IsAssignableFrom(t)) return AddFilled(g, t, depth + 1);
+			object o = Activator.CreateInstance(t);
+			foreach (FieldInfo f in Fields(t))
+				if (f.FieldType == typeof(GameObject)) f.SetValue(o, g);
+				else if (f.FieldType == typeof(Transform)) f.SetValue(o, g.transform);
+				else if (CanAdd(f.FieldType)) f.SetValue(o, g.GetComponent(f.FieldType));
+			return o;
+		}
+
+		// Inspector values: {"Field": value, "ArrayField": {"length": 3}, "Map": [{"Name": "buffword"}]}.
+		static void Apply(object target, GameObject host, JsonElement json)
+		{
+			foreach (JsonProperty p in json.EnumerateObject())
+			{
+				FieldInfo f = target.GetType().GetField(p.Name, BindingFlags.Instance | BindingFlags.Public);
+				if (f == null) { Debug.LogWarning("placeholder: no field " + p.Name + " in " + target.GetType().Name); continue; }
+				JsonElement v = p.Value;
+				Type ft = f.FieldType;
+				if (ft.IsArray && (v.ValueKind == JsonValueKind.Array || v.ValueKind == JsonValueKind.Object))
+				{
+					Type et = ft.GetElementType();
+					int n = v.ValueKind == JsonValueKind.Array ? v.GetArrayLength() : v.GetProperty("length").GetInt32();
+					var old = f.GetValue(target) as Array;
+					if (old != null) foreach (object e in old) Remove(e);
+					var a = Array.CreateInstance(et, n);
+					for (int i = 0; i < n; i++)
+					{
+						JsonElement ev = v.ValueKind == JsonValueKind.Array ? v[i] : default(JsonElement);
+						string name = ev.ValueKind == JsonValueKind.Object && ev.TryGetProperty("Name", out JsonElement nm) ? nm.GetString() : p.Name + "[" + i + "]";
+						object e = IsObject(et) || IsPlain(et) ? Make(et, host, name, 0) : Convert(ev, et);
+						if (ev.ValueKind == JsonValueKind.Object) Apply(e is Transform ? ((Transform)e).gameObject : e, host, ev);
+						a.SetValue(e, i);
+					}
+					f.SetValue(target, a);
+				}
+				else if (v.ValueKind == JsonValueKind.Object) { object cur = f.GetValue(target); if (cur != null) Apply(cur, cur is Component ? ((Component)cur).gameObject : host, v); }
+				else f.SetValue(target, Convert(v, ft));
+			}
+		}
+		static void Remove(object e)
+		{
+			Object o = e as Object;
+			if (o == null && e != null) o = e.GetType().GetFields().Select(f => f.GetValue(e)).OfType<GameObject>().FirstOrDefault();
+			if (o is Component) o = ((Component)o).gameObject;
+			if (o != null) Engine.DestroyNow(o);
+		}
+		static object Convert(JsonElement v, Type t)
+		{
+			if (v.ValueKind == JsonValueKind.Undefined || v.ValueKind == JsonValueKind.Null) return t.IsValueType ? Activator.CreateInstance(t) : null;
+			if (t == typeof(string)) return v.ValueKind == JsonValueKind.String ? v.GetString() : v.GetRawText();
+			if (t.IsEnum) return Enum.Parse(t, v.ValueKind == JsonValueKind.String ? v.GetString() : v.GetRawText());
+			return JsonSerializer.Deserialize(v.GetRawText(), t, new JsonSerializerOptions { IncludeFields = true });
+		}
+	}
+}

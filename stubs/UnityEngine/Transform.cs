@@ -1,0 +1,128 @@
+// Stand-in for UnityEngine.Transform: hierarchy, Find by name/path, local and world position/rotation/scale.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public class Transform : Component, IEnumerable
+	{
+		[NonSerialized] internal List<Transform> children = new List<Transform>();
+		[NonSerialized] Transform parentRef;
+		public Vector3 localPosition;
+		public Quaternion localRotation = Quaternion.identity;
+		public Vector3 localScale = Vector3.one;
+
+		public Transform parent { get { return parentRef; } set { SetParent(value, true); } }
+		public void SetParent(Transform p) { SetParent(p, true); }
+		public void SetParent(Transform p, bool worldPositionStays)
+		{
+			if (p == parentRef) return;
+			for (Transform t = p; t != null; t = t.parentRef) if (t == this) return;
+			Vector3 pos = position, sc = lossyScale; Quaternion rot = rotation;
+			if (parentRef != null) parentRef.children.Remove(this);
+			parentRef = p;
+			if (p != null) p.children.Add(this);
+			if (worldPositionStays)
+			{
+				position = pos; rotation = rot;
+				Vector3 ps = p == null ? Vector3.one : p.lossyScale;
+				localScale = new Vector3(Div(sc.x, ps.x, localScale.x), Div(sc.y, ps.y, localScale.y), Div(sc.z, ps.z, localScale.z));
+			}
+			Engine.RefreshActivation(gameObject);
+		}
+		static float Div(float a, float b, float keep) { return Math.Abs(b) < 1e-12f ? keep : a / b; }
+
+		public Transform root { get { Transform t = this; while (t.parentRef != null) t = t.parentRef; return t; } }
+		public int childCount { get { return children.Count; } }
+		public Transform GetChild(int index) { return children[index]; }
+		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
+		public int GetSiblingIndex() { return parentRef == null ? 0 : parentRef.children.IndexOf(this); }
+		public void SetSiblingIndex(int i) { if (parentRef == null) return; parentRef.children.Remove(this); parentRef.children.Insert(Math.Max(0, Math.Min(i, parentRef.children.Count)), this); }
+		public void SetAsFirstSibling() { SetSiblingIndex(0); }
+		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
+		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentRef) if (t == p) return true; return false; }
+		public void DetachChildren() { foreach (Transform c in children.ToList()) c.parent = null; }
+
+		// Finds a direct child by name, or a descendant by path "a/b".
+		public Transform Find(string name)
+		{
+			Transform t = this;
+			foreach (string part in name.Split('/'))
+			{
+				if (part.Length == 0) continue;
+				t = t.children.FirstOrDefault(c => !c.destroyed && c.name == part);
+				if (t == null) return null;
+			}
+			return t;
+		}
+		public Transform FindChild(string name) { return Find(name); }
+
+		public Vector3 position
+		{
+			get { return parentRef == null ? localPosition : parentRef.TransformPoint(localPosition); }
+			set { localPosition = parentRef == null ? value : parentRef.InverseTransformPoint(value); }
+		}
+		public Quaternion rotation
+		{
+			get { return parentRef == null ? localRotation : parentRef.rotation * localRotation; }
+			set { localRotation = parentRef == null ? value : Quaternion.Inverse(parentRef.rotation) * value; }
+		}
+		public Vector3 lossyScale { get { return parentRef == null ? localScale : Vector3.Scale(parentRef.lossyScale, localScale); } }
+		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+		public Vector3 right { get { return rotation * Vector3.right; } }
+		public Vector3 up { get { return rotation * Vector3.up; } }
+		public Vector3 forward { get { return rotation * Vector3.forward; } }
+
+		public Vector3 TransformPoint(Vector3 p)
+		{
+			Vector3 v = localRotation * Vector3.Scale(localScale, p) + localPosition;
+			return parentRef == null ? v : parentRef.TransformPoint(v);
+		}
+		public Vector3 InverseTransformPoint(Vector3 p)
+		{
+			if (parentRef != null) p = parentRef.InverseTransformPoint(p);
+			Vector3 v = Quaternion.Inverse(localRotation) * (p - localPosition);
+			return new Vector3(Div(v.x, localScale.x, 0), Div(v.y, localScale.y, 0), Div(v.z, localScale.z, 0));
+		}
+		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
+		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
+		public void Rotate(float x, float y, float z) { localRotation = localRotation * Quaternion.Euler(x, y, z); }
+		public void Rotate(Vector3 e) { Rotate(e.x, e.y, e.z); }
+		public void Translate(Vector3 d) { localPosition += localRotation * d; }
+		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
+		public void LookAt(Vector3 target) { Vector3 d = target - position; if (d.sqrMagnitude > 0) rotation = Quaternion.FromToRotation(Vector3.forward, d); }
+		public void LookAt(Transform target) { LookAt(target.position); }
+
+		internal void Walk(bool includeInactive, Action<Transform> f)
+		{
+			if (destroyed || (!includeInactive && !gameObject.activeSelf)) return;
+			f(this);
+			foreach (Transform c in children.ToList()) c.Walk(includeInactive, f);
+		}
+		public new T[] GetComponentsInChildren<T>(bool includeInactive)
+		{
+			var list = new List<T>();
+			Walk(includeInactive, t => list.AddRange(t.gameObject.components.Where(c => c is T && !c.destroyed).Cast<T>()));
+			return list.ToArray();
+		}
+		public new T GetComponentInChildren<T>() { return GetComponentsInChildren<T>(false).FirstOrDefault(); }
+		public new Component GetComponentInChildren(Type type)
+		{
+			Component r = null;
+			Walk(false, t => { if (r == null) r = t.gameObject.Find(type); });
+			return r;
+		}
+		public new T GetComponentInParent<T>()
+		{
+			for (Transform t = this; t != null; t = t.parentRef)
+			{
+				object c = t.gameObject.Find(typeof(T));
+				if (c != null) return (T)c;
+			}
+			return default(T);
+		}
+	}
+}

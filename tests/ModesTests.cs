@@ -1,0 +1,85 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
+using Xunit;
+
+/// <summary>Issue 13: arena and PvP modes, trial tower, astrology, mines, dragon info, opened from Home.</summary>
+public class ModesTests
+{
+	const string Modules = "activitycopy arena assault aster bossfight campfight championship dailytask elitecopy growthplan levelgift limitactivity limitdiscount limitrotary limitsale loginreward mail minearea recharge signgift star store tower";
+
+	/// <summary>Boots with a level-60 VIP-1 role whose modules are all open and enters Home.</summary>
+	public static Harness Home(Action<Harness> replies = null)
+	{
+		var h = new Harness(false);
+		var n = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies/area/11-1.json")));
+		n["content"]["userinfo"]["level"] = "60";
+		n["content"]["userinfo"]["vip"] = "1";
+		var m = new JsonObject();
+		foreach (string k in Modules.Split(' '))
+			m[k] = true;
+		n["content"]["modules"] = m;
+		h.Reply("area/11-1", n.ToJsonString());
+		replies?.Invoke(h);
+		h.Boot();
+		h.WaitFor("S2");
+		h.Do("click V_Login/AreaGrid/AreaItem(Clone)#1/BgBtn");
+		h.Do("click V_Login/StartBtn");
+		Assert.Contains("V_MainScene", h.WaitFor("V_MainScene", 20));
+		return h;
+	}
+
+	/// <summary>Clicks each path in turn and waits until the server got a request starting with sent.</summary>
+	public static string Open(Harness h, string sent, params string[] paths)
+	{
+		foreach (string p in paths)
+			h.Do("click " + p);
+		return sent == null ? null : h.WaitForRequest("area " + sent);
+	}
+
+	[Fact]
+	public void J69_ArenaShowsChallengersRankingAndExchange()
+	{
+		using var h = Home(x => x.Reply("area/28-5", File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies/area/28-4.json"))));
+		Assert.NotNull(Open(h, "28-5", "V_GameMenu/ActivityBtn", "V_Activity/ArenaBtn"));
+		Assert.Contains("Caocao", h.WaitFor("Caocao"));
+		Open(h, "28-2", "V_Arena/TabBtns[2]");
+		Assert.Contains("Stamina Pill", h.WaitFor("Stamina Pill"));
+	}
+
+	[Fact]
+	public void J137_TrialTowerShowsFloorAndResets()
+	{
+		using var h = Home();
+		Open(h, "33-1", "V_GameMenu/ActivityBtn", "V_Activity/BloodyPalaceBtn");
+		string s = h.WaitFor("Floor 3");
+		Assert.Contains("Border Fort", s);
+		Open(h, null, "V_TrialTower/ResetBtn");
+		Assert.Contains("Reset the tower for free?", h.WaitFor("Reset the tower"));
+		h.Do("click TipPanel(Clone)/ConfirmBtn");
+		Assert.NotNull(h.WaitForRequest("area 33-5"));
+		Assert.Contains("Floor 1", h.WaitFor("Floor 1"));
+	}
+
+	[Fact]
+	public void J131_AstrologyShowsStarsAndClaimsARewardRow()
+	{
+		using var h = Home();
+		Assert.NotNull(Open(h, "22-1", "V_MainScene/AstrologyBtn"));
+		Assert.Contains("Stars: 35", h.WaitFor("Stars: 35"));
+		Open(h, null, "V_Astrology/RewardBtn");
+		h.WaitFor("NeedStar");
+		h.Do("click V_AstrologyRewordPopup/Grid/RewardPopupItemTrsf(Clone)#1/GetBtn");
+		Assert.Contains("\"index\":\"1\"", h.WaitForRequest("area 22-4"));
+	}
+
+	[Fact]
+	public void J139_DragonPearlOnlyShowsTheMaintenanceTip()
+	{
+		using var h = Home();
+		Open(h, null, "V_GameMenu/ActivityBtn", "V_Activity/DragonPearlBtn");
+		h.Do("wait 1");
+		Assert.DoesNotContain("V_DragonInfo", h.Show());
+	}
+}
