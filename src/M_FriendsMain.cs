@@ -14,6 +14,15 @@ public class M_FriendsMain : ModelBase
 
 	public void init()
 	{
+		Viewer.BackBtn.onClick.Add(new EventDelegate(this, "on_BackBtn_click", new EventData(this, null)));
+	}
+
+	/// <summary>
+	/// The "Friend" screen set drops the game menu, so going back rebuilds Home.
+	/// </summary>
+	public void on_BackBtn_click(EventData e)
+	{
+		_root.MVCManagerInc.add_control_json(_root.MVCConfig["Home"]);
 	}
 
 	public void Destroy()

@@ -2,4 +2,5 @@ using UnityEngine;
 
 public class V_FriendsMain : MonoBehaviour
 {
+	public MVCEventTrigger BackBtn;
 }

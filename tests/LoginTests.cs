@@ -174,6 +174,7 @@ public class LoginTests
 	{
 		using var h = new Harness();
 		ReachHome(h);
+		Assert.Contains("Name \"Player\"", h.WaitFor("Name \"Player\""));
 		foreach (string code in new[] { "area 11-1", "area 18-1", "area 13-1", "area 17-1", "area 11-4", "http public/notice" })
 			Assert.Contains(h.Received, r => r.StartsWith(code));
 	}

@@ -1,5 +1,4 @@
 using System.IO;
-using System.Reflection;
 using Xunit;
 
 public class ZzExploreI
@@ -7,14 +6,12 @@ public class ZzExploreI
 	[Fact]
 	public void Explore()
 	{
-		using var h = new Harness();
-		h.WaitFor("S2");
-		h.Do("click V_Login/AreaGrid/AreaItem(Clone)#1/BgBtn");
-		h.Do("click V_Login/StartBtn");
-		h.WaitFor("V_MainScene", 8);
-		var igd = UnityEngine.Object.FindObjectOfType(typeof(InitGameData));
-		string s = "igd=" + (igd != null);
-		if (igd != null) s += " recv=" + typeof(InitGameData).GetField("receiverNums", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(igd);
-		File.WriteAllText("/tmp/geni/explore/igd.txt", s + "\n" + string.Join("\n", h.Received));
+		using var h = ModesTests.Home();
+		var o = new System.Text.StringBuilder();
+		foreach (string cmd in File.ReadAllLines("/tmp/geni/explore/cmds.txt")) {
+			o.Append("### " + cmd + "\n" + h.Do(cmd) + "\n");
+		}
+		o.Append("### RECV\n" + string.Join("\n", h.Received));
+		File.WriteAllText("/tmp/geni/explore/out.txt", o.ToString());
 	}
 }

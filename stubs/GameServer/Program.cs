@@ -17,6 +17,7 @@ namespace GameServer
 				else if (args[i] == "--replies") replies = args[i + 1];
 			}
 			var server = new Server(replies, httpPort, socketPort);
+			server.Echo = Console.Out;
 			server.Start();
 			Console.WriteLine("GameServer: http 127.0.0.1:" + server.HttpPort + ", socket 127.0.0.1:" + server.SocketPort + ", replies " + replies);
 			var done = new ManualResetEvent(false);

@@ -18,6 +18,8 @@ namespace GameServer
 		readonly List<string> received = new List<string>();
 		readonly List<TcpClient> clients = new List<TcpClient>();
 		volatile bool running;
+		/// <summary>When set, each received request is also written here.</summary>
+		public TextWriter Echo;
 
 		public int HttpPort => httpPort;
 		public int SocketPort => socketPort;
@@ -61,7 +63,7 @@ namespace GameServer
 					TcpClient c;
 					try { c = listener.AcceptTcpClient(); } catch { return; }
 					lock (clients) clients.Add(c);
-					new Thread(() => { try { serve(c); } catch { } finally { c.Close(); lock (clients) clients.Remove(c); } }) { IsBackground = true }.Start();
+					new Thread(() => { try { serve(c); } catch (Exception e) { if (running) Console.Error.WriteLine("GameServer: " + e.Message); } finally { c.Close(); lock (clients) clients.Remove(c); } }) { IsBackground = true }.Start();
 				}
 			}) { IsBackground = true }.Start();
 		}
@@ -69,6 +71,7 @@ namespace GameServer
 		void Log(string entry)
 		{
 			lock (received) received.Add(entry);
+			Echo?.WriteLine(entry);
 		}
 
 		/// <summary>Url-decodes a ?code= value and drops its 32-hex signature.</summary>

@@ -66,7 +66,7 @@ namespace UnityEngine
 		internal static Component AddFilled(GameObject g, Type t, int depth)
 		{
 			var c = (Component)Activator.CreateInstance(Concrete(t));
-			if (depth < MaxDepth) Fill(c, g, depth);
+			Fill(c, g, depth);
 			g.Attach(c);
 			return c;
 		}
@@ -78,7 +78,8 @@ namespace UnityEngine
 					if (!f.IsInitOnly && !f.IsNotSerialized) yield return f;
 		}
 
-		// Fills an object's public fields: objects/components get child objects named after the field.
+		// Fills an object's public fields: objects/components get child objects named after the field;
+		// past MaxDepth arrays and lists are left empty.
 		static void Fill(object target, GameObject host, int depth)
 		{
 			foreach (FieldInfo f in Fields(target.GetType()))
@@ -88,13 +89,13 @@ namespace UnityEngine
 				if (ft.IsArray)
 				{
 					Type et = ft.GetElementType();
-					int n = IsObject(et) ? ArrayLength : 0;
+					int n = IsObject(et) && depth < MaxDepth ? ArrayLength : 0;
 					var a = Array.CreateInstance(et, n);
 					for (int i = 0; i < n; i++) a.SetValue(Make(et, host, f.Name + "[" + i + "]", depth), i);
 					f.SetValue(target, a);
 				}
 				else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(target, Activator.CreateInstance(ft));
-				else if (IsObject(ft) || IsPlain(ft)) f.SetValue(target, Make(ft, host, f.Name, depth));
+				else if ((IsObject(ft) || IsPlain(ft)) && depth < MaxDepth) f.SetValue(target, Make(ft, host, f.Name, depth));
 			}
 		}
 		static bool IsObject(Type t) { return t == typeof(GameObject) || CanAdd(t) || t == typeof(Transform); }

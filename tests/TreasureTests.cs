@@ -1,0 +1,85 @@
+using System;
+using System.IO;
+using System.Text.Json.Nodes;
+using Xunit;
+
+/// <summary>Issue 11: the treasure hub (J50), raid list (J51) and detail (J52), opened from Home.</summary>
+public class TreasureTests
+{
+	static string Item(string id, string itemId, string type, string count) =>
+		"{\"action\":\"insert\",\"id\":\"" + id + "\",\"item_id\":\"" + itemId + "\",\"type\":\"" + type + "\",\"count\":\"" + count
+		+ "\",\"hero_id\":\"0\",\"strengthlevel\":\"0\",\"strengthexp\":\"0\",\"strengthexps\":\"0\",\"strengthcoppers\":\"0\",\"forwardlevel\":\"0\",\"forwardexp\":\"0\",\"washdata\":\"\",\"washcount\":\"0\",\"refinedata\":\"\"}";
+
+	/// <summary>Enters Home as a level-30 role with the treasure and guild modules open, in guild teamId, holding the items.</summary>
+	public static Harness Home(string teamId, params string[] items)
+	{
+		var h = new Harness(false);
+		var n = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies/area/11-1.json")));
+		n["content"]["userinfo"]["level"] = "30";
+		n["content"]["userinfo"]["team_id"] = teamId;
+		n["content"]["modules"] = JsonNode.Parse("{\"snatch\":true,\"team\":true,\"teamskill\":true,\"teamcopy\":true,\"teamfight\":true}");
+		h.Reply("area/11-1", n.ToJsonString());
+		h.Reply("area/13-1", "{\"code\":0,\"content\":{\"items\":[" + string.Join(",", items) + "],\"iteminfolist\":[]}}");
+		h.Boot();
+		h.WaitFor("S2");
+		h.Do("click V_Login/AreaGrid/AreaItem(Clone)#1/BgBtn");
+		h.Do("click V_Login/StartBtn");
+		Assert.Contains("V_MainScene", h.WaitFor("V_MainScene", 20));
+		return h;
+	}
+
+	static Harness Hub(params string[] items)
+	{
+		var h = Home("0", items);
+		h.Do("click V_MainScene/PlunderBtn");
+		h.WaitFor("V_Treasure");
+		return h;
+	}
+
+	static string Icons(string screen) => screen.Substring(screen.IndexOf("IconGrid"), screen.IndexOf("ContentGrid") - screen.IndexOf("IconGrid"));
+
+	[Fact]
+	public void J50_HubShowsPlatesPiecesAndPieceInfo()
+	{
+		using var h = Hub(Item("3", "5013011", "12", "2"));
+		string screen = h.WaitFor("Tiger Mask");
+		Assert.Contains("Icon [item_5013012]", screen);
+		Assert.Contains("Num \"2\"", screen);
+		h.Do("click V_Treasure/ContentGrid/TreasureMC(Clone)/IconMC(Clone)#0/IconBtn");
+		Assert.Contains("Name \"Tiger Mask Piece A\"", h.WaitFor("Piece A"));
+	}
+
+	[Fact]
+	public void J50_CombineIsOfferedOnlyWithEveryPiece()
+	{
+		using var h = Hub(Item("3", "5013011", "12", "1"), Item("4", "5013012", "12", "1"), Item("5", "5013021", "12", "1"));
+		// Both masks have every piece held, so their tab and icons carry the dot; the badges have none.
+		string screen = h.WaitFor("Tiger Mask");
+		Assert.Contains("MaskRedDot", screen);
+		Assert.DoesNotContain("BadgeRedDot", screen);
+		Assert.Contains("RedDot", Icons(screen));
+		h.Do("click V_Treasure/TabBtns[1]");
+		Assert.DoesNotContain("RedDot", Icons(h.WaitFor("item_502301")));
+	}
+
+	[Fact]
+	public void J51_RobButtonOpensTheRaidList()
+	{
+		using var h = Hub(Item("3", "5013011", "12", "2"));
+		h.WaitFor("Tiger Mask");
+		h.Do("click V_Treasure/ContentGrid/TreasureMC(Clone)/IconMC(Clone)#1/IconBtn");
+		h.Do("click V_Treasure/PieceInfoParentMc/PieceInfoMC(Clone)/RobBtn");
+		Assert.Contains("Endrance \"30/30\"", h.WaitFor("V_TreasureRobList"));
+	}
+
+	[Fact]
+	public void J52_PlateOpensTreasureDetail()
+	{
+		using var h = Hub();
+		h.WaitFor("Tiger Mask");
+		h.Do("click V_Treasure/ContentGrid/TreasureMC(Clone)/IconBtn");
+		string screen = h.WaitFor("V_TreasureInfo");
+		Assert.Contains("Desc \"A treasure mask.\"", screen);
+		Assert.DoesNotContain("StrengthBtn", screen.Substring(screen.IndexOf("V_TreasureInfo")));
+	}
+}
