@@ -36,7 +36,6 @@ public class M_GuildCopyPoint : ModelBase
 		controlName = "C_GuildCopyPoint_Captain";
 		Viewer.IsCaptain = mode == 2;
 		Viewer.TeamNum.text = teamsNum.ToString();
-		Viewer.OrderBtn.gameObject.SetActive(Viewer.IsCaptain);
 	}
 
 	/// <summary>

@@ -7,12 +7,12 @@ using Xunit;
 public class HomeTests
 {
 	/// <summary>Boots with every module on at level 30 (the default 11-1 has none on) and reaches Home.</summary>
-	public static Harness Home(Action<Harness> replies = null)
+	public static Harness Home(Action<Harness> replies = null, string level = "30")
 	{
 		var h = new Harness(false);
 		string mods = "{" + string.Join(",", "bag chat destiny friend refund fightsoul pet equip".Split(' ').Select(m => "\"" + m + "\":\"1\"")) + "}";
 		string user = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies", "area", "11-1.json"));
-		h.Reply("area/11-1", user.Replace("\"modules\":{}", "\"modules\":" + mods).Replace("\"level\":\"5\"", "\"level\":\"30\""));
+		h.Reply("area/11-1", user.Replace("\"modules\":{}", "\"modules\":" + mods).Replace("\"level\":\"5\"", "\"level\":\"" + level + "\""));
 		replies?.Invoke(h);
 		h.Boot();
 		h.WaitFor("S2");
@@ -80,5 +80,19 @@ public class HomeTests
 		string use = h.WaitForRequest("area 13-8");
 		Assert.Contains("\"user_item_id\":\"2\"", use);
 		Assert.Matches("\"count\":\"?2\"?[,}]", use);
+	}
+
+	[Fact]
+	public void J19_J20_LevelUpThenNewFeatureNotice()
+	{
+		using var h = Home(x => x.Reply("area/13-8", "{\"code\":0,\"content\":{\"itemlist\":[],\"purse\":{\"level\":\"10\"},\"rewards\":{}}}"), "5");
+		h.Do("click V_GameMenu/BagBtn");
+		h.WaitFor("Stamina Pill");
+		h.Do("click V_Bag/Grid/0/Btns[2]");
+		h.Do("click GoodUsePropPanel(Clone)/PropConfirmBtn");
+		Assert.Contains("Level \"10\"", h.WaitFor("V_LevelUp"));
+		h.WaitForRequest("area 11-12");
+		h.Do("click V_LevelUp/ConfirmBtn");
+		Assert.Contains("Elite Copies unlocked.", h.WaitFor("Elite Copies unlocked."));
 	}
 }

@@ -7,7 +7,7 @@ using Xunit;
 /// <summary>Issue 13: arena and PvP modes, trial tower, astrology, mines, dragon info, opened from Home.</summary>
 public class ModesTests
 {
-	const string Modules = "activitycopy arena assault aster bossfight campfight championship dailytask elitecopy growthplan levelgift limitactivity limitdiscount limitrotary limitsale loginreward mail minearea recharge signgift star store tower";
+	const string Modules = "opengift snatch activitycopy arena assault aster bossfight campfight championship dailytask elitecopy growthplan levelgift limitactivity limitdiscount limitrotary limitsale loginreward mail minearea recharge signgift star store tower";
 
 	/// <summary>Boots with a level-60 VIP-1 role whose modules are all open and enters Home.</summary>
 	public static Harness Home(Action<Harness> replies = null)
@@ -81,5 +81,93 @@ public class ModesTests
 		Open(h, null, "V_GameMenu/ActivityBtn", "V_Activity/DragonPearlBtn");
 		h.Do("wait 1");
 		Assert.DoesNotContain("V_DragonInfo", h.Show());
+	}
+	[Fact]
+	public void J70_ContestEntryOpensOnlyWhatItsConfigNames()
+	{
+		using var h = Home();
+		Open(h, null, "V_GameMenu/ActivityBtn", "V_Activity/FightingBtn");
+		Assert.Contains("V_PeopleInfo", h.WaitFor("V_PeopleInfo"));
+	}
+
+	[Fact]
+	public void J71_ChampionshipAsksForItsStatus()
+	{
+		using var h = Home();
+		Assert.NotNull(Open(h, "34-1", "V_GameMenu/ActivityBtn", "V_Activity/LeiTaiPKBtn"));
+	}
+
+	[Fact]
+	public void J72_CampBattleAsksToJoin()
+	{
+		using var h = Home();
+		Assert.NotNull(Open(h, "41-1", "V_GameMenu/ActivityBtn", "V_Activity/CampBattleBtn"));
+	}
+
+	[Fact]
+	public void J73_CrossServerEntryOpensThePrepareStage()
+	{
+		using var h = Home();
+		Open(h, null, "V_GameMenu/ActivityBtn", "V_Activity/CrossServerFightBtn");
+		h.Do("wait 1");
+		Assert.DoesNotContain("V_CrossServerFight\n", h.Show());
+	}
+
+	[Fact]
+	public void J118_RebelBossShowsTheMeritsWithNoBossFound()
+	{
+		using var h = Home();
+		Assert.NotNull(Open(h, "42-1", "V_GameMenu/ActivityBtn", "V_Activity/RebelBossBtn"));
+		Assert.Contains("NoFoundObj", h.WaitFor("NoFoundObj"));
+	}
+
+	[Fact]
+	public void J119_GhoulBossOpens()
+	{
+		using var h = Home();
+		Open(h, null, "V_GameMenu/ActivityBtn", "V_Activity/AttackOnMonsterBtn");
+		Assert.Contains("V_GhoulBoss", h.WaitFor("V_GhoulBoss"));
+	}
+
+	[Fact]
+	public void J132_MinesOpenTheirConfiguredShell()
+	{
+		using var h = Home();
+		Open(h, null, "V_GameMenu/ActivityBtn", "V_Activity/MineBtn");
+		Assert.Contains("V_GameMenu", h.WaitFor("V_GameMenu"));
+		Assert.DoesNotContain(h.Received, r => r.StartsWith("area 29-"));
+	}
+
+	[Fact]
+	public void J138_FamousGeneralSendsNothing()
+	{
+		using var h = Home();
+		int n = h.Received.Count;
+		Open(h, null, "V_MainScene/FamousGeneralBtn");
+		h.Do("wait 1");
+		Assert.Equal(n, h.Received.Count);
+	}
+
+	[Fact]
+	public void TowerIsLockedBelowItsSwitchLevel()
+	{
+		using var h = Home(x => x.Reply("area/11-1", System.IO.File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "replies/area/11-1.json")).Replace("\"level\":\"5\"", "\"level\":\"10\"").Replace("\"modules\":{}", "\"modules\":{\"tower\":true}")));
+		Open(h, null, "V_GameMenu/ActivityBtn", "V_Activity/BloodyPalaceBtn");
+		h.Do("wait 1");
+		Assert.DoesNotContain(h.Received, r => r.StartsWith("area 33-1"));
+	}
+
+	[Fact]
+	public void ArenaRewardClaimMarksTheRowFinished()
+	{
+		using var h = Home();
+		Open(h, "28-5", "V_GameMenu/ActivityBtn", "V_Activity/ArenaBtn");
+		Open(h, "28-6", "V_Arena/TabBtns[3]");
+		h.WaitFor("Reach 100 arena prestige");
+		h.Do("click V_Arena/Grid/ExchangeItem(Clone)#0/GetRewardBtn");
+		Assert.Contains("\"shopreward_id\":\"1\"", h.WaitForRequest("area 12-9"));
+		var row = SceneConfig.instance().NGUIRoot.Find("V_Arena/Grid").GetChild(0);
+		Assert.True(h.WaitUntil(() => !row.Find("GetRewardBtn").gameObject.activeSelf));
+		Assert.True(row.Find("StatusPic[1]").gameObject.activeSelf);
 	}
 }

@@ -17,7 +17,7 @@ public class TreasureTests
 		var n = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies/area/11-1.json")));
 		n["content"]["userinfo"]["level"] = "30";
 		n["content"]["userinfo"]["team_id"] = teamId;
-		n["content"]["modules"] = JsonNode.Parse("{\"snatch\":true,\"team\":true,\"teamskill\":true,\"teamcopy\":true,\"teamfight\":true}");
+		n["content"]["modules"] = JsonNode.Parse("{\"snatch\":true,\"bag\":true,\"team\":true,\"teamskill\":true,\"teamcopy\":true,\"teamfight\":true}");
 		h.Reply("area/11-1", n.ToJsonString());
 		h.Reply("area/13-1", "{\"code\":0,\"content\":{\"items\":[" + string.Join(",", items) + "],\"iteminfolist\":[]}}");
 		h.Boot();
@@ -81,5 +81,20 @@ public class TreasureTests
 		string screen = h.WaitFor("V_TreasureInfo");
 		Assert.Contains("Desc \"A treasure mask.\"", screen);
 		Assert.DoesNotContain("StrengthBtn", screen.Substring(screen.IndexOf("V_TreasureInfo")));
+	}
+
+	[Fact]
+	public void J53_StrengthenFeedsAnotherTreasureOfTheBag()
+	{
+		using var h = Home("0", Item("4", "501302", "11", "1"), Item("5", "501301", "11", "1"));
+		h.Do("click V_GameMenu/BagBtn");
+		h.WaitFor("V_Bag");
+		h.Do("click V_Bag/BtnMenuM[1]");
+		h.WaitFor("Mask\"");
+		h.Do("click V_Bag/Grid/0/Btns[0]");
+		Assert.Contains("UserCoin \"5000\"", h.WaitFor("V_TreasureStrength"));
+		h.Do("click V_TreasureStrength/AutoAddBtn");
+		h.Do("click V_TreasureStrength/StrengthBtn");
+		Assert.Contains("user_item_ids", h.WaitForRequest("area 13-10"));
 	}
 }

@@ -6,12 +6,13 @@ public class ZzExploreI
 	[Fact]
 	public void Explore()
 	{
-		using var h = ModesTests.Home();
 		var o = new System.Text.StringBuilder();
-		foreach (string cmd in File.ReadAllLines("/tmp/geni/explore/cmds.txt")) {
-			o.Append("### " + cmd + "\n" + h.Do(cmd) + "\n");
+		foreach (string part in File.ReadAllText("/tmp/geni/explore/cmds.txt").Split("---\n")) {
+			using var h = ModesTests.Home();
+			foreach (string cmd in part.Split('\n', System.StringSplitOptions.RemoveEmptyEntries))
+				o.Append("### " + cmd + "\n" + h.Do(cmd) + "\n");
+			o.Append("### RECV\n" + string.Join("\n", h.Received) + "\n");
 		}
-		o.Append("### RECV\n" + string.Join("\n", h.Received));
 		File.WriteAllText("/tmp/geni/explore/out.txt", o.ToString());
 	}
 }
