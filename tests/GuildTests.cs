@@ -55,6 +55,31 @@ public class GuildTests
 	}
 
 	[Fact]
+	public void J78_WrongPasswordKeepsTheGuild()
+	{
+		using var h = Hall();
+		h.Reply("area/36-4", "{\"code\":1,\"content\":{}}");
+		Open(h, null, "V_GuildPasswordValid", "V_GuildMain/ManagerBtn", "V_GuildManager/BtnMenu[3]");
+		h.Do("type V_GuildPasswordValid/Input[0] wrong");
+		Open(h, "36-4", "V_GuildMain", "V_GuildPasswordValid/ConfirmBtn");
+		h.Do("wait 1");
+		string screen = h.Show();
+		Assert.Contains("GuildName \"Oak\"", screen);
+		Assert.DoesNotContain("You have left the guild.", screen);
+	}
+
+	[Fact]
+	public void J78_LeaderCannotDisbandWhileOthersRemain()
+	{
+		using var h = TreasureTests.Home("1");
+		h.Reply("area/36-2", "{\"code\":0,\"content\":{\"teaminfo\":{\"id\":\"1\",\"name\":\"Oak\",\"level\":\"1\",\"exp\":\"0\",\"members\":\"2\",\"maxmembers\":\"20\"},\"teammemberinfo\":{\"rank\":\"2\",\"worth\":\"0\"},\"teamupdate\":{}}}");
+		h.Do("click V_MainScene/GuildBtn");
+		h.WaitFor("GuildName \"Oak\"");
+		Open(h, null, "can be disbanded only", "V_GuildMain/ManagerBtn", "V_GuildManager/BtnMenu[3]");
+		Assert.DoesNotContain("V_GuildPasswordValid", h.Show());
+	}
+
+	[Fact]
 	public void J78_OrdinaryMemberHasNoManagerButton()
 	{
 		using var h = TreasureTests.Home("1");

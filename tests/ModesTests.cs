@@ -110,7 +110,7 @@ public class ModesTests
 		using var h = Home();
 		Open(h, null, "V_GameMenu/ActivityBtn", "V_Activity/CrossServerFightBtn");
 		h.Do("wait 1");
-		Assert.DoesNotContain("V_CrossServerFight\n", h.Show());
+		Assert.DoesNotContain(h.Received, r => r.StartsWith("area 47-1"));
 	}
 
 	[Fact]

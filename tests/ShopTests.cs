@@ -94,4 +94,37 @@ public class ShopTests
 		ModesTests.Open(h, null, "V_MainScene/MailBtn");
 		Assert.Contains("V_Mail", h.WaitFor("V_Mail"));
 	}
+	[Fact]
+	public void RechargeOrderIsCreatedButStaysUnpaid()
+	{
+		using var h = ModesTests.Home();
+		TGameSDK.PaidOrder = null;
+		ModesTests.Open(h, "11-7", "V_MainScene/RechargeBtn");
+		h.WaitFor("60 Gold");
+		h.Do("click V_Recharge/TableGrid/RechargeItem(Clone)#2/RechargeBtn");
+		Assert.Contains("gold60", h.WaitForRequest("http order/create"));
+		h.Do("wait 1");
+		Assert.Null(TGameSDK.PaidOrder);
+		Assert.Equal("100", SceneConfig.instance()._root.UserInfo["gold"].Value);
+	}
+
+	[Fact]
+	public void VipProgressComesFromSgVip()
+	{
+		using var h = ModesTests.Home();
+		ModesTests.Open(h, null, "V_MainScene/VIPPrivilege");
+		Assert.Contains("0/400", h.WaitFor("0/400"));
+	}
+
+	[Fact]
+	public void LevelGiftRowsAreClaimableUpToTheLevelAndLockedAbove()
+	{
+		using var h = ModesTests.Home();
+		ModesTests.Open(h, "31-1", "V_MainScene/LevelGiftBtn");
+		h.WaitFor("Level 50 gift");
+		var grid = SceneConfig.instance().NGUIRoot.Find("V_LevelGift/Grid");
+		Assert.True(h.WaitUntil(() => grid.childCount == 5));
+		Assert.True(grid.GetChild(0).Find("ReceiveBtn").GetComponent<UnityEngine.BoxCollider>().enabled);
+		Assert.False(grid.GetChild(4).Find("ReceiveBtn").GetComponent<UnityEngine.BoxCollider>().enabled);
+	}
 }

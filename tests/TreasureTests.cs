@@ -97,4 +97,47 @@ public class TreasureTests
 		h.Do("click V_TreasureStrength/StrengthBtn");
 		Assert.Contains("user_item_ids", h.WaitForRequest("area 13-10"));
 	}
+
+	static Harness Bag(params string[] items)
+	{
+		var h = Home("0", items);
+		h.Do("click V_GameMenu/BagBtn");
+		h.WaitFor("V_Bag");
+		h.Do("click V_Bag/BtnMenuM[1]");
+		h.WaitFor("Mask\"");
+		return h;
+	}
+
+	[Fact]
+	public void J53_StrengthenCostsFifteenCopperPerExpOfTheFedTreasures()
+	{
+		// Each fed treasure gives sg_item.sellexp (10) plus its own strengthexps (20).
+		using var h = Bag(Item("4", "501302", "11", "1"), Item("5", "501301", "11", "1").Replace("\"strengthexps\":\"0\"", "\"strengthexps\":\"20\""));
+		h.Do("click V_Bag/Grid/0/Btns[0]");
+		h.WaitFor("V_TreasureStrength");
+		h.Do("click V_TreasureStrength/AutoAddBtn");
+		string screen = h.Show();
+		Assert.Contains("CostCoin \"450\"", screen);
+		Assert.Contains("GetExp \"30\"", screen);
+	}
+
+	[Fact]
+	public void J54_RefineShowsTheTableCostsAndSendsTheRequest()
+	{
+		using var h = Bag(Item("4", "501301", "11", "1"), Item("6", "3002", "3", "1"));
+		string refined = Item("4", "501301", "11", "1").Replace("insert", "update").Replace("\"forwardlevel\":\"0\"", "\"forwardlevel\":\"1\"");
+		h.Reply("area/13-11", "{\"code\":0,\"content\":{\"itemlist\":[" + refined + "],\"purse\":{\"copper\":\"4000\"}}}");
+		h.Do("click V_Bag/Grid/0/Btns[3]");
+		// Level 0 needs one stone and another Tiger Mask (the refined one does not count) and 1000 copper.
+		string screen = h.WaitFor("V_TreasureRefining");
+		Assert.Contains("RefineCost \"1000\"", screen);
+		Assert.Contains("RefineNeedNums[0] \"[ffffff]1/1\"", screen);
+		Assert.Contains("RefineNeedNums[1] \"[ff0000]0/1\"", screen);
+		h.Do("click V_TreasureRefining/RefiningBtn");
+		Assert.Contains("\"user_item_id\":\"4\"", h.WaitForRequest("area 13-11"));
+		// After the reply the next level's row is shown: two stones and 2000 copper.
+		screen = h.WaitFor("RefineCost \"2000\"");
+		Assert.Contains("NextRefineLv \"+2\"", screen);
+		Assert.Contains("RefineNeedNums[0] \"[ff0000]1/2\"", screen);
+	}
 }

@@ -21,6 +21,7 @@ namespace GameServer
 		/// <summary>When set, each received request is also written here.</summary>
 		public TextWriter Echo;
 
+		public string RepliesDir => repliesDir;
 		public int HttpPort => httpPort;
 		public int SocketPort => socketPort;
 
