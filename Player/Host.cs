@@ -14,6 +14,7 @@ public static class Host
 	public static void Boot(string streamingAssetsPath, string dataPath)
 	{
 		if (statics == null) statics = StaticFields().ToDictionary(f => f, f => f.GetValue(null));
+		Engine.SceneOnly.UnionWith(new[] { typeof(MainCore), typeof(NetProxy), typeof(AsynchronousSocketClient) });
 		Application.streamingAssetsPath = streamingAssetsPath;
 		Application.persistentDataPath = dataPath;
 

@@ -25,6 +25,7 @@ public class M_EquipBagItem : ModelBase
 
     public void init()															// model's init
     {
+        OnAwake(); // nothing calls OnAwake, and at Awake the view is not yet set
     }
 
     void OnAwake()

@@ -1,19 +1,29 @@
 using System.IO;
+using System.Text.Json.Nodes;
 using Xunit;
 
-/// <summary>Jobs J60, J61, J66–J68: stage list and map, the fight request, the battle script's playback (a story
-/// battle: the prologue), skipping, the result screens; and the script's words.</summary>
+/// <summary>Jobs J60–J68: stage list and map, elite and event copies, sweeps and the level wheel, the fight request, the
+/// battle script's playback (a story battle: the prologue), skipping, the result screens; and the script's words.</summary>
 public class BattleTests
 {
 	static string Text(int code) => SceneConfig.instance()._root.getLanguageByCode(code);
 
 	static string Reply(string code) => File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "replies/area/" + code + ".json"));
 
+	/// <summary>The default role reply with the given level and VIP level.</summary>
+	static string Role(string level, string vip = "0")
+	{
+		var role = JsonNode.Parse(Reply("11-1"));
+		role["content"]["userinfo"]["level"] = level;
+		role["content"]["userinfo"]["vip"] = vip;
+		return role.ToJsonString();
+	}
+
 	/// <summary>A level-1 player goes from the first load straight into the prologue fight (17-2, point 1001).</summary>
 	static Harness Prologue(string vip = "0", string fight = null)
 	{
 		var h = new Harness(false);
-		h.Reply("area/11-1", Reply("11-1").Replace("\"level\":\"5\"", "\"level\":\"1\"").Replace("\"vip\":\"0\"", "\"vip\":\"" + vip + "\""));
+		h.Reply("area/11-1", Role("1", vip));
 		if (fight != null)
 			h.Reply("area/17-2", fight);
 		h.Boot();
@@ -30,6 +40,7 @@ public class BattleTests
 	static Harness Stage(string fight = null)
 	{
 		var h = new Harness(false);
+		h.Reply("area/11-1", Role("5"));
 		h.Reply("area/17-1", Copies);
 		h.Reply("area/17-11", Points);
 		if (fight != null)
@@ -111,5 +122,169 @@ public class BattleTests
 		string screen = h.WaitFor("V_FightWin");
 		Assert.Contains("RoundText \"0/15\"", screen);
 		Assert.Contains("Zhang Fei", screen);
+	}
+
+	/// <summary>A level-60 role at Home opens the elite (tab 0) or event (tab 2) copies from the Activity menu.</summary>
+	static Harness OpenCopies(string button, string copies = null)
+	{
+		var h = ModesTests.Home(x => { if (copies != null) x.Reply("area/17-1", copies); });
+		h.Do("click V_GameMenu/ActivityBtn");
+		h.WaitFor("V_Activity");
+		h.Do("click V_Activity/" + button);
+		return h;
+	}
+
+	static string EliteFight(Harness h)
+	{
+		Assert.Contains("Elite Yellow Turbans", h.WaitFor("Challenges left: 3"));
+		h.Do("click V_DuplicateElite/ScrollviewList/1/BgBtn");
+		string dialog = h.WaitFor("V_ElitePoint");
+		Assert.Contains("CopyName \"Zhang Jiao's Altar\"", dialog);
+		Assert.Contains("Renown_FirstWin \"50\"", dialog);
+		h.Do("click V_ElitePoint/FightBtn");
+		Assert.Contains("\"elitecopy_id\":\"200001\"", h.WaitForRequest("area 17-3"));
+		Assert.Contains("EnemyName \"Zhang Jiao's Altar\"", h.WaitFor("V_FightWin", 20));
+		h.Do("click V_FightWin/ConfirmBtnClick");
+		return h.WaitFor("Challenges left: 2");
+	}
+
+	[Fact]
+	public void J62_EliteFirstClearShowsTheFirstWinRewardAndOpensTheNextStage()
+	{
+		using var h = OpenCopies("EliteCopyBtn");
+		string screen = EliteFight(h);
+		Assert.Contains("RenownValue \"50\"", screen);
+		Assert.Contains("GoldValue \"20\"", screen);
+		Assert.Contains("Name \"Elite Stage 3\"", screen);
+		Assert.Matches("Name \"Elite Hulao Pass\"(\n.*){3}\n *OpenCondition \"\"\n", screen);
+	}
+
+	[Fact]
+	public void J62_AStarredEliteStageGivesNoFirstWinReward()
+	{
+		using var h = OpenCopies("EliteCopyBtn", Reply("17-1").Replace("\"stars\":\"0\",\"passtime\":\"0\",\"dropranditem\"", "\"stars\":\"3\",\"passtime\":\"1\",\"dropranditem\""));
+		Assert.DoesNotContain("V_FirstKO", EliteFight(h));
+	}
+
+	[Fact]
+	public void J62_ElitePushPanelBuysTheDropWithGold()
+	{
+		using var h = OpenCopies("EliteCopyBtn");
+		h.WaitFor("Challenges left: 3");
+		h.Do("click V_DuplicateElite/ScrollviewList/1/HoardIconBtn");
+		Assert.Contains("DiscountCost \"70\"", h.WaitFor("ElitePushTrsf(Clone)"));
+		h.Do("click V_DuplicateElite/PanelParent/ElitePushTrsf(Clone)/BuyBtn");
+		Assert.Contains("\"elitecopy_id\":\"200001\"", h.WaitForRequest("area 17-18"));
+		Assert.Contains("Gold \"30\"", h.WaitFor("Gold \"30\""));
+	}
+
+	[Fact]
+	public void J63_EliteRankingAndShop()
+	{
+		using var h = OpenCopies("EliteCopyBtn");
+		h.WaitFor("Challenges left: 3");
+		h.Do("click V_DuplicateElite/RankBtn");
+		string rank = h.WaitFor("Cao Cao");
+		Assert.Contains("CurrentRank \"2\"", rank);
+		Assert.Contains("CurrentPorgress \"Elite Yellow Turbans\"", rank);
+		h.Do("click V_DuplicateElite_Rank/CloseBtn");
+		h.Do("click V_DuplicateElite/ShopBtn");
+		string shop = h.WaitFor("V_DuplicateElite_Shop");
+		Assert.Contains("Name \"Stamina Pill\"", h.WaitFor("RenownValue \"100\""));
+		Assert.Contains("TotalStars \"3\"", shop);
+		h.Do("click V_DuplicateElite_Shop/ShopGrid/DuplicateEliteShopItem(Clone)/ChgeBtn");
+		h.WaitFor("PropConfirmBtn");
+		h.Do("click BuyPropPanel(Clone)/PropConfirmBtn");
+		Assert.Contains("\"fashionshop_id\":\"1\",\"count\":\"1\"", h.WaitForRequest("area 12-7"));
+	}
+
+	[Fact]
+	public void J64_EventCopyFightAndMoneyTree()
+	{
+		using var h = OpenCopies("ActivityCopyBtn");
+		h.Reply("area/17-4", Reply("17-4").Replace("\"activitycopy_id\":\"300002\"", "\"activitycopy_id\":\"300001\""));
+		Assert.Contains("Items and copper", h.WaitFor("Copper by damage"));
+		h.Do("click V_DuplicateActivity/ScrollviewList/ActivitycopyObj(Clone)#0/BgClick");
+		Assert.Contains("AccumulateCoppers[0] \"Copper: 15000\"", h.WaitFor("V_MoneyTree"));
+		h.Do("click V_MoneyTree/StartBtn");
+		Assert.Contains("\"activitycopy_id\":\"300001\"", h.WaitForRequest("area 17-4"));
+		Assert.Contains("V_FightYaoQianShu", h.WaitFor("V_FightYaoQianShu"));
+		string screen = h.WaitFor("V_MoneyTreeRewards", 20);
+		Assert.Contains("Damage \"300\"", screen);
+		Assert.Contains("Silver \"30\"", screen);
+	}
+
+	[Fact]
+	public void J64_EventCopyLevelRowStartsTheFight()
+	{
+		using var h = OpenCopies("ActivityCopyBtn");
+		h.WaitFor("Copper by damage");
+		h.Do("click V_DuplicateActivity/ScrollviewList/ActivitycopyObj(Clone)#1/BgClick");
+		Assert.Contains("RecommonFight \"20000\"", h.WaitFor("Title \"Training Grounds\""));
+		h.Do("click V_ActivityCopyInfo/ActivityCopyInfoItemObjs[0]/ChallengeBtn");
+		Assert.Contains("\"activitycopy_id\":\"300002\"", h.WaitForRequest("area 17-4"));
+		Assert.Contains("EnemyName \"Training Grounds\"", h.WaitFor("V_FightWin", 20));
+	}
+
+	[Fact]
+	public void J64_EventAttemptsAreBoughtOnlyWhenUsedUp()
+	{
+		using var h = OpenCopies("ActivityCopyBtn", Reply("17-1").Replace("\"remainnums\":\"2\",\"buynums\":\"0\",\"status\":\"open\",\"openinfo\":\"Open daily\"", "\"remainnums\":\"0\",\"buynums\":\"0\",\"status\":\"open\",\"openinfo\":\"Open daily\""));
+		h.WaitFor("Copper by damage");
+		h.Do("click V_DuplicateActivity/ScrollviewList/ActivitycopyObj(Clone)#0/AddBtn");
+		Assert.Contains(Text(10112), h.Show());
+		Assert.DoesNotContain("V_BuyCountTips", h.Show());
+		h.Do("click V_DuplicateActivity/ScrollviewList/ActivitycopyObj(Clone)#1/AddBtn");
+		h.WaitFor("V_BuyCountTips");
+		h.Do("click V_BuyCountTips/ConfirmBtn");
+		Assert.Contains("\"activitycopy_id\":\"300002\"", h.WaitForRequest("area 17-15"));
+		Assert.Contains("Attempts left: 1", h.WaitFor("Attempts left: 1"));
+	}
+
+	/// <summary>A level-60 role at Home opens the first chapter's map.</summary>
+	static Harness Map()
+	{
+		var h = ModesTests.Home(x => {
+			x.Reply("area/17-1", Copies);
+			x.Reply("area/17-11", Points.Replace("\"passtimes\":[],\"lasttime\":\"0\"", "\"passtimes\":[\"1\"],\"lasttime\":\"1\""));
+		});
+		h.Do("click V_GameMenu/DuplicateBtn");
+		h.WaitFor("V_Duplicate");
+		h.Do("click V_Duplicate/ScrollviewList/1/BgClick");
+		h.WaitFor("V_CopyPoint");
+		return h;
+	}
+
+	[Fact]
+	public void J65_SweepShowsOneRewardRowPerFight()
+	{
+		using var h = Map();
+		h.Do("click V_CopyPoint/PointParent/0/IconBtn");
+		h.WaitFor("PointDiffObj(Clone)");
+		h.Do("click V_CopyPoint/PointDiffObj(Clone)/MupFight[0]");
+		Assert.Contains("\"point_id\":\"1001\",\"difficulty\":\"0\",\"count\":\"10\"", h.WaitForRequest("area 17-2"));
+		string screen = h.WaitFor("V_FightSettlement");
+		Assert.Contains("Counts \"Fight 2\"", screen);
+		Assert.Contains("Name \"Stamina Pill\"", screen);
+		Assert.Contains("Coin \"120\"", screen);
+		h.Do("click V_FightSettlement/ConfirmBtn");
+		Assert.DoesNotContain("V_FightSettlement", h.WaitFor("V_CopyPoint"));
+	}
+
+	[Fact]
+	public void J65_LevelWheelSpinsToTheRewardAndMovesToTheNextLevel()
+	{
+		using var h = Map();
+		h.Do("click V_CopyPoint/LevelTurntableBtn");
+		Assert.Contains("Left: 1", h.WaitFor("NextLevel \"Lv.70\""));
+		h.Do("click V_LevelTurntable/RewardBtn");
+		Assert.Contains("Nums \"12000\"", h.WaitFor("V_TurntablePreview"));
+		h.Do("click V_TurntablePreview/CloseBtn");
+		h.Do("click V_LevelTurntable/RunBtn");
+		Assert.Contains("\"level\":\"60\"", h.WaitForRequest("area 31-3"));
+		Assert.Contains("Nums \"50\"", h.WaitFor("RewardMC(Clone)", 30));
+		Assert.Contains("area 11-4", h.Received[^1]);
+		h.Do("click V_LevelTurntable/RewardMC(Clone)/ConfirmBtn");
+		Assert.Contains("LeftCount \"Left: 0\"", h.WaitFor("NextLevel \"Lv.80\""));
 	}
 }

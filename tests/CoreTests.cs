@@ -52,12 +52,11 @@ public class CoreTests
 		h.Do("click V_FriendsMain/BackBtn");
 		Assert.DoesNotContain("V_Menu", h.WaitFor("V_GameMenu"));
 		h.Do("click V_MainScene/MenuBtn");
-		System.Console.WriteLine(h.Show());
-		System.Console.WriteLine(h.Do("type V_Menu/cardid GIFT1"));
 		h.Do("click V_Menu/ExchangeBtn");
-		Assert.Contains("\"cardid\":\"GIFT1\"", h.WaitForRequest("area 11-3"));
-		string s = h.WaitFor("RewardWindow");
-		System.Console.WriteLine(s);
+		Assert.NotNull(h.WaitForRequest("area 11-3"));
+		string s = h.WaitFor("SignInRewardMC(Clone)");
+		Assert.Single(s.Split('\n'), l => l.Contains("SignInRewardMC(Clone)"));
+		Assert.Contains("Gold \"150\"", s);
 	}
 
 	[Fact]
@@ -66,6 +65,21 @@ public class CoreTests
 		using var h = HomeTests.Home(x => x.Reply("area/11-1", File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies", "area", "11-1.json")).Replace("\"physicaldata\":[\"0\",\"0\"", "\"physicaldata\":[\"125\",\"3725\"")));
 		h.Do("click V_PeopleInfo/BgClick");
 		string s = h.WaitFor("PhysicalFullTime \"01:02:0");
-		System.Console.WriteLine(s);
+		Assert.Matches("PhysicalNextTime \"00:02:0[0-4]\"", s);
+		Assert.Matches("PhysicalFullTime \"01:02:0[0-4]\"", s);
+	}
+
+	[Fact]
+	public void J19_LevelUpShowsTheRewardNamesAndCounts()
+	{
+		using var h = HomeTests.Home(x => x.Reply("area/13-8", "{\"code\":0,\"content\":{\"itemlist\":[],\"purse\":{\"level\":\"10\"},\"rewards\":{}}}"), "5");
+		h.Do("click V_GameMenu/BagBtn");
+		h.WaitFor("Stamina Pill");
+		h.Do("click V_Bag/Grid/0/Btns[2]");
+		h.Do("click GoodUsePropPanel(Clone)/PropConfirmBtn");
+		string s = h.WaitFor("Name \"Copper\"");
+		s = s.Substring(s.IndexOf("V_LevelUp"));
+		Assert.Contains("Nums \"100\"\n      Name \"Copper\"", s);
+		Assert.Contains("Name \"Stamina Pill\"", s);
 	}
 }

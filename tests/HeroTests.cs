@@ -6,10 +6,179 @@ using Xunit;
 public class HeroTests
 {
 	/// <summary>Adds Zhang Fei off the lineup, so refine and sell have a hero to list.</summary>
-	static void SpareHero(Harness h)
+	public static void SpareHero(Harness h)
 	{
 		string heroes = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies", "area", "18-1.json"));
 		h.Reply("area/18-1", heroes.Replace("],\"petlist\"", ",{\"action\":\"insert\",\"id\":\"3\",\"hero_id\":\"1003\",\"lockon\":\"0\",\"position\":\"-1\",\"starlevel\":\"0\",\"strengthlevel\":\"1\",\"strengthexp\":\"0\",\"strengthexps\":\"0\",\"strengthcoppers\":\"0\",\"forwardlevel\":\"0\",\"forwardcoppers\":\"0\",\"fate_id\":\"0\",\"fateexp\":\"0\",\"equipdata\":[],\"treasuredata\":[],\"fightsouldata\":[],\"dressdata\":[],\"destinydata\":\"\",\"equiprefinedata\":\"\",\"herogrowdata\":[]}],\"petlist\""));
+	}
+
+	/// <summary>Replaces text in a default reply for this run.</summary>
+	public static void Patch(Harness h, string name, string from, string to)
+	{
+		string text = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies", name + ".json"));
+		Assert.Contains(from, text);
+		h.Reply(name, text.Replace(from, to));
+	}
+
+	static Harness Generals(Action<Harness> replies = null)
+	{
+		var h = HomeTests.Home(x => { SpareHero(x); replies?.Invoke(x); }, null);
+		h.Do("click V_MainScene/GeneralsBtn");
+		h.WaitFor("Zhang Fei");
+		return h;
+	}
+
+	const string Row = "V_Generals/SVC/Grids[0]/GeneralsItem(Clone)#";
+
+	[Fact]
+	public void J32_HeroListShowsHeroesAndExpandsTheBag()
+	{
+		using var h = Generals();
+		string s = h.Show();
+		Assert.Contains("Name \"Guan Yu\"", s);
+		Assert.Contains("Lv \"Lv.1\"", s);
+		Assert.Contains("GeneralsNum \"3/50\"", s);
+		h.Do("click V_Generals/EnLargeTeamBtn");
+		h.Do("click TipsPanel(Clone)/ConfirmBtn");
+		Assert.Contains("\"index\":\"0\"", h.WaitForRequest("area 13-2"));
+		Assert.Contains("GeneralsNum \"3/75\"", h.WaitFor("3/75"));
+	}
+
+	[Fact]
+	public void J32_CombineSoulsIntoAHero()
+	{
+		using var h = Generals(x => Patch(x, "area/13-1", "],\"iteminfolist\"", ",{\"action\":\"insert\",\"id\":\"7\",\"item_id\":\"71004\",\"type\":\"7\",\"count\":\"10\"}],\"iteminfolist\""));
+		h.Do("click V_Generals/GeneralsSoulBtn");
+		h.WaitFor("Sun Shangxiang Soul");
+		h.Do("click V_Generals/SVC/Grids[1]/SoulItem(Clone)/MixupBtn");
+		Assert.Contains("\"user_item_id\":\"7\"", h.WaitForRequest("area 18-6"));
+		h.WaitFor("CombineReward(Clone)");
+		h.Do("click V_Generals/GeneralsBtn");
+		Assert.Contains("GeneralsNum \"4/50\"", h.WaitFor("Sun Shangxiang\""));
+	}
+
+	[Fact]
+	public void J33_HeroDetailShowsStatsAndLocks()
+	{
+		using var h = Generals();
+		h.Do("click " + Row + "1/IconBtn");
+		string s = h.WaitFor("V_HeroInfo");
+		Assert.Contains("HeroName \"Guan Yu\"", s);
+		Assert.Contains("Attack \"150\"", s);
+		Assert.Contains("UnlockBtnLabel \"Lock\"", s);
+		h.Do("click V_HeroInfo/UnlockBtn");
+		Assert.Contains("\"user_hero_id\":\"2\",\"action\":\"1\"", h.WaitForRequest("area 18-16"));
+		Assert.True(h.WaitUntil(() => h.Show().Split("GeneralsItem(Clone)")[2].Contains("LockObj")));
+		Assert.Contains("UnlockBtnLabel \"Unlock\"", h.Show());
+		h.Do("click V_HeroInfo/CloseBtn");
+		Assert.DoesNotContain("V_HeroInfo", h.Show());
+	}
+
+	[Fact]
+	public void J34_StrengthenFeedsAChosenHero()
+	{
+		using var h = Generals();
+		h.Do("click " + Row + "1/StrengthBtn");
+		h.WaitFor("V_HeroStrength");
+		h.Do("click V_HeroStrength/CardAddHeroBtn[0]");
+		h.WaitFor("V_StrengthChoose");
+		h.Do("click V_StrengthChoose/Grid/HeroItem(Clone)/Check");
+		h.Do("click V_StrengthChoose/ConfirmBtn");
+		string s = h.WaitFor("CardGetExp \"100\"");
+		Assert.Contains("CardCostCoin \"100\"", s);
+		h.Do("click V_HeroStrength/CardStrengthBtn");
+		Assert.Contains("\"user_hero_id\":\"2\",\"user_hero_ids\":[\"3\"]", h.WaitForRequest("area 18-14"));
+		s = h.WaitFor("StrenghtLv \"6\"");
+		Assert.Contains("Coin \"4900\"", s);
+	}
+
+	[Fact]
+	public void J35_AdvanceShowsNextStepAndSends()
+	{
+		using var h = Generals(x => Patch(x, "area/11-4", "\"update\":{", "\"update\":{\"forwardlimit\":\"5\","));
+		h.Do("click " + Row + "1/LvUpBtn");
+		string s = h.WaitFor("V_GeneralsAdvanced");
+		Assert.Contains("ForwardLevel[1] \"+1\"", s);
+		Assert.Contains("CostMoney \"1000\"", s);
+		h.Do("click V_GeneralsAdvanced/AdvancedBtn");
+		Assert.Contains("\"user_hero_id\":\"2\"", h.WaitForRequest("area 18-2"));
+		s = h.WaitFor("AdvanceSuccessPanel(Clone)");
+		Assert.Contains("ForwardLevel[0] \"+1\"", s);
+		Assert.Contains("CostMoney \"2000\"", s);
+	}
+
+	[Fact]
+	public void J36_AwakenSpendsPills()
+	{
+		using var h = Generals(x => Patch(x, "area/13-1", "],\"iteminfolist\"", ",{\"action\":\"insert\",\"id\":\"9\",\"item_id\":\"60017\",\"type\":\"3\",\"count\":\"4\"}],\"iteminfolist\""));
+		h.Do("click " + Row + "1/IconBtn");
+		h.WaitFor("V_HeroInfo");
+		h.Do("click V_HeroInfo/AwakeBtn");
+		string s = h.WaitFor("V_HeroJueXing");
+		Assert.Contains("AwakeLevel[0] \"Awakening +0\"", s);
+		Assert.Contains("CurAwakeDan \"4\"", s);
+		Assert.Contains("CostAwakeDan \"1\"", s);
+		h.Do("press V_HeroJueXing/AwakeBtn");
+		h.Do("wait 1.1"); // held past a second, the button repeats
+		h.Do("release V_HeroJueXing/AwakeBtn");
+		Assert.Contains("\"user_hero_id\":\"2\"", h.WaitForRequest("area 18-24"));
+	}
+
+	[Fact]
+	public void J37_TrainingRollsAndKeeps()
+	{
+		using var h = Generals(x => Patch(x, "area/13-1", "],\"iteminfolist\"", ",{\"action\":\"insert\",\"id\":\"8\",\"item_id\":\"60004\",\"type\":\"3\",\"count\":\"5\"}],\"iteminfolist\""));
+		h.Do("click " + Row + "1/IconBtn");
+		h.WaitFor("V_HeroInfo");
+		h.Do("click V_HeroInfo/TrainBtn");
+		h.WaitFor("V_HeroPeiYang");
+		Assert.Contains("CurrentValues[0] \"0/800000\"", h.Show());
+		h.Do("click V_HeroPeiYang/SelectOptions[0]");
+		h.Do("click V_HeroPeiYang/TrainBtn");
+		Assert.Contains("\"user_hero_id\":\"2\",\"mode\":\"1\",\"count\":\"1\"", h.WaitForRequest("area 18-22"));
+		Assert.Contains("AddValues[3] \"[00ff00]10\"", h.WaitFor("[00ff00]10"));
+		h.Do("click V_HeroPeiYang/ReplayBtn");
+		Assert.NotNull(h.WaitForRequest("area 18-23"));
+		Assert.Contains("CurrentValues[3] \"10/", h.WaitFor("CurrentValues[3] \"10/"));
+	}
+
+	[Fact]
+	public void J39_HeroSoulDropSources()
+	{
+		using var h = Generals(x => Patch(x, "area/13-1", "],\"iteminfolist\"", ",{\"action\":\"insert\",\"id\":\"7\",\"item_id\":\"71004\",\"type\":\"7\",\"count\":\"4\"}],\"iteminfolist\""));
+		h.Do("click V_Generals/GeneralsSoulBtn");
+		Assert.Contains("ProgressNum \"[FF0000]4/[6a3906]10\"", h.WaitFor("Sun Shangxiang Soul"));
+		h.Do("click V_Generals/SVC/Grids[1]/SoulItem(Clone)/IconBtn");
+		Assert.Contains("\"point_ids\":[\"1001\"]", h.WaitForRequest("area 17-19"));
+		string s = h.WaitFor("Village Gate");
+		Assert.Contains("DropDesc \"[Yellow Turban Revolt - Village Gate]\"", s);
+		Assert.Contains("DropName \"Secret Shop\"", s);
+	}
+
+	[Fact]
+	public void J40_FashionOpensWithoutAView()
+	{
+		// The first commit holds no fashion screen: the entry closes the list and builds only the model.
+		using var h = Generals();
+		h.Do("click " + Row + "0/FashionClothBtn");
+		string s = h.Show();
+		Assert.DoesNotContain("V_Generals", s);
+		Assert.DoesNotContain("V_PeopleInfo", s);
+	}
+
+	[Fact]
+	public void J42_RedCardShowsLuckAndSummons()
+	{
+		using var h = HomeTests.Home(null, null);
+		h.Do("click V_MainScene/RedCardBtn");
+		string s = h.WaitFor("TodayCanSummonTimes \"10\"");
+		Assert.Contains("LuckyValue_Total \"100\"", s);
+		Assert.Contains("GetHeroNames[1] \"Guan Yu\"", s);
+		Assert.Contains("TodayFreeNums \"1\"", s);
+		h.Do("click V_RedCard/SummonOneBtn");
+		Assert.Contains("\"count\":\"1\"", h.WaitForRequest("area 48-2"));
+		s = h.WaitFor("SignInRewardPanelTrsf(Clone)");
+		Assert.Contains("TodayCanSummonTimes \"9\"", s);
 	}
 
 	[Fact]
@@ -51,6 +220,10 @@ public class HeroTests
 		string s = h.Show();
 		Assert.Contains("SellNum \"1\"", s);
 		Assert.Contains("SellMoney \"1000\"", s);
+		h.Do("click V_GoodsSell/SellBtn");
+		h.Do("click TipsPanel(Clone)/ConfirmBtn");
+		Assert.Contains("\"user_hero_ids\":[\"3\"]", h.WaitForRequest("area 18-3"));
+		Assert.True(h.WaitUntil(() => !h.Show().Contains("HeroSellItem(Clone)")));
 	}
 
 	[Fact]
@@ -63,6 +236,9 @@ public class HeroTests
 		Assert.Contains("Price \"500\"", h.WaitFor("SpSellItem(Clone)"));
 		h.Do("click V_GoodsSell/SVC/Grids[0]/SpSellItem(Clone)/Check");
 		Assert.Contains("SellMoney \"500\"", h.Show());
+		h.Do("click V_GoodsSell/SellBtn");
+		Assert.Contains("\"user_item_ids\":[\"2\"]", h.WaitForRequest("area 13-3"));
+		Assert.True(h.WaitUntil(() => !h.Show().Contains("SpSellItem(Clone)")));
 	}
 
 	[Fact]

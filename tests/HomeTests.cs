@@ -1,18 +1,21 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.Json.Nodes;
 using Xunit;
 
-/// <summary>Issue 8: Home shell, player detail, new-feature notice, chat, friends, bag use popup.</summary>
+/// <summary>Issue 8: Home and its shell, settings, rankings, chat, friends and the shared popups, opened from Home.</summary>
 public class HomeTests
 {
-	/// <summary>Boots with every module on at level 30 (the default 11-1 has none on) and reaches Home.</summary>
+	/// <summary>Boots as the default replies' role (level 60, every module open), here at level 30 unless level says otherwise (null keeps 60), and reaches Home.</summary>
 	public static Harness Home(Action<Harness> replies = null, string level = "30")
 	{
 		var h = new Harness(false);
-		string mods = "{" + string.Join(",", "bag chat destiny friend refund fightsoul pet equip".Split(' ').Select(m => "\"" + m + "\":\"1\"")) + "}";
-		string user = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies", "area", "11-1.json"));
-		h.Reply("area/11-1", user.Replace("\"modules\":{}", "\"modules\":" + mods).Replace("\"level\":\"5\"", "\"level\":\"" + level + "\""));
+		if (level != null) {
+			var n = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies", "area", "11-1.json")));
+			n["content"]["userinfo"]["level"] = level;
+			h.Reply("area/11-1", n.ToJsonString());
+		}
 		replies?.Invoke(h);
 		h.Boot();
 		h.WaitFor("S2");
@@ -36,7 +39,7 @@ public class HomeTests
 	[Fact]
 	public void J17_PlayerDetailAndRename()
 	{
-		using var h = Home();
+		using var h = Home(null, null);
 		h.Do("click V_PeopleInfo/BgClick");
 		Assert.Contains("V_UserInfo", h.WaitFor("V_UserInfo"));
 		h.Do("click V_UserInfo/OpenChangeNameBtn");
@@ -94,5 +97,290 @@ public class HomeTests
 		h.WaitForRequest("area 11-12");
 		h.Do("click V_LevelUp/ConfirmBtn");
 		Assert.Contains("Elite Copies unlocked.", h.WaitFor("Elite Copies unlocked."));
+	}
+
+	/// <summary>The default replies' level-60 role reaches Home.</summary>
+	static Harness Player(Action<Harness> replies = null) => Home(replies, null);
+
+	/// <summary>The default 11-1 reply with one change made to its content.</summary>
+	static void User(Harness h, Action<JsonNode> edit)
+	{
+		var n = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies", "area", "11-1.json")));
+		edit(n["content"]);
+		h.Reply("area/11-1", n.ToJsonString());
+	}
+
+	static string Open(Harness h, string button, string shown)
+	{
+		h.Do("click " + button);
+		return h.WaitFor(shown);
+	}
+
+	/// <summary>From Home to the first stage's difficulty panel (copies and points brought by the test).</summary>
+	static void Stage(Harness h, string index = "1")
+	{
+		Open(h, "V_GameMenu/DuplicateBtn", "V_Duplicate");
+		Open(h, "V_Duplicate/ScrollviewList/" + index + "/BgClick", "V_CopyPoint");
+		Open(h, "V_CopyPoint/PointParent/0/IconBtn", "PointDiffObj(Clone)");
+	}
+
+	static void Copies(Harness h, bool passed)
+	{
+		h.Reply("area/17-1", "{\"code\":0,\"content\":{\"copylist\":[{\"copy_id\":\"1\",\"stars\":\"" + (passed ? "3\",\"passtime\":\"1" : "0\",\"passtime\":\"0") + "\"}],\"elitecopylist\":[],\"activitycopylist\":[],\"elitecopy\":{}}}");
+		h.Reply("area/17-11", "{\"code\":0,\"content\":{\"multifights\":10,\"pointlist\":[{\"point_id\":\"1001\",\"copy_id\":\"1\",\"passtimes\":[" + (passed ? "\"1\"" : "") + "],\"lasttime\":\"0\"}],\"boxstarlist\":[]}}");
+	}
+
+	[Fact]
+	public void J12_ActivityMenuShowsModesAndRedDots()
+	{
+		using var h = Player(x => x.Reply("area/11-4", File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies", "area", "11-4.json")).Replace("\"update\":{", "\"update\":{\"arena\":\"1\",\"tower\":\"0\",")));
+		string s = Open(h, "V_GameMenu/ActivityBtn", "V_Activity");
+		Assert.Contains("FightValue \"1200\"", s);
+		Assert.Contains("  ArenaRed\n", s);
+		Assert.DoesNotContain("BloodyPalaceRed", s);
+		h.Do("click V_Activity/LeiTaiPKBtn");
+		Assert.NotNull(h.WaitForRequest("area 34-1"));
+	}
+
+	[Fact]
+	public void J13_TopBarShowsTheRoleAndOpensVipAndRecharge()
+	{
+		using var h = Player();
+		string s = h.Show();
+		Assert.Contains("Level \"60\"", s);
+		Assert.Contains("Exp \"3000/6100\"", s);
+		Assert.Contains("Content \"VIP 0 privileges\"", Open(h, "V_PeopleInfo/VIPBtn", "V_VIP"));
+		h.Do("click V_PeopleInfo/RechargeBtn");
+		Assert.NotNull(h.WaitForRequest("area 11-7"));
+	}
+
+	[Fact]
+	public void J14_BottomMenuSwitchesScreens()
+	{
+		using var h = Player();
+		Open(h, "V_GameMenu/BattleArrayBtn", "V_Squad");
+		Assert.DoesNotContain("V_MainScene", Open(h, "V_GameMenu/BagBtn", "V_Bag"));
+		Assert.Contains("V_MainScene", Open(h, "V_GameMenu/HomeBtn", "V_MainScene"));
+		Open(h, "V_GameMenu/DuplicateBtn", "V_Duplicate");
+		Assert.NotNull(h.WaitForRequest("area 17-1"));
+		Open(h, "V_GameMenu/ShopBtn", "V_Shop");
+		Assert.NotNull(h.WaitForRequest("area 12-1"));
+	}
+
+	/// <summary>The server drops the link; the player reconnects and the pushes sent on connect arrive.</summary>
+	static string Reconnect(Harness h)
+	{
+		h.Server.Stop();
+		h.Server.Start();
+		Open(h, "V_CommonTipsPanel/ConfirmBtn", "ButtonLabel \"Reconnect\"");
+		h.Do("click V_CommonTipsPanel/ConfirmBtn");
+		return h.WaitFor("FlyNoticeText \"Welcome to the server!\"");
+	}
+
+	[Fact]
+	public void J15_NoticePushScrollsAcrossTheTop()
+	{
+		using var h = Player();
+		Assert.Contains("FlyNoticeText \"Welcome to the server!\"", Reconnect(h));
+	}
+
+	[Fact]
+	public void J16_AnnouncementsFromTheMenu()
+	{
+		using var h = Player();
+		Open(h, "V_MainScene/MenuBtn", "V_Menu");
+		Assert.Contains("ContentText \"Welcome\"", Open(h, "V_Menu/ListBtn[4]", "V_Announce"));
+		Assert.Equal(2, h.Received.Count(r => r.StartsWith("http public/notice")));
+	}
+
+	[Fact]
+	public void J18_SettingsMenuSoundGiftCodeAndLogout()
+	{
+		using var h = Player();
+		Open(h, "V_MainScene/MenuBtn", "V_Menu");
+		h.Do("click V_Menu/ListBtn[1]");
+		Assert.Contains("BgMusic [sclience_h]", h.Show());
+		h.Do("click V_Menu/ListBtn[5]");
+		Assert.Contains("Star_Reward", h.Show());
+		h.Do("click V_Menu/ExchangeBtn");
+		Assert.NotNull(h.WaitForRequest("area 11-3"));
+		Assert.Contains("Name \"Stamina Pill\"", h.WaitFor("SignInRewardMC(Clone)"));
+		h.Do("click V_Menu/ListBtn[6]");
+		Assert.Contains("V_Login", h.WaitFor("V_Login"));
+	}
+
+	[Fact]
+	public void J21_FirstDefeatStartsTheGuide()
+	{
+		using var h = Player(x => {
+			Copies(x, false);
+			x.Reply("area/17-2", File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies", "area", "17-2.json")).Replace("\"result\":true", "\"result\":false"));
+			User(x, c => c["configdata"]["isfirstfightlost"] = "0");
+		});
+		Stage(h);
+		h.Do("click V_CopyPoint/PointDiffObj(Clone)/Fight[0]");
+		Assert.Contains("V_FightLose", h.WaitFor("Dialog \"Defeat is part of the road. Strengthen your heroes and try again.\""));
+		Assert.Contains("\"isfirstfightlost\":\"1\"", h.WaitForRequest("area 11-8"));
+		h.Do("click V_Guide/BgBtn");
+		h.WaitFor("Dialog \"Upgrade equipment and level up heroes to raise your power.\"");
+		h.Do("click V_Guide/BgBtn");
+		Assert.DoesNotContain("V_Guide", h.WaitFor("V_FightLose"));
+	}
+
+	[Fact]
+	public void J22_FreeVipIsClaimedOnce()
+	{
+		using var h = Player();
+		Assert.Contains("Name \"Gold\"", Open(h, "V_MainScene/GetVipBtn", "V_FreeVIP"));
+		h.Do("click V_FreeVIP/GetVipBtn");
+		Assert.NotNull(h.WaitForRequest("area 11-10"));
+		string s = h.WaitFor("SignInRewardPanelTrsf(Clone)");
+		Assert.Contains("Gold \"200\"", s);
+		Assert.DoesNotContain("  GetVipBtn\n  GashaponBtn", s);
+	}
+
+	[Fact]
+	public void J23_NotEnoughGoldOpensTheRechargeGuide()
+	{
+		using var h = Player(x => User(x, c => c["userinfo"]["gold"] = "0"));
+		Open(h, "V_MainScene/LimitTuanGouBtn", "ItemPrice \"80\"");
+		Assert.Contains("V_GuideRecharge", Open(h, "V_LimitTuanGou/ItemBuyBtn", "V_GuideRecharge"));
+		Assert.DoesNotContain(h.Received, r => r.StartsWith("area 20-2"));
+	}
+
+	[Fact]
+	public void J114_J24_RankingTabsAndAnotherPlayersCard()
+	{
+		using var h = Player();
+		string s = Open(h, "V_MainScene/RankingBtn", "FightRankingItem(Clone)");
+		Assert.Contains("MidLabel2 \"Cao Cao\"", s);
+		Assert.Contains("Ranking \"3\"", s);
+		Assert.Contains("Ranking \"Not ranked\"", Open(h, "V_Ranking/TabBtns[2]", "GuildRankItem(Clone)"));
+		Open(h, "V_Ranking/TabBtns[1]", "LevelRankingItem(Clone)");
+		Assert.Contains("Name \"Cao Cao\"", Open(h, "V_Ranking/Grid/LevelRankingItem(Clone)#0/IconClick", "V_IconInfo"));
+		h.Do("click V_IconInfo/AddFriendBtn");
+		Assert.Contains("\"friend_user_id\":\"7\"", h.WaitForRequest("area 14-2"));
+		Assert.Contains("Friend request sent.", h.WaitFor("Friend request sent."));
+	}
+
+	[Fact]
+	public void J25_AtlasListsHeroesByRank()
+	{
+		using var h = Player();
+		string s = Open(h, "V_MainScene/AtlasBtn", "Name \"Liu Bei\"");
+		Assert.Contains("Name \"Zhang Fei\"", s);
+		Assert.Contains("CollectMax \"2\"", s);
+		Assert.Contains("Name \"Sun Shangxiang\"", Open(h, "V_Atlas/TypeBtns[1]", "Sun Shangxiang"));
+	}
+
+	[Fact]
+	public void J26_AdviceGroupShowsRecommendedLineups()
+	{
+		using var h = Player();
+		string s = Open(h, "V_MainScene/AdviceBtn", "HeroItem(Clone)");
+		Assert.NotNull(h.WaitForRequest("area 18-21"));
+		Assert.Contains("ContentTips \"Shu brothers: a balanced front line.\"", s);
+		Assert.Contains("Name \"Guan Yu\"", s);
+		Open(h, "V_AdviceGroup/AtlasBtn", "V_Atlas");
+	}
+
+	[Fact]
+	public void J27_ItemIconOpensItsTips()
+	{
+		using var h = Player();
+		Open(h, "V_MainScene/VIPPrivilege", "GiftItem(Clone)");
+		Assert.Contains("Intro \"Restores stamina.\"", Open(h, "V_VIP/Grid/GiftItem(Clone)#1/IconBtn", "V_PropItemTips"));
+	}
+
+	[Fact]
+	public void J28_NotEnoughStaminaOffersToBuyOrUse()
+	{
+		using var h = Player(x => {
+			Copies(x, false);
+			x.Reply("area/17-2", "{\"code\":1012,\"content\":{}}");
+			x.Reply("area/12-1", File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies", "area", "12-1.json")).Replace("\"itemlist\": [", "\"itemlist\": [{\"id\": \"5\", \"item_id\": \"10032\", \"gold\": \"20,40\", \"buynums\": \"0\", \"maxbuynums\": \"5\", \"maxratio\": \"1\"}, "));
+		});
+		Stage(h);
+		h.Do("click V_CopyPoint/PointDiffObj(Clone)/Fight[0]");
+		string s = h.WaitFor("V_NotEnoughTips");
+		Assert.Contains("Name \"Stamina Potion： +60\"", s);
+		Assert.Contains("CostGold \"20\"", s);
+		h.Do("click V_NotEnoughTips/BuyBtn");
+		Assert.Contains("\"store_id\":\"5\"", h.WaitForRequest("area 12-3"));
+	}
+
+	[Fact]
+	public void J29_FullBagStopsTheSweep()
+	{
+		using var h = Player(x => { Copies(x, true); User(x, c => c["userinfo"]["bagsize"]["props"] = "0"); });
+		Stage(h, "0");
+		h.Do("click V_CopyPoint/PointDiffObj(Clone)/MupFight[0]");
+		Assert.Contains("Tips \"Player, your Prop bag is full. Make some room first.\"", h.WaitFor("V_BagFullTips"));
+		Open(h, "V_BagFullTips/BagBtn", "V_Bag");
+		Assert.DoesNotContain(h.Received, r => r.StartsWith("area 17-2"));
+	}
+
+	[Fact]
+	public void J30_BuyingAnotherActivityAttemptAsksFirst()
+	{
+		using var h = Player(x => x.Reply("area/17-1", File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies", "area", "17-1.json")).Replace("\"activitycopy_id\":\"300002\",\"remainnums\":\"2\"", "\"activitycopy_id\":\"300002\",\"remainnums\":\"0\"")));
+		Open(h, "V_GameMenu/ActivityBtn", "V_Activity");
+		Open(h, "V_Activity/ActivityCopyBtn", "ActivitycopyObj(Clone)");
+		Assert.Contains("BuyNums \"Bought today: 0\"", Open(h, "V_DuplicateActivity/ScrollviewList/ActivitycopyObj(Clone)#1/AddBtn", "V_BuyCountTips"));
+		h.Do("click V_BuyCountTips/ConfirmBtn");
+		Assert.Contains("\"activitycopy_id\":\"300002\"", h.WaitForRequest("area 17-15"));
+	}
+
+	[Fact]
+	public void J107_OnlineRewardCountsDown()
+	{
+		using var h = Player(x => x.Reply("area/11-4", File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies", "area", "11-4.json")).Replace("[{\"remainseconds\":\"0\"}]", "[{\"remainseconds\":\"600\"}]")));
+		Assert.Contains("LeftTime \"00:10:00\"", h.Show());
+		h.Do("wait 2");
+		Assert.Contains("LeftTime \"00:09:5", h.Show());
+		h.Do("click V_PeopleInfo/OnlineRewardBtn");
+		Assert.DoesNotContain("OnlinerewardRed", h.Show());
+	}
+
+	[Fact]
+	public void J115_ServerOpenRankingListsRanksAndRewards()
+	{
+		using var h = Player(x => x.Reply("area/38-1", "{\"code\":0,\"content\":[{\"id\":\"23\",\"name\":\"Server Ranking\",\"status\":\"true\",\"tips\":\"false\",\"openlevel\":\"1\",\"day\":\"1\"}]}"));
+		h.Do("click V_MainScene/WonderfulActivityBtn");
+		string s = h.WaitFor("nickName \"Lu Bu\"");
+		Assert.NotNull(h.WaitForRequest("area 38-30"));
+		Assert.Contains("nickName \"Cao Cao\"", s);
+		Assert.Contains("upInfoTip", s);
+	}
+
+	[Fact]
+	public void RenameErrorShowsItsText()
+	{
+		using var h = Player(x => x.Reply("area/11-2", "{\"code\":1086,\"content\":{}}"));
+		Open(h, "V_PeopleInfo/BgClick", "V_UserInfo");
+		h.Do("click V_UserInfo/OpenChangeNameBtn");
+		h.Do("type V_UserInfo/ChangeName Taken");
+		h.Do("click V_UserInfo/ChangeNameBtn");
+		Assert.Contains("Not enough gold.", h.WaitFor("Not enough gold."));
+		Assert.Contains("Name \"Player\"", h.Show());
+	}
+
+	[Fact]
+	public void RedDotsFollowRedModeulesInfo()
+	{
+		using var h = Player(x => x.Reply("area/11-4", File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies", "area", "11-4.json")).Replace("\"mail\":\"1\",\"chat\":\"0\"", "\"mail\":\"0\",\"chat\":\"2\"")));
+		string s = h.Show();
+		Assert.Contains("  ChatRed\n", s);
+		Assert.DoesNotContain("MailRed", s);
+		Assert.DoesNotContain("FriendRed", s);
+	}
+
+	[Fact]
+	public void LevelGatesFromSgSwitch()
+	{
+		using var low = Home(null, "15");
+		string s = low.Show();
+		Assert.DoesNotContain("  PetBtn\n", s);
+		Assert.Contains("  RedCardBtn\n", s);
 	}
 }

@@ -180,15 +180,6 @@ public class LoginTests
 	}
 
 	[Fact]
-	public void J08_LevelOneRoleStartsThePrologueFight()
-	{
-		using var h = new Harness();
-		h.Reply("area/11-1", System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "replies/area/11-1.json")).Replace("\"level\":\"5\"", "\"level\":\"1\""));
-		Enter(h, 1);
-		Assert.Contains("\"point_id\":\"1001\"", h.WaitForRequest("area 17-2"));
-	}
-
-	[Fact]
 	public void J08_FailedReplyShowsItsText()
 	{
 		using var h = Booted("area/13-1", "{\"code\":1009,\"content\":{}}");

@@ -39,11 +39,21 @@ public class ModesTests
 	}
 
 	[Fact]
-	public void J69_ArenaShowsChallengersRankingAndExchange()
+	public void J69_ArenaShowsChallengersAndFightsThroughTheProxy()
 	{
-		using var h = Home(x => x.Reply("area/28-5", File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies/area/28-4.json"))));
+		using var h = Home();
 		Assert.NotNull(Open(h, "28-5", "V_GameMenu/ActivityBtn", "V_Activity/ArenaBtn"));
 		Assert.Contains("Caocao", h.WaitFor("Caocao"));
+		h.Do("click V_Arena/Grid/ArenaItem(Clone)#0/FightBtn");
+		Assert.True(h.WaitUntil(() => h.Received.Any(r => r.Contains("\"user_id\":\"20101\"},"))));
+		Assert.Contains("V_Battle", h.WaitFor("V_Battle"));
+	}
+
+	[Fact]
+	public void J69_ArenaExchangeListsItsProps()
+	{
+		using var h = Home();
+		Open(h, "28-5", "V_GameMenu/ActivityBtn", "V_Activity/ArenaBtn");
 		Open(h, "28-2", "V_Arena/TabBtns[2]");
 		Assert.Contains("Stamina Pill", h.WaitFor("Stamina Pill"));
 	}
@@ -60,6 +70,23 @@ public class ModesTests
 		h.Do("click TipPanel(Clone)/ConfirmBtn");
 		Assert.NotNull(h.WaitForRequest("area 33-5"));
 		Assert.Contains("Floor 1", h.WaitFor("Floor 1"));
+	}
+
+	[Fact]
+	public void TowerWithNoChallengesLeftOffersToBuyOne()
+	{
+		using var h = Home(x => {
+			var n = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies/area/33-1.json")));
+			n["content"]["usertower"]["stars"] = "0";
+			x.Reply("area/33-1", n.ToJsonString());
+		});
+		Open(h, "33-1", "V_GameMenu/ActivityBtn", "V_Activity/BloodyPalaceBtn");
+		h.WaitFor("Floor 3");
+		h.Do("click V_TrialTower/ChallengeBtn");
+		Assert.Contains("No challenges left", h.WaitFor("No challenges left"));
+		h.Do("click TipPanel(Clone)/ConfirmBtn");
+		Assert.NotNull(h.WaitForRequest("area 33-9"));
+		Assert.DoesNotContain(h.Received, r => r.StartsWith("area 33-2"));
 	}
 
 	[Fact]
@@ -151,7 +178,12 @@ public class ModesTests
 	[Fact]
 	public void TowerIsLockedBelowItsSwitchLevel()
 	{
-		using var h = Home(x => x.Reply("area/11-1", System.IO.File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "replies/area/11-1.json")).Replace("\"level\":\"5\"", "\"level\":\"10\"").Replace("\"modules\":{}", "\"modules\":{\"tower\":true}")));
+		using var h = Home(x => {
+			var n = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies/area/11-1.json")));
+			n["content"]["userinfo"]["level"] = "10";
+			n["content"]["modules"] = new JsonObject { ["tower"] = true };
+			x.Reply("area/11-1", n.ToJsonString());
+		});
 		Open(h, null, "V_GameMenu/ActivityBtn", "V_Activity/BloodyPalaceBtn");
 		h.Do("wait 1");
 		Assert.DoesNotContain(h.Received, r => r.StartsWith("area 33-1"));

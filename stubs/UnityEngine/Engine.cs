@@ -13,6 +13,8 @@ namespace UnityEngine
 	{
 		public const float FixedStep = 0.05f;
 		public static bool QuitRequested;
+		/// Component types that live only in the scene: prefab placeholders leave such fields null (a prefab can't point into the scene).
+		public static readonly HashSet<Type> SceneOnly = new HashSet<Type>();
 		internal static int frameCount;
 		internal static bool inFrame;
 		static List<GameObject> objects = new List<GameObject>();

@@ -27,13 +27,17 @@ namespace UnityEngine
 			if (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
 			{
 				var g = new GameObject(last) { isTemplate = true, wasActive = false, fromPlaceholder = true };
-				Type t = Engine.FindType(last);
-				if (t != null && typeof(MonoBehaviour).IsAssignableFrom(t))
+				// A prefab not named after its behaviour names it in its values file: {"$type": "V_Squad", ...}.
+				string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".json");
+				using (JsonDocument doc = File.Exists(file) ? JsonDocument.Parse(File.ReadAllText(file)) : null)
 				{
-					Component c = AddFilled(g, t, 0);
-					string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".json");
-					if (File.Exists(file))
-						using (var doc = JsonDocument.Parse(File.ReadAllText(file))) Apply(c, g, doc.RootElement);
+					JsonElement named;
+					Type t = Engine.FindType(doc != null && doc.RootElement.TryGetProperty("$type", out named) ? named.GetString() : last);
+					if (t != null && typeof(MonoBehaviour).IsAssignableFrom(t))
+					{
+						Component c = AddFilled(g, t, 0);
+						if (doc != null) Apply(c, g, doc.RootElement);
+					}
 				}
 				o = typeof(Component).IsAssignableFrom(type) ? (Object)g.GetComponent(type) : g;
 			}
@@ -48,7 +52,7 @@ namespace UnityEngine
 		internal static bool CanAdd(Type t)
 		{
 			t = Concrete(t);
-			return t != null && typeof(Component).IsAssignableFrom(t) && t != typeof(Transform) && t.GetConstructor(Type.EmptyTypes) != null;
+			return t != null && typeof(Component).IsAssignableFrom(t) && t != typeof(Transform) && !Engine.SceneOnly.Contains(t) && t.GetConstructor(Type.EmptyTypes) != null;
 		}
 
 		// An abstract component type (e.g. UITweener) is stood in for by its first concrete subclass by name.
@@ -118,11 +122,18 @@ namespace UnityEngine
 			return o;
 		}
 
-		// Inspector values: {"Field": value, "ArrayField": {"length": 3}, "Map": [{"Name": "buffword"}]}.
+		// Inspector values: {"Field": value, "ArrayField": {"length": 3}, "Map": [{"Name": "buffword"}]}; on an object,
+		// "active": false leaves it inactive in the prefab, "parent": "Name" moves it under that object of the prefab root,
+		// "child": "Name" gives it an empty child so named.
 		static void Apply(object target, GameObject host, JsonElement json)
 		{
 			foreach (JsonProperty p in json.EnumerateObject())
 			{
+				GameObject g = target as GameObject ?? (target is Component ? ((Component)target).gameObject : null);
+				if (g != null && p.Name == "active") { g.SetActive(p.Value.GetBoolean()); continue; }
+				if (g != null && p.Name == "parent") { g.transform.SetParent(Block(host, p.Value.GetString()), false); continue; }
+				if (g != null && p.Name == "child") { new GameObject(p.Value.GetString()) { fromPlaceholder = true }.transform.SetParent(g.transform, false); continue; }
+				if (p.Name == "$type") continue;
 				FieldInfo f = target.GetType().GetField(p.Name, BindingFlags.Instance | BindingFlags.Public);
 				if (f == null) { Debug.LogWarning("placeholder: no field " + p.Name + " in " + target.GetType().Name); continue; }
 				JsonElement v = p.Value;
@@ -147,6 +158,15 @@ namespace UnityEngine
 				else if (v.ValueKind == JsonValueKind.Object) { object cur = f.GetValue(target); if (cur != null) Apply(cur, cur is Component ? ((Component)cur).gameObject : host, v); }
 				else f.SetValue(target, Convert(v, ft));
 			}
+		}
+		// The object so named right under the prefab root, made empty when missing.
+		static Transform Block(GameObject host, string name)
+		{
+			Transform r = host.transform;
+			while (r.parent != null) r = r.parent;
+			Transform b = r.Find(name);
+			if (b == null) { b = new GameObject(name) { fromPlaceholder = true }.transform; b.SetParent(r, false); }
+			return b;
 		}
 		static void Remove(object e)
 		{
