@@ -155,7 +155,7 @@ public static class HeroUtil
 	{
 	}
 
-	// No exp table is read anywhere: 0 (M_HeroStrength treats 0 as 1).
+	// sg_hero names no sg_levelup row and no line reads one for heroes: 0 (M_HeroStrength treats 0 as 1).
 	public static int strengthNeedExp(int _Type, int _Nation, int _Level)
 	{
 		return 0;

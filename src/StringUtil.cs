@@ -73,14 +73,16 @@ public static class StringUtil
 		return getFormatTime(_Sec);
 	}
 
+	// A unix timestamp (an activity's start or end) as server-time month, day and clock.
 	public static string getFormatTimeCN2(int _Time)
 	{
-		return getFormatTime(_Time);
+		return DateTimeUtil.time_to_string_e8_short(_Time);
 	}
 
-	public static string getFormatTimeCN3(int _Sec)
+	// A unix timestamp (when an elite stage was passed) as server-time date and clock.
+	public static string getFormatTimeCN3(int _Time)
 	{
-		return getFormatTime(_Sec);
+		return DateTimeUtil.time_to_string_e8(_Time);
 	}
 
 	/// <summary>

@@ -179,6 +179,22 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void J62_EliteFightWithNoAttemptsLeftOffersToBuyOneAtTheTablePrice()
+	{
+		using var h = OpenCopies("EliteCopyBtn", Reply("17-1").Replace("\"remainnums\":\"3\",\"buynums\":\"0\"", "\"remainnums\":\"0\",\"buynums\":\"2\""));
+		h.WaitFor("Challenges left: 0");
+		h.Do("click V_DuplicateElite/ScrollviewList/1/BgBtn");
+		h.WaitFor("V_ElitePoint");
+		h.Do("click V_ElitePoint/FightBtn");
+		string dialog = h.WaitFor("V_BuyCountTips");
+		Assert.Contains("Title \"Spend 40 gold for one more elite attempt?\"", dialog);
+		Assert.Contains("BuyNums \"Bought today: 2\"", dialog);
+		h.Do("click V_BuyCountTips/ConfirmBtn");
+		Assert.NotNull(h.WaitForRequest("area 17-14"));
+		Assert.DoesNotContain(h.Received, r => r.StartsWith("area 17-3"));
+	}
+
+	[Fact]
 	public void J63_EliteRankingAndShop()
 	{
 		using var h = OpenCopies("EliteCopyBtn");

@@ -73,6 +73,22 @@ public class ModesTests
 	}
 
 	[Fact]
+	public void J137_WonTowerFloorMovesTheTowerToTheNextFloor()
+	{
+		using var h = Home();
+		Open(h, "33-1", "V_GameMenu/ActivityBtn", "V_Activity/BloodyPalaceBtn");
+		h.WaitFor("Floor 3");
+		h.Reply("area/33-1", File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies/area/33-1.json")).Replace("\"tower_id\":\"3\"", "\"tower_id\":\"4\""));
+		h.Do("click V_TrialTower/ChallengeBtn");
+		Assert.NotNull(h.WaitForRequest("area 33-2"));
+		Assert.Contains("EnemyName \"Border Fort\"", h.WaitFor("V_FightWin", 20));
+		h.Do("click V_FightWin/ConfirmBtnClick");
+		string s = h.WaitFor("LayerName \"Mountain Road\"");
+		Assert.Contains("CurrentLayer \"Floor 4\"", s);
+		Assert.DoesNotContain("LayerName \"Border Fort\"", s);
+	}
+
+	[Fact]
 	public void TowerWithNoChallengesLeftOffersToBuyOne()
 	{
 		using var h = Home(x => {

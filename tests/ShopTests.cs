@@ -50,13 +50,12 @@ public class ShopTests
 	[InlineData("J97", "5", "38-2", "VIP 0", "V_VIPWelfare/DayRewardBtns[0]", "38-2", "{\"tag\":\"1\"}", null)]
 	[InlineData("J102", "7", "38-3", "V_MonthSign", "V_MonthSign/ItemGrid/item(Clone)#4/Button;V_MonthSign/ConfirmBtn", "38-3", "{\"tag\":\"2\",\"state\":\"false\",\"signin\":\"5\"}", null)]
 	[InlineData("J123", "9", "38-10", "V_SearchTreasure", "V_SearchTreasure/GoldOneBtn", "38-10", "{\"tag\":\"2\"}", "GoldCount \"777\"")]
-	[InlineData("J121", "10", "38-9", "Caocao", null, null, null, null)]
 	[InlineData("J104", "13", "38-14", "V_TotalLoginReward", "V_TotalLoginReward/Grid/Item(Clone)#0/RecieveBtn", "38-14", "{\"tag\":\"2\"}", null)]
 	[InlineData("J124", "17", "38-12", "V_LimitExchange", "V_LimitExchange/ItemGrid/item0/RefreshBtn", "38-12", null, null)]
 	[InlineData("J89", "18", "38-8", "V_WeekenShop", "V_WeekenShop/Grid2/Item2(Clone)#0/ChangeBtn", "38-8", "{\"tag\":\"2\",\"purse\":{\"jadesoul\":\"450\",\"level\":\"60\"}}", "JadesoulCount \"450\"")]
 	[InlineData("J98", "21", "38-21", "V_RechargeActivity", "V_RechargeActivity/Grid/Item(Clone)#0/ReceiveBtn", "38-21", null, null)]
 	[InlineData("J99", "24", "38-23", "V_SingleRecharge", "V_SingleRecharge/Grid/RechargeItem(Clone)#0/RewardBtn", "38-23", "{\"tag\":\"2\"}", null)]
-	[InlineData("J90", "25", "38-24", "V_LimitShop", null, null, null, null)]
+	[InlineData("J90", "25", "38-24", "Name \"Stamina Pill\"", "V_LimitShop/grid/item(Clone)#0/buyBtn", "38-24", "{\"tag\":\"2\"}", null)]
 	[InlineData("J129", "26", "38-25", "V_LimitWheel", "V_LimitWheel/startBtn", "38-25", null, null)]
 	[InlineData("J122", "27", "38-26", "V_HeroIncoming", "V_HeroIncoming/Grid/HeroIncomingItem(Clone)#0/OneCardBtn", "38-26", "{\"tag\":\"2\"}", null)]
 	[InlineData("J127", "28", "38-28", "V_JuBaoPen", "V_JuBaoPen/FortuneBtn", "38-28", "{\"tag\":\"2\"}", null)]
@@ -134,6 +133,19 @@ public class ShopTests
 		ModesTests.Open(h, "21-1", "V_MainScene/RewardCenter");
 		Assert.Contains("Compensation", h.WaitFor("Compensation"));
 		Claim(h, "21-7", "V_RewardCenter/Grid/Item(Clone)#0/RecieveBtn", null, "RewardWindow(Clone)");
+		Assert.Contains("btn1text \"Claimed\"", h.Show());
+		Assert.StartsWith("collider disabled", h.Do("click V_RewardCenter/Grid/Item(Clone)#0/RecieveBtn"));
+	}
+
+	[Fact]
+	public void J121_LimitHeroShowsTheHeroAndDrawsOne()
+	{
+		using var h = ModesTests.Home();
+		Hub(h, "10");
+		Assert.Contains("Caocao", h.WaitFor("HeroTexture(Clone) [DialogHead/card_1001]"));
+		Assert.Contains("heroName \"Liu Bei\"", h.Show());
+		var hero = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies/area/38-9.json")))["content"]["rewards"];
+		Claim(h, "38-9", "V_LimitHero/GoldGetBtn;V_LimitHero/OneGodCard", new JsonObject { ["tag"] = "3", ["rewards"] = hero.DeepClone() }.ToJsonString(), "HeroName \"Guan Yu\"");
 	}
 
 	[Fact]

@@ -70,7 +70,7 @@ public class SquadTests
 	public void J58_LineupOrderShowsTheSixPlaces()
 	{
 		// UserInfo.site holds the sample hero id of each of the six places.
-		using var h = Squad(x => HeroTests.Patch(x, "area/11-1", "\"site\":[\"1\",\"2\",", "\"site\":[\"1001\",\"1002\","));
+		using var h = Squad();
 		h.Do("click V_Squad/DoubtfulBtn");
 		string s = h.WaitFor("V_LineUp");
 		Assert.Contains("HeroLineupObj[1]\n    Slot\n    1002\n      Name \"Guan Yu[00ff00] +0\"", s);

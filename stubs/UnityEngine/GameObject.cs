@@ -86,7 +86,8 @@ namespace UnityEngine
 		public Component GetComponent(Type type)
 		{
 			Component c = Find(type);
-			if (c == null && fromPlaceholder && !destroyed && !type.IsAbstract && Placeholders.CanAdd(type)) c = Placeholders.AddFilled(this, type, 1);
+			// A bare object (only its Transform) stands for art of its own, like a prefab: filled from the top.
+			if (c == null && fromPlaceholder && !destroyed && !type.IsAbstract && Placeholders.CanAdd(type)) c = Placeholders.AddFilled(this, type, components.Count == 1 ? 0 : 1);
 			return c;
 		}
 		// Never adds a placeholder component: for probes.
@@ -130,7 +131,7 @@ namespace UnityEngine
 				if (!go.activeInHierarchy) continue;
 				if (parts.Length == 1) { if (go.name == name) return go; continue; }
 				if (go.name != parts[0] || (name.StartsWith("/") && go.transform.parent != null)) continue;
-				Transform t = go.transform.Find(parts[1]);
+				Transform t = go.transform.Lookup(parts[1]);
 				if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
 			}
 			return null;

@@ -164,7 +164,7 @@ namespace UnityEngine
 		{
 			Transform r = host.transform;
 			while (r.parent != null) r = r.parent;
-			Transform b = r.Find(name);
+			Transform b = r.Lookup(name);
 			if (b == null) { b = new GameObject(name) { fromPlaceholder = true }.transform; b.SetParent(r, false); }
 			return b;
 		}

@@ -45,8 +45,19 @@ namespace UnityEngine
 		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentRef) if (t == p) return true; return false; }
 		public void DetachChildren() { foreach (Transform c in children.ToList()) c.parent = null; }
 
-		// Finds a direct child by name, or a descendant by path "a/b".
+		// Finds a direct child by name, or a descendant by path "a/b". On a placeholder object a plain name
+		// that only the art has gives a new placeholder child so named.
 		public Transform Find(string name)
+		{
+			Transform t = Lookup(name);
+			if (t == null && gameObject.fromPlaceholder && !destroyed && name.Length > 0 && name.IndexOf('/') < 0)
+			{
+				t = new GameObject(name) { fromPlaceholder = true }.transform;
+				t.SetParent(this, false);
+			}
+			return t;
+		}
+		internal Transform Lookup(string name)
 		{
 			Transform t = this;
 			foreach (string part in name.Split('/'))
