@@ -1,5 +1,4 @@
-using System.IO;
-using System.Text.Json.Nodes;
+using System;
 using Xunit;
 
 /// <summary>Jobs J60–J68: stage list and map, elite and event copies, sweeps and the level wheel, the fight request, the
@@ -8,61 +7,19 @@ public class BattleTests
 {
 	static string Text(int code) => SceneConfig.instance()._root.getLanguageByCode(code);
 
-	static string Reply(string code) => File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "replies/area/" + code + ".json"));
-
-	/// <summary>The default role reply with the given level and VIP level.</summary>
-	static string Role(string level, string vip = "0")
-	{
-		var role = JsonNode.Parse(Reply("11-1"));
-		role["content"]["userinfo"]["level"] = level;
-		role["content"]["userinfo"]["vip"] = vip;
-		return role.ToJsonString();
-	}
-
 	/// <summary>A level-1 player goes from the first load straight into the prologue fight (17-2, point 1001).</summary>
-	static Harness Prologue(string vip = "0", string fight = null)
+	static Harness Prologue(string vip = "0")
 	{
-		var h = new Harness(false);
-		h.Reply("area/11-1", Role("1", vip));
-		if (fight != null)
-			h.Reply("area/17-2", fight);
-		h.Boot();
-		Assert.Contains("S2", h.WaitFor("S2"));
-		h.Do("click V_Login/AreaGrid/AreaItem(Clone)#1/BgBtn");
-		h.Do("click V_Login/StartBtn");
-		return h;
-	}
-
-	const string Copies = "{\"code\":0,\"content\":{\"copylist\":[{\"copy_id\":\"1\",\"stars\":\"0\",\"passtime\":\"0\"}],\"elitecopylist\":[],\"activitycopylist\":[],\"elitecopy\":{}}}";
-	const string Points = "{\"code\":0,\"content\":{\"multifights\":10,\"pointlist\":[{\"point_id\":\"1001\",\"copy_id\":\"1\",\"passtimes\":[],\"lasttime\":\"0\"}],\"boxstarlist\":[]}}";
-
-	/// <summary>From Home: stage list, the first chapter's map, the first point's difficulty panel.</summary>
-	static Harness Stage(string fight = null)
-	{
-		var h = new Harness(false);
-		h.Reply("area/11-1", Role("5"));
-		h.Reply("area/17-1", Copies);
-		h.Reply("area/17-11", Points);
-		if (fight != null)
-			h.Reply("area/17-2", fight);
-		h.Boot();
-		Assert.Contains("S2", h.WaitFor("S2"));
-		h.Do("click V_Login/AreaGrid/AreaItem(Clone)#1/BgBtn");
-		h.Do("click V_Login/StartBtn");
-		h.WaitFor("V_MainScene");
-		h.Do("click V_GameMenu/DuplicateBtn");
-		Assert.Contains("Yellow Turban Revolt", h.WaitFor("V_Duplicate"));
-		h.Do("click V_Duplicate/ScrollviewList/1/BgClick");
-		Assert.Contains("Name \"Village Gate\"", h.WaitFor("V_CopyPoint"));
-		h.Do("click V_CopyPoint/PointParent/0/IconBtn");
-		Assert.Contains("Coppers[0] \"290\"", h.WaitFor("PointDiffObj(Clone)"));
+		var h = new Harness(x => x.Role("level", "1", "vip", vip));
+		h.Enter();
 		return h;
 	}
 
 	[Fact]
 	public void J60_J61_J67_StageFightPlaysAndWinReturnsToTheMap()
 	{
-		using var h = Stage();
+		using var h = Harness.Home(x => { x.Role("level", "5"); x.Copies(false); });
+		Assert.Contains("Coppers[0] \"290\"", h.Stage());
 		h.Do("click V_CopyPoint/PointDiffObj(Clone)/Fight[0]");
 		Assert.Contains("\"copy_id\":\"1\",\"point_id\":\"1001\",\"difficulty\":\"0\"", h.WaitForRequest("area 17-2"));
 		Assert.Contains("NameLabel \"Zhang Fei\"", h.WaitFor("RoundText \"1/15\""));
@@ -70,16 +27,6 @@ public class BattleTests
 		h.Do("click V_FightWin/ConfirmBtnClick");
 		string screen = h.WaitFor("V_CopyPoint");
 		Assert.DoesNotContain("V_Battle", screen);
-	}
-
-	[Fact]
-	public void J68_LostStageFightOpensTheLoseScreen()
-	{
-		using var h = Stage(Reply("17-2").Replace("\"result\":true", "\"result\":false"));
-		h.Do("click V_CopyPoint/PointDiffObj(Clone)/Fight[0]");
-		string screen = h.WaitFor("V_FightLose");
-		Assert.Contains("V_FightLose", screen);
-		Assert.DoesNotContain("V_FightWin", screen);
 	}
 
 	[Fact]
@@ -124,10 +71,10 @@ public class BattleTests
 		Assert.Contains("Zhang Fei", screen);
 	}
 
-	/// <summary>A level-60 role at Home opens the elite (tab 0) or event (tab 2) copies from the Activity menu.</summary>
-	static Harness OpenCopies(string button, string copies = null)
+	/// <summary>A role at Home opens the elite (EliteCopyBtn) or event (ActivityCopyBtn) copies from the Activity menu.</summary>
+	static Harness OpenCopies(string button, Action<Harness> replies = null)
 	{
-		var h = ModesTests.Home(x => { if (copies != null) x.Reply("area/17-1", copies); });
+		var h = Harness.Home(replies);
 		h.Do("click V_GameMenu/ActivityBtn");
 		h.WaitFor("V_Activity");
 		h.Do("click V_Activity/" + button);
@@ -162,7 +109,7 @@ public class BattleTests
 	[Fact]
 	public void J62_AStarredEliteStageGivesNoFirstWinReward()
 	{
-		using var h = OpenCopies("EliteCopyBtn", Reply("17-1").Replace("\"stars\":\"0\",\"passtime\":\"0\",\"dropranditem\"", "\"stars\":\"3\",\"passtime\":\"1\",\"dropranditem\""));
+		using var h = OpenCopies("EliteCopyBtn", x => x.Patch("area/17-1", "\"stars\":\"0\",\"passtime\":\"0\",\"dropranditem\"", "\"stars\":\"3\",\"passtime\":\"1\",\"dropranditem\""));
 		Assert.DoesNotContain("V_FirstKO", EliteFight(h));
 	}
 
@@ -181,7 +128,7 @@ public class BattleTests
 	[Fact]
 	public void J62_EliteFightWithNoAttemptsLeftOffersToBuyOneAtTheTablePrice()
 	{
-		using var h = OpenCopies("EliteCopyBtn", Reply("17-1").Replace("\"remainnums\":\"3\",\"buynums\":\"0\"", "\"remainnums\":\"0\",\"buynums\":\"2\""));
+		using var h = OpenCopies("EliteCopyBtn", x => x.Patch("area/17-1", "\"remainnums\":\"3\",\"buynums\":\"0\"", "\"remainnums\":\"0\",\"buynums\":\"2\""));
 		h.WaitFor("Challenges left: 0");
 		h.Do("click V_DuplicateElite/ScrollviewList/1/BgBtn");
 		h.WaitFor("V_ElitePoint");
@@ -218,7 +165,7 @@ public class BattleTests
 	public void J64_EventCopyFightAndMoneyTree()
 	{
 		using var h = OpenCopies("ActivityCopyBtn");
-		h.Reply("area/17-4", Reply("17-4").Replace("\"activitycopy_id\":\"300002\"", "\"activitycopy_id\":\"300001\""));
+		h.Patch("area/17-4", "\"activitycopy_id\":\"300002\"", "\"activitycopy_id\":\"300001\"");
 		Assert.Contains("Items and copper", h.WaitFor("Copper by damage"));
 		h.Do("click V_DuplicateActivity/ScrollviewList/ActivitycopyObj(Clone)#0/BgClick");
 		Assert.Contains("AccumulateCoppers[0] \"Copper: 15000\"", h.WaitFor("V_MoneyTree"));
@@ -243,40 +190,25 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void J64_EventAttemptsAreBoughtOnlyWhenUsedUp()
+	public void J30_J64_EventAttemptsAreBoughtOnlyWhenUsedUpAndAskFirst()
 	{
-		using var h = OpenCopies("ActivityCopyBtn", Reply("17-1").Replace("\"remainnums\":\"2\",\"buynums\":\"0\",\"status\":\"open\",\"openinfo\":\"Open daily\"", "\"remainnums\":\"0\",\"buynums\":\"0\",\"status\":\"open\",\"openinfo\":\"Open daily\""));
+		using var h = OpenCopies("ActivityCopyBtn", x => x.Patch("area/17-1", "\"remainnums\":\"2\",\"buynums\":\"0\",\"status\":\"open\",\"openinfo\":\"Open daily\"", "\"remainnums\":\"0\",\"buynums\":\"0\",\"status\":\"open\",\"openinfo\":\"Open daily\""));
 		h.WaitFor("Copper by damage");
 		h.Do("click V_DuplicateActivity/ScrollviewList/ActivitycopyObj(Clone)#0/AddBtn");
 		Assert.Contains(Text(10112), h.Show());
 		Assert.DoesNotContain("V_BuyCountTips", h.Show());
 		h.Do("click V_DuplicateActivity/ScrollviewList/ActivitycopyObj(Clone)#1/AddBtn");
-		h.WaitFor("V_BuyCountTips");
+		Assert.Contains("BuyNums \"Bought today: 0\"", h.WaitFor("V_BuyCountTips"));
 		h.Do("click V_BuyCountTips/ConfirmBtn");
 		Assert.Contains("\"activitycopy_id\":\"300002\"", h.WaitForRequest("area 17-15"));
 		Assert.Contains("Attempts left: 1", h.WaitFor("Attempts left: 1"));
 	}
 
-	/// <summary>A level-60 role at Home opens the first chapter's map.</summary>
-	static Harness Map()
-	{
-		var h = ModesTests.Home(x => {
-			x.Reply("area/17-1", Copies);
-			x.Reply("area/17-11", Points.Replace("\"passtimes\":[],\"lasttime\":\"0\"", "\"passtimes\":[\"1\"],\"lasttime\":\"1\""));
-		});
-		h.Do("click V_GameMenu/DuplicateBtn");
-		h.WaitFor("V_Duplicate");
-		h.Do("click V_Duplicate/ScrollviewList/1/BgClick");
-		h.WaitFor("V_CopyPoint");
-		return h;
-	}
-
 	[Fact]
 	public void J65_SweepShowsOneRewardRowPerFight()
 	{
-		using var h = Map();
-		h.Do("click V_CopyPoint/PointParent/0/IconBtn");
-		h.WaitFor("PointDiffObj(Clone)");
+		using var h = Harness.Home(x => x.Copies(true));
+		h.Stage("0");
 		h.Do("click V_CopyPoint/PointDiffObj(Clone)/MupFight[0]");
 		Assert.Contains("\"point_id\":\"1001\",\"difficulty\":\"0\",\"count\":\"10\"", h.WaitForRequest("area 17-2"));
 		string screen = h.WaitFor("V_FightSettlement");
@@ -290,7 +222,8 @@ public class BattleTests
 	[Fact]
 	public void J65_LevelWheelSpinsToTheRewardAndMovesToTheNextLevel()
 	{
-		using var h = Map();
+		using var h = Harness.Home(x => x.Copies(true));
+		h.Stage("0");
 		h.Do("click V_CopyPoint/LevelTurntableBtn");
 		Assert.Contains("Left: 1", h.WaitFor("NextLevel \"Lv.70\""));
 		h.Do("click V_LevelTurntable/RewardBtn");

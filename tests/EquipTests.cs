@@ -8,13 +8,13 @@ public class EquipTests
 
 	static Harness Bag(Action<Harness> replies = null)
 	{
-		var h = HomeTests.Home(replies, null);
+		var h = Harness.Home(replies);
 		h.Do("click V_MainScene/EquipBagBtn");
 		h.WaitFor("Iron Sword");
 		return h;
 	}
 
-	static void Stones(Harness h) => HeroTests.Patch(h, "area/13-1", "],\"iteminfolist\"", ",{\"action\":\"insert\",\"id\":\"12\",\"item_id\":\"60021\",\"type\":\"3\",\"count\":\"5\"}],\"iteminfolist\"");
+	static void Stones(Harness h) => h.Item("{\"action\":\"insert\",\"id\":\"12\",\"item_id\":\"60021\",\"type\":\"3\",\"count\":\"5\"}");
 
 	[Fact]
 	public void J43_EquipmentBagListsGearAndExpands()
@@ -61,22 +61,9 @@ public class EquipTests
 	}
 
 	[Fact]
-	public void StrengthenCostAndCapComeFromTheTables()
-	{
-		// Cost is the item's sg_levelup row at the next level; the cap is twice the player level (30).
-		using var h = HomeTests.Home(x => HeroTests.Patch(x, "area/13-1", "\"strengthlevel\":\"1\"", "\"strengthlevel\":\"60\""));
-		h.Do("click V_MainScene/EquipBagBtn");
-		h.WaitFor("Iron Sword");
-		h.Do("click " + Item + "/Btns[0]");
-		string s = h.WaitFor("V_EquipStrength");
-		Assert.Contains("StrengthCost \"3050\"", s);
-		Assert.Contains("StrengthLv[1] \"[ff0000]61/60\"", s);
-	}
-
-	[Fact]
 	public void J49_EmptySlotShowsWhereItsGearDrops()
 	{
-		using var h = HomeTests.Home(null, null);
+		using var h = Harness.Home();
 		h.Do("click V_GameMenu/BattleArrayBtn");
 		h.WaitFor("V_Squad");
 		h.Do("click V_Squad/Equips[1]/AddBtn");

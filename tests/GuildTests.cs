@@ -3,9 +3,9 @@ using Xunit;
 /// <summary>Issue 12: the guild screens (J74–J85), opened from Home's guild button.</summary>
 public class GuildTests
 {
-	static Harness Hall()
+	static Harness Hall(System.Action<Harness> replies = null)
 	{
-		var h = TreasureTests.Home("1");
+		var h = Harness.Home(x => { x.Role("team_id", "1"); replies?.Invoke(x); });
 		h.Do("click V_MainScene/GuildBtn");
 		Assert.Contains("GuildName \"Oak\"", h.WaitFor("GuildName \"Oak\""));
 		return h;
@@ -25,7 +25,7 @@ public class GuildTests
 	[Fact]
 	public void J74_WithoutGuildTheListAndCreatePanelOpen()
 	{
-		using var h = TreasureTests.Home("0");
+		using var h = Harness.Home();
 		Open(h, null, "V_GuildCreate", "V_MainScene/GuildBtn");
 		Open(h, null, "GuildInputName", "V_GuildCreate/CreateBtn");
 	}
@@ -71,10 +71,7 @@ public class GuildTests
 	[Fact]
 	public void J78_LeaderCannotDisbandWhileOthersRemain()
 	{
-		using var h = TreasureTests.Home("1");
-		h.Reply("area/36-2", "{\"code\":0,\"content\":{\"teaminfo\":{\"id\":\"1\",\"name\":\"Oak\",\"level\":\"1\",\"exp\":\"0\",\"members\":\"2\",\"maxmembers\":\"20\"},\"teammemberinfo\":{\"rank\":\"2\",\"worth\":\"0\"},\"teamupdate\":{}}}");
-		h.Do("click V_MainScene/GuildBtn");
-		h.WaitFor("GuildName \"Oak\"");
+		using var h = Hall(x => x.Patch("area/36-2", "\"members\":\"1\"", "\"members\":\"2\""));
 		Open(h, null, "can be disbanded only", "V_GuildMain/ManagerBtn", "V_GuildManager/BtnMenu[3]");
 		Assert.DoesNotContain("V_GuildPasswordValid", h.Show());
 	}
@@ -82,10 +79,8 @@ public class GuildTests
 	[Fact]
 	public void J78_OrdinaryMemberHasNoManagerButton()
 	{
-		using var h = TreasureTests.Home("1");
-		h.Reply("area/36-2", "{\"code\":0,\"content\":{\"teaminfo\":{\"id\":\"1\",\"name\":\"Oak\",\"level\":\"1\",\"exp\":\"0\",\"members\":\"2\",\"maxmembers\":\"20\"},\"teammemberinfo\":{\"rank\":\"0\",\"worth\":\"0\"},\"teamupdate\":{}}}");
-		h.Do("click V_MainScene/GuildBtn");
-		string screen = h.WaitFor("GuildName \"Oak\"");
+		using var h = Hall(x => x.Patch("area/36-2", "\"rank\":\"2\"", "\"rank\":\"0\""));
+		string screen = h.Show();
 		Assert.Contains("MembersBtn", screen);
 		Assert.DoesNotContain("ManagerBtn", screen);
 	}

@@ -20,7 +20,8 @@ public sealed class Harness : IDisposable
 	readonly string dir = Path.Combine(Path.GetTempPath(), "cardgame-test-" + Guid.NewGuid().ToString("N"));
 	public readonly Server Server;
 
-	public Harness(bool boot = true)
+	/// <summary>Sets the replies (the defaults as the replies action leaves them), then boots.</summary>
+	public Harness(Action<Harness> replies = null)
 	{
 		string bin = AppContext.BaseDirectory;
 		Copy(Path.Combine(bin, "replies"), Path.Combine(dir, "replies"));
@@ -32,13 +33,26 @@ public sealed class Harness : IDisposable
 		JsonNode node = JsonNode.Parse(File.ReadAllText(config));
 		node["MainServerURL"] = "http://127.0.0.1:" + Server.HttpPort + "/";
 		File.WriteAllText(config, node.ToJsonString());
-		if (boot)
-			Boot();
+		replies?.Invoke(this);
+		Host.Boot(streaming, Path.Combine(dir, "data"));
 	}
 
-	public void Boot()
+	/// <summary>Boots and enters Home as the default role (level 60, VIP 0, every module open), announcements closed.</summary>
+	public static Harness Home(Action<Harness> replies = null)
 	{
-		Host.Boot(Path.Combine(dir, "StreamingAssets"), Path.Combine(dir, "data"));
+		var h = new Harness(replies);
+		h.Enter();
+		Assert.Contains("V_MainScene", h.WaitFor("V_MainScene", 20));
+		h.Do("click V_Announce/CloseBtn");
+		return h;
+	}
+
+	/// <summary>Waits for the area list, picks the area at row and presses start.</summary>
+	public void Enter(int row = 1)
+	{
+		Assert.Contains("S2", WaitFor("S2"));
+		Do("click V_Login/AreaGrid/AreaItem(Clone)#" + row + "/BgBtn");
+		Do("click V_Login/StartBtn");
 	}
 
 	/// <summary>Replaces (or adds) a reply file, e.g. Reply("http/public/init", "{...}"); takes effect at once.</summary>
@@ -47,6 +61,51 @@ public sealed class Harness : IDisposable
 		string path = Path.Combine(dir, "replies", name + ".json");
 		Directory.CreateDirectory(Path.GetDirectoryName(path));
 		File.WriteAllText(path, text);
+	}
+
+	/// <summary>A reply's text as it stands for this run.</summary>
+	public string Text(string name) => File.ReadAllText(Path.Combine(dir, "replies", name + ".json"));
+
+	/// <summary>Replaces text (which must be there) in a reply.</summary>
+	public void Patch(string name, string from, string to)
+	{
+		Assert.Contains(from, Text(name));
+		Reply(name, Text(name).Replace(from, to));
+	}
+
+	/// <summary>Edits a reply's content.</summary>
+	public void Edit(string name, Action<JsonNode> edit)
+	{
+		var n = JsonNode.Parse(Text(name));
+		edit(n["content"]);
+		Reply(name, n.ToJsonString());
+	}
+
+	/// <summary>Adds an item row to the bag (reply 13-1).</summary>
+	public void Item(string row) => Patch("area/13-1", "],\"iteminfolist\"", "," + row + "],\"iteminfolist\"");
+
+	/// <summary>Sets userinfo fields of the role (reply 11-1), given as name, value pairs.</summary>
+	public void Role(params string[] pairs) => Edit("area/11-1", c => {
+		for (int i = 0; i < pairs.Length; i += 2)
+			c["userinfo"][pairs[i]] = pairs[i + 1];
+	});
+
+	/// <summary>Sets the copy and point replies to the first chapter with its first point, passed or not.</summary>
+	public void Copies(bool passed)
+	{
+		Reply("area/17-1", "{\"code\":0,\"content\":{\"copylist\":[{\"copy_id\":\"1\",\"stars\":\"" + (passed ? "3\",\"passtime\":\"1" : "0\",\"passtime\":\"0") + "\"}],\"elitecopylist\":[],\"activitycopylist\":[],\"elitecopy\":{}}}");
+		Reply("area/17-11", "{\"code\":0,\"content\":{\"multifights\":10,\"pointlist\":[{\"point_id\":\"1001\",\"copy_id\":\"1\",\"passtimes\":[" + (passed ? "\"1\"" : "") + "],\"lasttime\":\"0\"}],\"boxstarlist\":[]}}");
+	}
+
+	/// <summary>From Home through the stage list (chapter at row) and its map to the first point's difficulty panel.</summary>
+	public string Stage(string row = "1")
+	{
+		Do("click V_GameMenu/DuplicateBtn");
+		Assert.Contains("Yellow Turban Revolt", WaitFor("V_Duplicate"));
+		Do("click V_Duplicate/ScrollviewList/" + row + "/BgClick");
+		Assert.Contains("Name \"Village Gate\"", WaitFor("V_CopyPoint"));
+		Do("click V_CopyPoint/PointParent/0/IconBtn");
+		return WaitFor("PointDiffObj(Clone)");
 	}
 
 	public string Do(string command) => Host.Do(command);

@@ -1,28 +1,15 @@
 using System;
-using System.IO;
 using Xunit;
 
 /// <summary>Issue 10: destiny, refine choose (hero rows), hero and prop selling (selectable rows), props bag.</summary>
 public class HeroTests
 {
 	/// <summary>Adds Zhang Fei off the lineup, so refine and sell have a hero to list.</summary>
-	public static void SpareHero(Harness h)
-	{
-		string heroes = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies", "area", "18-1.json"));
-		h.Reply("area/18-1", heroes.Replace("],\"petlist\"", ",{\"action\":\"insert\",\"id\":\"3\",\"hero_id\":\"1003\",\"lockon\":\"0\",\"position\":\"-1\",\"starlevel\":\"0\",\"strengthlevel\":\"1\",\"strengthexp\":\"0\",\"strengthexps\":\"0\",\"strengthcoppers\":\"0\",\"forwardlevel\":\"0\",\"forwardcoppers\":\"0\",\"fate_id\":\"0\",\"fateexp\":\"0\",\"equipdata\":[],\"treasuredata\":[],\"fightsouldata\":[],\"dressdata\":[],\"destinydata\":\"\",\"equiprefinedata\":\"\",\"herogrowdata\":[]}],\"petlist\""));
-	}
-
-	/// <summary>Replaces text in a default reply for this run.</summary>
-	public static void Patch(Harness h, string name, string from, string to)
-	{
-		string text = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies", name + ".json"));
-		Assert.Contains(from, text);
-		h.Reply(name, text.Replace(from, to));
-	}
+	internal static void SpareHero(Harness h) => h.Patch("area/18-1", "],\"petlist\"", ",{\"action\":\"insert\",\"id\":\"3\",\"hero_id\":\"1003\",\"lockon\":\"0\",\"position\":\"-1\",\"starlevel\":\"0\",\"strengthlevel\":\"1\",\"strengthexp\":\"0\",\"strengthexps\":\"0\",\"strengthcoppers\":\"0\",\"forwardlevel\":\"0\",\"forwardcoppers\":\"0\",\"fate_id\":\"0\",\"fateexp\":\"0\",\"equipdata\":[],\"treasuredata\":[],\"fightsouldata\":[],\"dressdata\":[],\"destinydata\":\"\",\"equiprefinedata\":\"\",\"herogrowdata\":[]}],\"petlist\"");
 
 	static Harness Generals(Action<Harness> replies = null)
 	{
-		var h = HomeTests.Home(x => { SpareHero(x); replies?.Invoke(x); }, null);
+		var h = Harness.Home(x => { SpareHero(x); replies?.Invoke(x); });
 		h.Do("click V_MainScene/GeneralsBtn");
 		h.WaitFor("Zhang Fei");
 		return h;
@@ -47,7 +34,7 @@ public class HeroTests
 	[Fact]
 	public void J32_CombineSoulsIntoAHero()
 	{
-		using var h = Generals(x => Patch(x, "area/13-1", "],\"iteminfolist\"", ",{\"action\":\"insert\",\"id\":\"7\",\"item_id\":\"71004\",\"type\":\"7\",\"count\":\"10\"}],\"iteminfolist\""));
+		using var h = Generals(x => x.Item("{\"action\":\"insert\",\"id\":\"7\",\"item_id\":\"71004\",\"type\":\"7\",\"count\":\"10\"}"));
 		h.Do("click V_Generals/GeneralsSoulBtn");
 		h.WaitFor("Sun Shangxiang Soul");
 		h.Do("click V_Generals/SVC/Grids[1]/SoulItem(Clone)/MixupBtn");
@@ -95,7 +82,7 @@ public class HeroTests
 	[Fact]
 	public void J35_AdvanceShowsNextStepAndSends()
 	{
-		using var h = Generals(x => Patch(x, "area/11-4", "\"update\":{", "\"update\":{\"forwardlimit\":\"5\","));
+		using var h = Generals(x => x.Patch("area/11-4", "\"update\":{", "\"update\":{\"forwardlimit\":\"5\","));
 		h.Do("click " + Row + "1/LvUpBtn");
 		string s = h.WaitFor("V_GeneralsAdvanced");
 		Assert.Contains("ForwardLevel[1] \"+1\"", s);
@@ -110,7 +97,7 @@ public class HeroTests
 	[Fact]
 	public void J36_AwakenSpendsPills()
 	{
-		using var h = Generals(x => Patch(x, "area/13-1", "],\"iteminfolist\"", ",{\"action\":\"insert\",\"id\":\"9\",\"item_id\":\"60017\",\"type\":\"3\",\"count\":\"4\"}],\"iteminfolist\""));
+		using var h = Generals(x => x.Item("{\"action\":\"insert\",\"id\":\"9\",\"item_id\":\"60017\",\"type\":\"3\",\"count\":\"4\"}"));
 		h.Do("click " + Row + "1/IconBtn");
 		h.WaitFor("V_HeroInfo");
 		h.Do("click V_HeroInfo/AwakeBtn");
@@ -127,7 +114,7 @@ public class HeroTests
 	[Fact]
 	public void J37_TrainingRollsAndKeeps()
 	{
-		using var h = Generals(x => Patch(x, "area/13-1", "],\"iteminfolist\"", ",{\"action\":\"insert\",\"id\":\"8\",\"item_id\":\"60004\",\"type\":\"3\",\"count\":\"5\"}],\"iteminfolist\""));
+		using var h = Generals(x => x.Item("{\"action\":\"insert\",\"id\":\"8\",\"item_id\":\"60004\",\"type\":\"3\",\"count\":\"5\"}"));
 		h.Do("click " + Row + "1/IconBtn");
 		h.WaitFor("V_HeroInfo");
 		h.Do("click V_HeroInfo/TrainBtn");
@@ -145,7 +132,7 @@ public class HeroTests
 	[Fact]
 	public void J39_HeroSoulDropSources()
 	{
-		using var h = Generals(x => Patch(x, "area/13-1", "],\"iteminfolist\"", ",{\"action\":\"insert\",\"id\":\"7\",\"item_id\":\"71004\",\"type\":\"7\",\"count\":\"4\"}],\"iteminfolist\""));
+		using var h = Generals(x => x.Item("{\"action\":\"insert\",\"id\":\"7\",\"item_id\":\"71004\",\"type\":\"7\",\"count\":\"4\"}"));
 		h.Do("click V_Generals/GeneralsSoulBtn");
 		Assert.Contains("ProgressNum \"[FF0000]4/[6a3906]10\"", h.WaitFor("Sun Shangxiang Soul"));
 		h.Do("click V_Generals/SVC/Grids[1]/SoulItem(Clone)/IconBtn");
@@ -169,7 +156,7 @@ public class HeroTests
 	[Fact]
 	public void J42_RedCardShowsLuckAndSummons()
 	{
-		using var h = HomeTests.Home(null, null);
+		using var h = Harness.Home();
 		h.Do("click V_MainScene/RedCardBtn");
 		string s = h.WaitFor("TodayCanSummonTimes \"10\"");
 		Assert.Contains("LuckyValue_Total \"100\"", s);
@@ -184,7 +171,7 @@ public class HeroTests
 	[Fact]
 	public void J41_DestinyShowsTheCurrentNode()
 	{
-		using var h = HomeTests.Home();
+		using var h = Harness.Home();
 		h.Do("click V_MainScene/DestinyBtn");
 		string s = h.WaitFor("Destiny I");
 		Assert.Contains("DestinyRightName \"Destiny II\"", s);
@@ -195,7 +182,7 @@ public class HeroTests
 	[Fact]
 	public void J136_RefineChoosesAHeroAndSends()
 	{
-		using var h = HomeTests.Home(SpareHero);
+		using var h = Harness.Home(SpareHero);
 		h.Do("click V_MainScene/RefineBtn");
 		h.WaitFor("V_Refine");
 		h.Do("click V_Refine/IconBtns[0]");
@@ -211,7 +198,7 @@ public class HeroTests
 	[Fact]
 	public void J38_SellHeroesTicksRowsAndTotals()
 	{
-		using var h = HomeTests.Home(SpareHero);
+		using var h = Harness.Home(SpareHero);
 		h.Do("click V_MainScene/GeneralsBtn");
 		h.WaitFor("V_Generals");
 		h.Do("click V_Generals/SellBtn");
@@ -229,7 +216,7 @@ public class HeroTests
 	[Fact]
 	public void J47_SellPropsTicksRowsAndTotals()
 	{
-		using var h = HomeTests.Home();
+		using var h = Harness.Home();
 		h.Do("click V_GameMenu/BagBtn");
 		h.WaitFor("Stamina Pill");
 		h.Do("click V_Bag/SellBtn");
@@ -244,7 +231,7 @@ public class HeroTests
 	[Fact]
 	public void J55_PropsBagAndTreasureTab()
 	{
-		using var h = HomeTests.Home();
+		using var h = Harness.Home();
 		h.Do("click V_GameMenu/BagBtn");
 		Assert.Contains("Capacity \"1/50\"", h.WaitFor("Stamina Pill"));
 		h.Do("click V_Bag/BtnMenuM[1]");

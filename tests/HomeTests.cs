@@ -1,35 +1,13 @@
-using System;
-using System.IO;
 using System.Linq;
-using System.Text.Json.Nodes;
 using Xunit;
 
 /// <summary>Issue 8: Home and its shell, settings, rankings, chat, friends and the shared popups, opened from Home.</summary>
 public class HomeTests
 {
-	/// <summary>Boots as the default replies' role (level 60, every module open), here at level 30 unless level says otherwise (null keeps 60), and reaches Home.</summary>
-	public static Harness Home(Action<Harness> replies = null, string level = "30")
-	{
-		var h = new Harness(false);
-		if (level != null) {
-			var n = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies", "area", "11-1.json")));
-			n["content"]["userinfo"]["level"] = level;
-			h.Reply("area/11-1", n.ToJsonString());
-		}
-		replies?.Invoke(h);
-		h.Boot();
-		h.WaitFor("S2");
-		h.Do("click V_Login/AreaGrid/AreaItem(Clone)#1/BgBtn");
-		h.Do("click V_Login/StartBtn");
-		Assert.Contains("V_MainScene", h.WaitFor("V_MainScene"));
-		h.Do("click V_Announce/CloseBtn");
-		return h;
-	}
-
 	[Fact]
 	public void J11_HomeShowsSceneTopBarMenuAndNotices()
 	{
-		using var h = Home();
+		using var h = Harness.Home();
 		string s = h.Show();
 		foreach (string v in new[] { "V_MainScene", "V_PeopleInfo", "V_GameMenu", "V_SystemNotice" })
 			Assert.Contains("\n" + v + "\n", "\n" + s);
@@ -37,11 +15,13 @@ public class HomeTests
 	}
 
 	[Fact]
-	public void J17_PlayerDetailAndRename()
+	public void J17_PlayerDetailTimersAndRename()
 	{
-		using var h = Home(null, null);
+		using var h = Harness.Home(x => x.Patch("area/11-1", "\"physicaldata\":[\"0\",\"0\"", "\"physicaldata\":[\"125\",\"3725\""));
 		h.Do("click V_PeopleInfo/BgClick");
-		Assert.Contains("V_UserInfo", h.WaitFor("V_UserInfo"));
+		string s = h.WaitFor("PhysicalFullTime \"01:02:0");
+		Assert.Matches("PhysicalNextTime \"00:02:0[0-4]\"", s);
+		Assert.Matches("PhysicalFullTime \"01:02:0[0-4]\"", s);
 		h.Do("click V_UserInfo/OpenChangeNameBtn");
 		h.Do("type V_UserInfo/ChangeName NewName");
 		h.Do("click V_UserInfo/ChangeNameBtn");
@@ -52,7 +32,7 @@ public class HomeTests
 	[Fact]
 	public void J116_ChatListAndSend()
 	{
-		using var h = Home();
+		using var h = Harness.Home();
 		h.Do("click V_MainScene/ChatBtn");
 		Assert.Contains("Hello world", h.WaitFor("Hello world"));
 		h.Do("type V_Chat/SendMsg hi");
@@ -63,7 +43,7 @@ public class HomeTests
 	[Fact]
 	public void J117_FriendsOpensAndGoesBack()
 	{
-		using var h = Home();
+		using var h = Harness.Home();
 		h.Do("click V_MainScene/FriendBtn");
 		Assert.Contains("V_FriendsMain", h.WaitFor("V_FriendsMain"));
 		h.Do("click V_FriendsMain/BackBtn");
@@ -73,7 +53,7 @@ public class HomeTests
 	[Fact]
 	public void J31_UsePropWithQuantityPopup()
 	{
-		using var h = Home();
+		using var h = Harness.Home();
 		h.Do("click V_GameMenu/BagBtn");
 		Assert.Contains("Stamina Pill", h.WaitFor("Stamina Pill"));
 		h.Do("click V_Bag/Grid/0/Btns[2]");
@@ -88,26 +68,19 @@ public class HomeTests
 	[Fact]
 	public void J19_J20_LevelUpThenNewFeatureNotice()
 	{
-		using var h = Home(x => x.Reply("area/13-8", "{\"code\":0,\"content\":{\"itemlist\":[],\"purse\":{\"level\":\"10\"},\"rewards\":{}}}"), "5");
+		using var h = Harness.Home(x => { x.Role("level", "5"); x.Reply("area/13-8", "{\"code\":0,\"content\":{\"itemlist\":[],\"purse\":{\"level\":\"10\"},\"rewards\":{}}}"); });
 		h.Do("click V_GameMenu/BagBtn");
 		h.WaitFor("Stamina Pill");
 		h.Do("click V_Bag/Grid/0/Btns[2]");
 		h.Do("click GoodUsePropPanel(Clone)/PropConfirmBtn");
-		Assert.Contains("Level \"10\"", h.WaitFor("V_LevelUp"));
+		string s = h.WaitFor("Name \"Copper\"");
+		s = s.Substring(s.IndexOf("V_LevelUp"));
+		Assert.Contains("Level \"10\"", s);
+		Assert.Contains("Nums \"100\"\n      Name \"Copper\"", s);
+		Assert.Contains("Name \"Stamina Pill\"", s);
 		h.WaitForRequest("area 11-12");
 		h.Do("click V_LevelUp/ConfirmBtn");
 		Assert.Contains("Elite Copies unlocked.", h.WaitFor("Elite Copies unlocked."));
-	}
-
-	/// <summary>The default replies' level-60 role reaches Home.</summary>
-	static Harness Player(Action<Harness> replies = null) => Home(replies, null);
-
-	/// <summary>The default 11-1 reply with one change made to its content.</summary>
-	static void User(Harness h, Action<JsonNode> edit)
-	{
-		var n = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies", "area", "11-1.json")));
-		edit(n["content"]);
-		h.Reply("area/11-1", n.ToJsonString());
 	}
 
 	static string Open(Harness h, string button, string shown)
@@ -116,24 +89,10 @@ public class HomeTests
 		return h.WaitFor(shown);
 	}
 
-	/// <summary>From Home to the first stage's difficulty panel (copies and points brought by the test).</summary>
-	static void Stage(Harness h, string index = "1")
-	{
-		Open(h, "V_GameMenu/DuplicateBtn", "V_Duplicate");
-		Open(h, "V_Duplicate/ScrollviewList/" + index + "/BgClick", "V_CopyPoint");
-		Open(h, "V_CopyPoint/PointParent/0/IconBtn", "PointDiffObj(Clone)");
-	}
-
-	static void Copies(Harness h, bool passed)
-	{
-		h.Reply("area/17-1", "{\"code\":0,\"content\":{\"copylist\":[{\"copy_id\":\"1\",\"stars\":\"" + (passed ? "3\",\"passtime\":\"1" : "0\",\"passtime\":\"0") + "\"}],\"elitecopylist\":[],\"activitycopylist\":[],\"elitecopy\":{}}}");
-		h.Reply("area/17-11", "{\"code\":0,\"content\":{\"multifights\":10,\"pointlist\":[{\"point_id\":\"1001\",\"copy_id\":\"1\",\"passtimes\":[" + (passed ? "\"1\"" : "") + "],\"lasttime\":\"0\"}],\"boxstarlist\":[]}}");
-	}
-
 	[Fact]
 	public void J12_ActivityMenuShowsModesAndRedDots()
 	{
-		using var h = Player(x => x.Reply("area/11-4", File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies", "area", "11-4.json")).Replace("\"update\":{", "\"update\":{\"arena\":\"1\",\"tower\":\"0\",")));
+		using var h = Harness.Home(x => x.Patch("area/11-4", "\"update\":{", "\"update\":{\"arena\":\"1\",\"tower\":\"0\","));
 		string s = Open(h, "V_GameMenu/ActivityBtn", "V_Activity");
 		Assert.Contains("FightValue \"1200\"", s);
 		Assert.Contains("  ArenaRed\n", s);
@@ -145,7 +104,7 @@ public class HomeTests
 	[Fact]
 	public void J13_TopBarShowsTheRoleAndOpensVipAndRecharge()
 	{
-		using var h = Player();
+		using var h = Harness.Home();
 		string s = h.Show();
 		Assert.Contains("Level \"60\"", s);
 		Assert.Contains("Exp \"3000/6100\"", s);
@@ -157,7 +116,7 @@ public class HomeTests
 	[Fact]
 	public void J14_BottomMenuSwitchesScreens()
 	{
-		using var h = Player();
+		using var h = Harness.Home();
 		Open(h, "V_GameMenu/BattleArrayBtn", "V_Squad");
 		Assert.DoesNotContain("V_MainScene", Open(h, "V_GameMenu/BagBtn", "V_Bag"));
 		Assert.Contains("V_MainScene", Open(h, "V_GameMenu/HomeBtn", "V_MainScene"));
@@ -180,14 +139,14 @@ public class HomeTests
 	[Fact]
 	public void J15_NoticePushScrollsAcrossTheTop()
 	{
-		using var h = Player();
+		using var h = Harness.Home();
 		Assert.Contains("FlyNoticeText \"Welcome to the server!\"", Reconnect(h));
 	}
 
 	[Fact]
 	public void J16_AnnouncementsFromTheMenu()
 	{
-		using var h = Player();
+		using var h = Harness.Home();
 		Open(h, "V_MainScene/MenuBtn", "V_Menu");
 		Assert.Contains("ContentText \"Welcome\"", Open(h, "V_Menu/ListBtn[4]", "V_Announce"));
 		Assert.Equal(2, h.Received.Count(r => r.StartsWith("http public/notice")));
@@ -196,7 +155,7 @@ public class HomeTests
 	[Fact]
 	public void J18_SettingsMenuSoundGiftCodeAndLogout()
 	{
-		using var h = Player();
+		using var h = Harness.Home();
 		Open(h, "V_MainScene/MenuBtn", "V_Menu");
 		h.Do("click V_Menu/ListBtn[1]");
 		Assert.Contains("BgMusic [sclience_h]", h.Show());
@@ -210,16 +169,18 @@ public class HomeTests
 	}
 
 	[Fact]
-	public void J21_FirstDefeatStartsTheGuide()
+	public void J21_J68_FirstDefeatOpensTheLoseScreenAndStartsTheGuide()
 	{
-		using var h = Player(x => {
-			Copies(x, false);
-			x.Reply("area/17-2", File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies", "area", "17-2.json")).Replace("\"result\":true", "\"result\":false"));
-			User(x, c => c["configdata"]["isfirstfightlost"] = "0");
+		using var h = Harness.Home(x => {
+			x.Copies(false);
+			x.Patch("area/17-2", "\"result\":true", "\"result\":false");
+			x.Edit("area/11-1", c => c["configdata"]["isfirstfightlost"] = "0");
 		});
-		Stage(h);
+		h.Stage();
 		h.Do("click V_CopyPoint/PointDiffObj(Clone)/Fight[0]");
-		Assert.Contains("V_FightLose", h.WaitFor("Dialog \"Defeat is part of the road. Strengthen your heroes and try again.\""));
+		string s = h.WaitFor("Dialog \"Defeat is part of the road. Strengthen your heroes and try again.\"");
+		Assert.Contains("V_FightLose", s);
+		Assert.DoesNotContain("V_FightWin", s);
 		Assert.Contains("\"isfirstfightlost\":\"1\"", h.WaitForRequest("area 11-8"));
 		h.Do("click V_Guide/BgBtn");
 		h.WaitFor("Dialog \"Upgrade equipment and level up heroes to raise your power.\"");
@@ -230,7 +191,7 @@ public class HomeTests
 	[Fact]
 	public void J22_FreeVipIsClaimedOnce()
 	{
-		using var h = Player();
+		using var h = Harness.Home();
 		Assert.Contains("Name \"Gold\"", Open(h, "V_MainScene/GetVipBtn", "V_FreeVIP"));
 		h.Do("click V_FreeVIP/GetVipBtn");
 		Assert.NotNull(h.WaitForRequest("area 11-10"));
@@ -242,7 +203,7 @@ public class HomeTests
 	[Fact]
 	public void J23_NotEnoughGoldOpensTheRechargeGuide()
 	{
-		using var h = Player(x => User(x, c => c["userinfo"]["gold"] = "0"));
+		using var h = Harness.Home(x => x.Role("gold", "0"));
 		Open(h, "V_MainScene/LimitTuanGouBtn", "ItemPrice \"80\"");
 		Assert.Contains("V_GuideRecharge", Open(h, "V_LimitTuanGou/ItemBuyBtn", "V_GuideRecharge"));
 		Assert.DoesNotContain(h.Received, r => r.StartsWith("area 20-2"));
@@ -251,7 +212,7 @@ public class HomeTests
 	[Fact]
 	public void J114_J24_RankingTabsAndAnotherPlayersCard()
 	{
-		using var h = Player();
+		using var h = Harness.Home();
 		string s = Open(h, "V_MainScene/RankingBtn", "FightRankingItem(Clone)");
 		Assert.Contains("MidLabel2 \"Cao Cao\"", s);
 		Assert.Contains("Ranking \"3\"", s);
@@ -266,7 +227,7 @@ public class HomeTests
 	[Fact]
 	public void J25_AtlasListsHeroesByRank()
 	{
-		using var h = Player();
+		using var h = Harness.Home();
 		string s = Open(h, "V_MainScene/AtlasBtn", "Name \"Liu Bei\"");
 		Assert.Contains("Name \"Zhang Fei\"", s);
 		Assert.Contains("CollectMax \"2\"", s);
@@ -276,7 +237,7 @@ public class HomeTests
 	[Fact]
 	public void J26_AdviceGroupShowsRecommendedLineups()
 	{
-		using var h = Player();
+		using var h = Harness.Home();
 		string s = Open(h, "V_MainScene/AdviceBtn", "HeroItem(Clone)");
 		Assert.NotNull(h.WaitForRequest("area 18-21"));
 		Assert.Contains("ContentTips \"Shu brothers: a balanced front line.\"", s);
@@ -287,7 +248,7 @@ public class HomeTests
 	[Fact]
 	public void J27_ItemIconOpensItsTips()
 	{
-		using var h = Player();
+		using var h = Harness.Home();
 		Open(h, "V_MainScene/VIPPrivilege", "GiftItem(Clone)");
 		Assert.Contains("Intro \"Restores stamina.\"", Open(h, "V_VIP/Grid/GiftItem(Clone)#1/IconBtn", "V_PropItemTips"));
 	}
@@ -295,12 +256,12 @@ public class HomeTests
 	[Fact]
 	public void J28_NotEnoughStaminaOffersToBuyOrUse()
 	{
-		using var h = Player(x => {
-			Copies(x, false);
+		using var h = Harness.Home(x => {
+			x.Copies(false);
 			x.Reply("area/17-2", "{\"code\":1012,\"content\":{}}");
-			x.Reply("area/12-1", File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies", "area", "12-1.json")).Replace("\"itemlist\": [", "\"itemlist\": [{\"id\": \"5\", \"item_id\": \"10032\", \"gold\": \"20,40\", \"buynums\": \"0\", \"maxbuynums\": \"5\", \"maxratio\": \"1\"}, "));
+			x.Patch("area/12-1", "\"itemlist\": [", "\"itemlist\": [{\"id\": \"5\", \"item_id\": \"10032\", \"gold\": \"20,40\", \"buynums\": \"0\", \"maxbuynums\": \"5\", \"maxratio\": \"1\"}, ");
 		});
-		Stage(h);
+		h.Stage();
 		h.Do("click V_CopyPoint/PointDiffObj(Clone)/Fight[0]");
 		string s = h.WaitFor("V_NotEnoughTips");
 		Assert.Contains("Name \"Stamina Potion： +60\"", s);
@@ -312,8 +273,8 @@ public class HomeTests
 	[Fact]
 	public void J29_FullBagStopsTheSweep()
 	{
-		using var h = Player(x => { Copies(x, true); User(x, c => c["userinfo"]["bagsize"]["props"] = "0"); });
-		Stage(h, "0");
+		using var h = Harness.Home(x => { x.Copies(true); x.Edit("area/11-1", c => c["userinfo"]["bagsize"]["props"] = "0"); });
+		h.Stage("0");
 		h.Do("click V_CopyPoint/PointDiffObj(Clone)/MupFight[0]");
 		Assert.Contains("Tips \"Player, your Prop bag is full. Make some room first.\"", h.WaitFor("V_BagFullTips"));
 		Open(h, "V_BagFullTips/BagBtn", "V_Bag");
@@ -321,20 +282,9 @@ public class HomeTests
 	}
 
 	[Fact]
-	public void J30_BuyingAnotherActivityAttemptAsksFirst()
-	{
-		using var h = Player(x => x.Reply("area/17-1", File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies", "area", "17-1.json")).Replace("\"activitycopy_id\":\"300002\",\"remainnums\":\"2\"", "\"activitycopy_id\":\"300002\",\"remainnums\":\"0\"")));
-		Open(h, "V_GameMenu/ActivityBtn", "V_Activity");
-		Open(h, "V_Activity/ActivityCopyBtn", "ActivitycopyObj(Clone)");
-		Assert.Contains("BuyNums \"Bought today: 0\"", Open(h, "V_DuplicateActivity/ScrollviewList/ActivitycopyObj(Clone)#1/AddBtn", "V_BuyCountTips"));
-		h.Do("click V_BuyCountTips/ConfirmBtn");
-		Assert.Contains("\"activitycopy_id\":\"300002\"", h.WaitForRequest("area 17-15"));
-	}
-
-	[Fact]
 	public void J107_OnlineRewardCountsDown()
 	{
-		using var h = Player(x => x.Reply("area/11-4", File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies", "area", "11-4.json")).Replace("[{\"remainseconds\":\"0\"}]", "[{\"remainseconds\":\"600\"}]")));
+		using var h = Harness.Home(x => x.Patch("area/11-4", "[{\"remainseconds\":\"0\"}]", "[{\"remainseconds\":\"600\"}]"));
 		Assert.Contains("LeftTime \"00:10:00\"", h.Show());
 		h.Do("wait 2");
 		Assert.Contains("LeftTime \"00:09:5", h.Show());
@@ -345,7 +295,7 @@ public class HomeTests
 	[Fact]
 	public void J115_ServerOpenRankingListsRanksAndRewards()
 	{
-		using var h = Player(x => x.Reply("area/38-1", "{\"code\":0,\"content\":[{\"id\":\"23\",\"name\":\"Server Ranking\",\"status\":\"true\",\"tips\":\"false\",\"openlevel\":\"1\",\"day\":\"1\"}]}"));
+		using var h = Harness.Home(x => x.Reply("area/38-1", "{\"code\":0,\"content\":[{\"id\":\"23\",\"name\":\"Server Ranking\",\"status\":\"true\",\"tips\":\"false\",\"openlevel\":\"1\",\"day\":\"1\"}]}"));
 		h.Do("click V_MainScene/WonderfulActivityBtn");
 		string s = h.WaitFor("nickName \"Lu Bu\"");
 		Assert.NotNull(h.WaitForRequest("area 38-30"));
@@ -356,7 +306,7 @@ public class HomeTests
 	[Fact]
 	public void RenameErrorShowsItsText()
 	{
-		using var h = Player(x => x.Reply("area/11-2", "{\"code\":1086,\"content\":{}}"));
+		using var h = Harness.Home(x => x.Reply("area/11-2", "{\"code\":1086,\"content\":{}}"));
 		Open(h, "V_PeopleInfo/BgClick", "V_UserInfo");
 		h.Do("click V_UserInfo/OpenChangeNameBtn");
 		h.Do("type V_UserInfo/ChangeName Taken");
@@ -368,7 +318,7 @@ public class HomeTests
 	[Fact]
 	public void RedDotsFollowRedModeulesInfo()
 	{
-		using var h = Player(x => x.Reply("area/11-4", File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies", "area", "11-4.json")).Replace("\"mail\":\"1\",\"chat\":\"0\"", "\"mail\":\"0\",\"chat\":\"2\"")));
+		using var h = Harness.Home(x => x.Patch("area/11-4", "\"mail\":\"1\",\"chat\":\"0\"", "\"mail\":\"0\",\"chat\":\"2\""));
 		string s = h.Show();
 		Assert.Contains("  ChatRed\n", s);
 		Assert.DoesNotContain("MailRed", s);
@@ -378,8 +328,8 @@ public class HomeTests
 	[Fact]
 	public void LevelGatesFromSgSwitch()
 	{
-		using var low = Home(null, "15");
-		string s = low.Show();
+		using var h = Harness.Home(x => x.Role("level", "15"));
+		string s = h.Show();
 		Assert.DoesNotContain("  PetBtn\n", s);
 		Assert.Contains("  RedCardBtn\n", s);
 	}

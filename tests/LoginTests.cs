@@ -12,40 +12,20 @@ public class LoginTests
 
 	static int Count(Harness h, string prefix) => h.Received.Count(r => r.StartsWith(prefix));
 
-	static Harness Booted(string name, string reply)
-	{
-		var h = new Harness(false);
-		h.Reply(name, reply);
-		h.Boot();
-		return h;
-	}
-
-	/// <summary>Signs in, picks the area at row and presses start.</summary>
-	static void Enter(Harness h, int row)
-	{
-		Assert.Contains("S2", h.WaitFor("S2"));
-		h.Do("click V_Login/AreaGrid/AreaItem(Clone)#" + row + "/BgBtn");
-		h.Do("click V_Login/StartBtn");
-	}
-
-	static void ReachHome(Harness h)
-	{
-		Enter(h, 1);
-		Assert.Contains("V_MainScene", h.WaitFor("V_MainScene"));
-	}
-
 	[Fact]
-	public void J01_BootLoadsConfigAndDataThenAsksTheMainServer()
+	public void J01_J04_BootLoadsConfigAndDataAsksTheMainServerAndSignsIn()
 	{
 		using var h = new Harness();
 		Assert.Contains("\"version\":\"1.0.0\"", h.WaitForRequest("http public/init"));
 		Assert.False(Text(10026).EndsWith("10026"));
+		Assert.Contains("\"account_id\":\"1001\"", h.WaitForRequest("http user/list"));
+		Assert.Contains("\"Uin\":\"player1\"", h.Received.First(r => r.StartsWith("http public/token")));
 	}
 
 	[Fact]
 	public void J02_Maintenance()
 	{
-		using var h = Booted("http/public/init", Init(maintenance: "Back at noon"));
+		using var h = new Harness(x => x.Reply("http/public/init", Init(maintenance: "Back at noon")));
 		Assert.Contains("Back at noon", h.WaitFor("Back at noon"));
 		Assert.Equal(0, Count(h, "http public/token"));
 	}
@@ -53,7 +33,7 @@ public class LoginTests
 	[Fact]
 	public void J02_Upgrade()
 	{
-		using var h = Booted("http/public/init", Init(versiondata: "{\"newversion\":\"2.0\",\"packagesize\":\"5MB\",\"upgradetext\":\"Get newversion\",\"downloadurl\":\"http://dl\"}"));
+		using var h = new Harness(x => x.Reply("http/public/init", Init(versiondata: "{\"newversion\":\"2.0\",\"packagesize\":\"5MB\",\"upgradetext\":\"Get newversion\",\"downloadurl\":\"http://dl\"}")));
 		Assert.Contains("Get [00ffff]2.0", h.WaitFor("Get [00ffff]2.0"));
 		Assert.Equal(0, Count(h, "http public/token"));
 	}
@@ -61,7 +41,7 @@ public class LoginTests
 	[Fact]
 	public void J02_EmptyReply()
 	{
-		using var h = Booted("http/public/init", "");
+		using var h = new Harness(x => x.Reply("http/public/init", ""));
 		h.WaitForRequest("http public/init");
 		Assert.Contains(Text(10027), h.WaitFor(Text(10027)));
 	}
@@ -69,7 +49,7 @@ public class LoginTests
 	[Fact]
 	public void J02_ErrorCodeShowsItsTextAndRetries()
 	{
-		using var h = Booted("http/public/init", "{\"code\":1009,\"content\":{}}");
+		using var h = new Harness(x => x.Reply("http/public/init", "{\"code\":1009,\"content\":{}}"));
 		h.WaitForRequest("http public/init");
 		Assert.Contains(Text(10028), h.WaitFor(Text(10028)));
 		h.Reply("http/public/init", Init());
@@ -80,7 +60,7 @@ public class LoginTests
 	[Fact]
 	public void J03_InviteCodeRequired()
 	{
-		using var h = Booted("http/public/init", Init(beta: 1));
+		using var h = new Harness(x => x.Reply("http/public/init", Init(beta: 1)));
 		h.WaitFor("V_InviteCode");
 		Assert.Equal(0, Count(h, "http public/token"));
 		h.Do("type V_InviteCode/InputCode B123");
@@ -93,7 +73,7 @@ public class LoginTests
 	[Fact]
 	public void J03_InviteCodeRefused()
 	{
-		using var h = Booted("http/public/init", Init(beta: 1));
+		using var h = new Harness(x => x.Reply("http/public/init", Init(beta: 1)));
 		h.Reply("http/public/beatcode", "{\"code\":1011,\"content\":{}}");
 		h.WaitFor("V_InviteCode");
 		h.Do("type V_InviteCode/InputCode BAD");
@@ -105,29 +85,27 @@ public class LoginTests
 	}
 
 	[Fact]
-	public void J04_SdkSignInAndToken()
-	{
-		using var h = new Harness();
-		Assert.Contains("\"account_id\":\"1001\"", h.WaitForRequest("http user/list"));
-		Assert.Contains("\"Uin\":\"player1\"", h.Received.First(r => r.StartsWith("http public/token")));
-	}
-
-	[Fact]
-	public void J05_AreaListAndChoose()
+	public void J05_J07_J08_ChosenAreaLogsInOpensTheSocketAndLoadsHome()
 	{
 		using var h = new Harness();
 		Assert.Contains("S2 （1）", h.WaitFor("S2 （1）"));
-		Enter(h, 1);
+		h.Enter(1);
 		string login = h.WaitForRequest("http user/login");
 		Assert.Contains("\"area_id\":\"2\"", login);
 		Assert.Contains("\"user_id\":\"20001\"", login);
+		Assert.NotNull(h.WaitForRequest("connect 20001"));
+		Assert.Contains("\"user_id\":\"20001\"", h.WaitForRequest("area 11-1"));
+		Assert.Contains("V_MainScene", h.WaitFor("V_MainScene"));
+		Assert.Contains("Name \"Player\"", h.WaitFor("Name \"Player\""));
+		foreach (string code in new[] { "area 18-1", "area 13-1", "area 17-1", "area 11-4", "http public/notice" })
+			Assert.Contains(h.Received, r => r.StartsWith(code));
 	}
 
 	[Fact]
 	public void J06_CreateRole()
 	{
 		using var h = new Harness();
-		Enter(h, 0);
+		h.Enter(0);
 		h.WaitFor("V_CreatRole");
 		h.Do("type V_CreatRole/NickName Caocao");
 		h.Do("click V_CreatRole/CreatBtn");
@@ -138,8 +116,8 @@ public class LoginTests
 	[Fact]
 	public void J06_RegisterErrorBelow1010()
 	{
-		using var h = Booted("http/user/register", "{\"code\":1005,\"content\":{}}");
-		Enter(h, 0);
+		using var h = new Harness(x => x.Reply("http/user/register", "{\"code\":1005,\"content\":{}}"));
+		h.Enter(0);
 		h.WaitFor("V_CreatRole");
 		h.Do("click V_CreatRole/CreatBtn");
 		h.WaitForRequest("http user/register");
@@ -149,8 +127,8 @@ public class LoginTests
 	[Fact]
 	public void J06_RegisterErrorFrom1010()
 	{
-		using var h = Booted("http/user/register", "{\"code\":1011,\"content\":{}}");
-		Enter(h, 0);
+		using var h = new Harness(x => x.Reply("http/user/register", "{\"code\":1011,\"content\":{}}"));
+		h.Enter(0);
 		h.WaitFor("V_CreatRole");
 		h.Do("click V_CreatRole/CreatBtn");
 		h.WaitForRequest("http user/register");
@@ -161,29 +139,10 @@ public class LoginTests
 	}
 
 	[Fact]
-	public void J07_AreaLoginOpensTheSocket()
-	{
-		using var h = new Harness();
-		Enter(h, 1);
-		Assert.NotNull(h.WaitForRequest("connect 20001"));
-		Assert.Contains("\"user_id\":\"20001\"", h.WaitForRequest("area 11-1"));
-	}
-
-	[Fact]
-	public void J08_InitialLoadReachesHome()
-	{
-		using var h = new Harness();
-		ReachHome(h);
-		Assert.Contains("Name \"Player\"", h.WaitFor("Name \"Player\""));
-		foreach (string code in new[] { "area 11-1", "area 18-1", "area 13-1", "area 17-1", "area 11-4", "http public/notice" })
-			Assert.Contains(h.Received, r => r.StartsWith(code));
-	}
-
-	[Fact]
 	public void J08_FailedReplyShowsItsText()
 	{
-		using var h = Booted("area/13-1", "{\"code\":1009,\"content\":{}}");
-		Enter(h, 1);
+		using var h = new Harness(x => x.Reply("area/13-1", "{\"code\":1009,\"content\":{}}"));
+		h.Enter(1);
 		h.WaitForRequest("area 13-1");
 		Assert.Contains(Text(1009), h.WaitFor(Text(1009)));
 	}
@@ -191,8 +150,7 @@ public class LoginTests
 	[Fact]
 	public void J09_DisconnectOffersReconnect()
 	{
-		using var h = new Harness();
-		ReachHome(h);
+		using var h = Harness.Home();
 		h.Server.Stop();
 		Assert.Contains(Text(10026), h.WaitFor(Text(10026)));
 		h.Server.Start();
@@ -203,8 +161,7 @@ public class LoginTests
 	[Fact]
 	public void J10_LogoutReturnsToTheServerList()
 	{
-		using var h = new Harness();
-		ReachHome(h);
+		using var h = Harness.Home();
 		h.Do("click V_MainScene/MenuBtn");
 		h.Do("click V_Menu/ListBtn[6]");
 		Assert.Contains("V_Login", h.WaitFor("V_Login"));

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
 using Xunit;
@@ -7,29 +5,6 @@ using Xunit;
 /// <summary>Issue 13: arena and PvP modes, trial tower, astrology, mines, dragon info, opened from Home.</summary>
 public class ModesTests
 {
-	const string Modules = "opengift snatch activitycopy arena assault aster bossfight campfight championship dailytask elitecopy growthplan levelgift limitactivity limitdiscount limitrotary limitsale loginreward mail minearea recharge signgift star store tower";
-
-	/// <summary>Boots with a level-60 VIP-1 role whose modules are all open and enters Home.</summary>
-	public static Harness Home(Action<Harness> replies = null)
-	{
-		var h = new Harness(false);
-		var n = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies/area/11-1.json")));
-		n["content"]["userinfo"]["level"] = "60";
-		n["content"]["userinfo"]["vip"] = "1";
-		var m = new JsonObject();
-		foreach (string k in Modules.Split(' '))
-			m[k] = true;
-		n["content"]["modules"] = m;
-		h.Reply("area/11-1", n.ToJsonString());
-		replies?.Invoke(h);
-		h.Boot();
-		h.WaitFor("S2");
-		h.Do("click V_Login/AreaGrid/AreaItem(Clone)#1/BgBtn");
-		h.Do("click V_Login/StartBtn");
-		Assert.Contains("V_MainScene", h.WaitFor("V_MainScene", 20));
-		return h;
-	}
-
 	/// <summary>Clicks each path in turn and waits until the server got a request starting with sent.</summary>
 	public static string Open(Harness h, string sent, params string[] paths)
 	{
@@ -41,7 +16,7 @@ public class ModesTests
 	[Fact]
 	public void J69_ArenaShowsChallengersAndFightsThroughTheProxy()
 	{
-		using var h = Home();
+		using var h = Harness.Home();
 		Assert.NotNull(Open(h, "28-5", "V_GameMenu/ActivityBtn", "V_Activity/ArenaBtn"));
 		Assert.Contains("Caocao", h.WaitFor("Caocao"));
 		h.Do("click V_Arena/Grid/ArenaItem(Clone)#0/FightBtn");
@@ -50,18 +25,9 @@ public class ModesTests
 	}
 
 	[Fact]
-	public void J69_ArenaExchangeListsItsProps()
-	{
-		using var h = Home();
-		Open(h, "28-5", "V_GameMenu/ActivityBtn", "V_Activity/ArenaBtn");
-		Open(h, "28-2", "V_Arena/TabBtns[2]");
-		Assert.Contains("Stamina Pill", h.WaitFor("Stamina Pill"));
-	}
-
-	[Fact]
 	public void J137_TrialTowerShowsFloorAndResets()
 	{
-		using var h = Home();
+		using var h = Harness.Home();
 		Open(h, "33-1", "V_GameMenu/ActivityBtn", "V_Activity/BloodyPalaceBtn");
 		string s = h.WaitFor("Floor 3");
 		Assert.Contains("Border Fort", s);
@@ -75,10 +41,10 @@ public class ModesTests
 	[Fact]
 	public void J137_WonTowerFloorMovesTheTowerToTheNextFloor()
 	{
-		using var h = Home();
+		using var h = Harness.Home();
 		Open(h, "33-1", "V_GameMenu/ActivityBtn", "V_Activity/BloodyPalaceBtn");
 		h.WaitFor("Floor 3");
-		h.Reply("area/33-1", File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies/area/33-1.json")).Replace("\"tower_id\":\"3\"", "\"tower_id\":\"4\""));
+		h.Patch("area/33-1", "\"tower_id\":\"3\"", "\"tower_id\":\"4\"");
 		h.Do("click V_TrialTower/ChallengeBtn");
 		Assert.NotNull(h.WaitForRequest("area 33-2"));
 		Assert.Contains("EnemyName \"Border Fort\"", h.WaitFor("V_FightWin", 20));
@@ -91,11 +57,7 @@ public class ModesTests
 	[Fact]
 	public void TowerWithNoChallengesLeftOffersToBuyOne()
 	{
-		using var h = Home(x => {
-			var n = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies/area/33-1.json")));
-			n["content"]["usertower"]["stars"] = "0";
-			x.Reply("area/33-1", n.ToJsonString());
-		});
+		using var h = Harness.Home(x => x.Edit("area/33-1", c => c["usertower"]["stars"] = "0"));
 		Open(h, "33-1", "V_GameMenu/ActivityBtn", "V_Activity/BloodyPalaceBtn");
 		h.WaitFor("Floor 3");
 		h.Do("click V_TrialTower/ChallengeBtn");
@@ -108,7 +70,7 @@ public class ModesTests
 	[Fact]
 	public void J131_AstrologyShowsStarsAndClaimsARewardRow()
 	{
-		using var h = Home();
+		using var h = Harness.Home();
 		Assert.NotNull(Open(h, "22-1", "V_MainScene/AstrologyBtn"));
 		Assert.Contains("Stars: 35", h.WaitFor("Stars: 35"));
 		Open(h, null, "V_Astrology/RewardBtn");
@@ -120,7 +82,7 @@ public class ModesTests
 	[Fact]
 	public void J139_DragonPearlOnlyShowsTheMaintenanceTip()
 	{
-		using var h = Home();
+		using var h = Harness.Home();
 		Open(h, null, "V_GameMenu/ActivityBtn", "V_Activity/DragonPearlBtn");
 		h.Do("wait 1");
 		Assert.DoesNotContain("V_DragonInfo", h.Show());
@@ -128,7 +90,7 @@ public class ModesTests
 	[Fact]
 	public void J70_ContestEntryOpensOnlyWhatItsConfigNames()
 	{
-		using var h = Home();
+		using var h = Harness.Home();
 		Open(h, null, "V_GameMenu/ActivityBtn", "V_Activity/FightingBtn");
 		Assert.Contains("V_PeopleInfo", h.WaitFor("V_PeopleInfo"));
 	}
@@ -136,21 +98,21 @@ public class ModesTests
 	[Fact]
 	public void J71_ChampionshipAsksForItsStatus()
 	{
-		using var h = Home();
+		using var h = Harness.Home();
 		Assert.NotNull(Open(h, "34-1", "V_GameMenu/ActivityBtn", "V_Activity/LeiTaiPKBtn"));
 	}
 
 	[Fact]
 	public void J72_CampBattleAsksToJoin()
 	{
-		using var h = Home();
+		using var h = Harness.Home();
 		Assert.NotNull(Open(h, "41-1", "V_GameMenu/ActivityBtn", "V_Activity/CampBattleBtn"));
 	}
 
 	[Fact]
 	public void J73_CrossServerEntryOpensThePrepareStage()
 	{
-		using var h = Home();
+		using var h = Harness.Home();
 		Open(h, null, "V_GameMenu/ActivityBtn", "V_Activity/CrossServerFightBtn");
 		h.Do("wait 1");
 		Assert.DoesNotContain(h.Received, r => r.StartsWith("area 47-1"));
@@ -159,7 +121,7 @@ public class ModesTests
 	[Fact]
 	public void J118_RebelBossShowsTheMeritsWithNoBossFound()
 	{
-		using var h = Home();
+		using var h = Harness.Home();
 		Assert.NotNull(Open(h, "42-1", "V_GameMenu/ActivityBtn", "V_Activity/RebelBossBtn"));
 		Assert.Contains("NoFoundObj", h.WaitFor("NoFoundObj"));
 	}
@@ -167,7 +129,7 @@ public class ModesTests
 	[Fact]
 	public void J119_GhoulBossOpens()
 	{
-		using var h = Home();
+		using var h = Harness.Home();
 		Open(h, null, "V_GameMenu/ActivityBtn", "V_Activity/AttackOnMonsterBtn");
 		Assert.Contains("V_GhoulBoss", h.WaitFor("V_GhoulBoss"));
 	}
@@ -175,7 +137,7 @@ public class ModesTests
 	[Fact]
 	public void J132_MinesOpenTheirConfiguredShell()
 	{
-		using var h = Home();
+		using var h = Harness.Home();
 		Open(h, null, "V_GameMenu/ActivityBtn", "V_Activity/MineBtn");
 		Assert.Contains("V_GameMenu", h.WaitFor("V_GameMenu"));
 		Assert.DoesNotContain(h.Received, r => r.StartsWith("area 29-"));
@@ -184,7 +146,7 @@ public class ModesTests
 	[Fact]
 	public void J138_FamousGeneralSendsNothing()
 	{
-		using var h = Home();
+		using var h = Harness.Home();
 		int n = h.Received.Count;
 		Open(h, null, "V_MainScene/FamousGeneralBtn");
 		h.Do("wait 1");
@@ -194,11 +156,9 @@ public class ModesTests
 	[Fact]
 	public void TowerIsLockedBelowItsSwitchLevel()
 	{
-		using var h = Home(x => {
-			var n = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies/area/11-1.json")));
-			n["content"]["userinfo"]["level"] = "10";
-			n["content"]["modules"] = new JsonObject { ["tower"] = true };
-			x.Reply("area/11-1", n.ToJsonString());
+		using var h = Harness.Home(x => {
+			x.Role("level", "10");
+			x.Edit("area/11-1", c => c["modules"] = new JsonObject { ["tower"] = true });
 		});
 		Open(h, null, "V_GameMenu/ActivityBtn", "V_Activity/BloodyPalaceBtn");
 		h.Do("wait 1");
@@ -206,10 +166,12 @@ public class ModesTests
 	}
 
 	[Fact]
-	public void ArenaRewardClaimMarksTheRowFinished()
+	public void J69_ArenaExchangeListsPropsAndARewardClaimMarksTheRowFinished()
 	{
-		using var h = Home();
+		using var h = Harness.Home();
 		Open(h, "28-5", "V_GameMenu/ActivityBtn", "V_Activity/ArenaBtn");
+		Open(h, "28-2", "V_Arena/TabBtns[2]");
+		Assert.Contains("Stamina Pill", h.WaitFor("Stamina Pill"));
 		Open(h, "28-6", "V_Arena/TabBtns[3]");
 		h.WaitFor("Reach 100 arena prestige");
 		h.Do("click V_Arena/Grid/ExchangeItem(Clone)#0/GetRewardBtn");

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
 using Xunit;
@@ -24,14 +23,14 @@ public class ShopTests
 	/// </summary>
 	public static void Claim(Harness h, string code, string clicks, string patch = null, string after = null)
 	{
-		var n = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies/area/" + code + ".json")));
-		var c = n["content"].AsObject();
-		c["purse"] = new JsonObject { ["gold"] = "777", ["level"] = "60" };
-		c["rewards"] = JsonNode.Parse("{\"resource\":{\"increment\":{\"gold\":677},\"last\":{\"gold\":677},\"final\":{\"gold\":777}}}");
-		if (patch != null)
-			foreach (var p in JsonNode.Parse(patch).AsObject().ToList())
-				c[p.Key] = p.Value.DeepClone();
-		h.Reply("area/" + code, n.ToJsonString());
+		h.Edit("area/" + code, c => {
+			c["purse"] = new JsonObject { ["gold"] = "777", ["level"] = "60" };
+			c["rewards"] = JsonNode.Parse("{\"resource\":{\"increment\":{\"gold\":677},\"last\":{\"gold\":677},\"final\":{\"gold\":777}}}");
+			if (patch != null)
+				foreach (var p in JsonNode.Parse(patch).AsObject().ToList())
+					c[p.Key] = p.Value.DeepClone();
+		});
+		Assert.True(h.WaitUntil(() => !h.Show().Contains("Loading(Clone)")), "still loading");
 		int sent = h.Received.Count(r => r.StartsWith("area " + code + " "));
 		foreach (string p in clicks.Split(';')) {
 			h.Do("click " + p);
@@ -63,7 +62,7 @@ public class ShopTests
 	[InlineData("J101", "33", "30-1", "V_SignInReward", "V_SignInReward/Grid/item0/ReceiveBtn", "30-3", null, null)]
 	public void HubActivityShowsItsDataAndClaims(string job, string id, string code, string shown, string clicks, string claim, string patch, string after)
 	{
-		using var h = ModesTests.Home();
+		using var h = Harness.Home(x => x.Role("vip", "1"));
 		Hub(h, id);
 		Assert.NotNull(h.WaitForRequest("area " + code));
 		Assert.True(h.WaitFor(shown).Contains(shown), job);
@@ -80,7 +79,7 @@ public class ShopTests
 	[InlineData("J128", "V_MainScene/LimitLottery", "38-20", "Score: 40", "V_LimitLottery/RunOneBtn", "38-20", null, "RewardMC(Clone)")]
 	public void HomeEventShowsItsDataAndClaims(string job, string button, string code, string shown, string clicks, string claim, string patch, string after)
 	{
-		using var h = ModesTests.Home();
+		using var h = Harness.Home();
 		Assert.NotNull(ModesTests.Open(h, code, button));
 		Assert.True(h.WaitFor(shown).Contains(shown), job);
 		Claim(h, claim, clicks, patch, after);
@@ -93,7 +92,7 @@ public class ShopTests
 	[InlineData("J130", "15", "V_LuckyTurn")]
 	public void HubScreensWithOnlyANameOpenEmpty(string job, string id, string shown)
 	{
-		using var h = ModesTests.Home();
+		using var h = Harness.Home();
 		Hub(h, id);
 		Assert.True(h.WaitFor(shown).Contains(shown), job);
 	}
@@ -101,26 +100,18 @@ public class ShopTests
 	[Fact]
 	public void J86_ShopListsPropsAndBuysOne()
 	{
-		using var h = ModesTests.Home();
+		using var h = Harness.Home();
 		ModesTests.Open(h, "12-1", "V_GameMenu/ShopBtn");
-		h.WaitFor("V_Shop");
+		h.WaitFor("Copper \"5000\""); // the shop is filled
 		h.Do("click V_Shop/Btns[1]");
 		Assert.Contains("Stamina Pill", h.WaitFor("Can buy 10 more"));
 		Claim(h, "12-3", "V_Shop/Grid/0/BuyBtn;V_Shop/BuyPropItemParent/BuyPropItem(Clone)/PropConfirmBtn");
 	}
 
 	[Fact]
-	public void J92_RechargeListsPacksAndOrdersUnpaid()
-	{
-		using var h = ModesTests.Home();
-		ModesTests.Open(h, "11-7", "V_MainScene/RechargeBtn");
-		Assert.Contains("60 Gold", h.WaitFor("60 Gold"));
-	}
-
-	[Fact]
 	public void J110_DailyTasksShowRowsFromTheTablesAndClaimOne()
 	{
-		using var h = ModesTests.Home();
+		using var h = Harness.Home();
 		ModesTests.Open(h, "16-1", "V_MainScene/TaskBtn");
 		Assert.Contains("Clear 3 copies", h.WaitFor("Clear 3 copies"));
 		Claim(h, "16-5", "V_Task_New/TaskGrid/TaskNewItemTrsf(Clone)#0/GainRewardBtn");
@@ -129,7 +120,7 @@ public class ShopTests
 	[Fact]
 	public void J112_RewardCenterListsMailAndClaimsOne()
 	{
-		using var h = ModesTests.Home();
+		using var h = Harness.Home();
 		ModesTests.Open(h, "21-1", "V_MainScene/RewardCenter");
 		Assert.Contains("Compensation", h.WaitFor("Compensation"));
 		Claim(h, "21-7", "V_RewardCenter/Grid/Item(Clone)#0/RecieveBtn", null, "RewardWindow(Clone)");
@@ -140,28 +131,28 @@ public class ShopTests
 	[Fact]
 	public void J121_LimitHeroShowsTheHeroAndDrawsOne()
 	{
-		using var h = ModesTests.Home();
+		using var h = Harness.Home();
 		Hub(h, "10");
 		Assert.Contains("Caocao", h.WaitFor("HeroTexture(Clone) [DialogHead/card_1001]"));
 		Assert.Contains("heroName \"Liu Bei\"", h.Show());
-		var hero = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies/area/38-9.json")))["content"]["rewards"];
+		var hero = JsonNode.Parse(h.Text("area/38-9"))["content"]["rewards"];
 		Claim(h, "38-9", "V_LimitHero/GoldGetBtn;V_LimitHero/OneGodCard", new JsonObject { ["tag"] = "3", ["rewards"] = hero.DeepClone() }.ToJsonString(), "HeroName \"Guan Yu\"");
 	}
 
 	[Fact]
 	public void J113_MailOpensItsScreen()
 	{
-		using var h = ModesTests.Home();
+		using var h = Harness.Home();
 		ModesTests.Open(h, null, "V_MainScene/MailBtn");
 		Assert.Contains("V_Mail", h.WaitFor("V_Mail"));
 	}
 	[Fact]
-	public void RechargeOrderIsCreatedButStaysUnpaid()
+	public void J92_RechargeListsPacksAndOrdersUnpaid()
 	{
-		using var h = ModesTests.Home();
+		using var h = Harness.Home();
 		TGameSDK.PaidOrder = null;
 		ModesTests.Open(h, "11-7", "V_MainScene/RechargeBtn");
-		h.WaitFor("60 Gold");
+		Assert.Contains("60 Gold", h.WaitFor("60 Gold"));
 		h.Do("click V_Recharge/TableGrid/RechargeItem(Clone)#2/RechargeBtn");
 		Assert.Contains("gold60", h.WaitForRequest("http order/create"));
 		h.Do("wait 1");
@@ -172,7 +163,7 @@ public class ShopTests
 	[Fact]
 	public void J93_VipShowsProgressFromSgVipAndPagesThroughLevels()
 	{
-		using var h = ModesTests.Home();
+		using var h = Harness.Home(x => x.Role("vip", "1"));
 		ModesTests.Open(h, null, "V_MainScene/VIPPrivilege");
 		Assert.Contains("0/400", h.WaitFor("0/400"));
 		Assert.Contains("VIP 1 privileges", h.Show());
@@ -183,7 +174,7 @@ public class ShopTests
 	[Fact]
 	public void J120_HubListsTheOpenActivitiesAndOpensTheFirst()
 	{
-		using var h = ModesTests.Home();
+		using var h = Harness.Home();
 		ModesTests.Open(h, "38-1", "V_MainScene/WonderfulActivityBtn");
 		var grid = SceneConfig.instance().NGUIRoot.Find("V_WonderfulActivity/Grid");
 		Assert.True(h.WaitUntil(() => grid.childCount == HubIds.Length));
@@ -194,7 +185,7 @@ public class ShopTests
 	[Fact]
 	public void J106_LevelGiftRowsAreClaimableUpToTheLevelLockedAboveAndClaimedOnce()
 	{
-		using var h = ModesTests.Home();
+		using var h = Harness.Home();
 		ModesTests.Open(h, "31-1", "V_MainScene/LevelGiftBtn");
 		h.WaitFor("Level 50 gift");
 		var grid = SceneConfig.instance().NGUIRoot.Find("V_LevelGift/Grid");

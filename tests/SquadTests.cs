@@ -8,7 +8,7 @@ public class SquadTests
 
 	static Harness Squad(Action<Harness> replies = null)
 	{
-		var h = HomeTests.Home(replies, null);
+		var h = Harness.Home(replies);
 		h.Do("click V_GameMenu/BattleArrayBtn");
 		h.WaitFor("V_Squad");
 		return h;
@@ -83,7 +83,7 @@ public class SquadTests
 	[Fact]
 	public void J59_AnotherPlayersSquadFromTheArenaRanking()
 	{
-		using var h = HomeTests.Home(null, null);
+		using var h = Harness.Home();
 		ModesTests.Open(h, "28-5", "V_GameMenu/ActivityBtn", "V_Activity/ArenaBtn");
 		h.WaitFor("Caocao");
 		h.Do("click V_Arena/TabBtns[1]");
@@ -100,8 +100,8 @@ public class SquadTests
 	{
 		string soul = "{\"action\":\"update\",\"id\":\"11\",\"item_id\":\"1301001\",\"type\":\"13\",\"count\":\"1\",\"hero_id\":\"1\",\"strengthlevel\":\"1\",\"strengthexp\":\"0\"}";
 		using var h = Squad(x => {
-			HeroTests.Patch(x, "area/13-1", "],\"iteminfolist\"", "," + soul.Replace("update", "insert").Replace("\"hero_id\":\"1\"", "\"hero_id\":\"0\"") + "],\"iteminfolist\"");
-			string hero = System.IO.File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "replies", "area", "18-1.json"));
+			x.Item(soul.Replace("update", "insert").Replace("\"hero_id\":\"1\"", "\"hero_id\":\"0\""));
+			string hero = x.Text("area/18-1");
 			hero = hero.Substring(hero.IndexOf("{\"action\""), hero.IndexOf("},") - hero.IndexOf("{\"action\"") + 1).Replace("insert", "update").Replace("\"fightsouldata\":[]", "\"fightsouldata\":[[\"1301001\",\"11\"]]");
 			x.Reply("area/18-10", "{\"code\":0,\"content\":{\"herolist\":[" + hero + "],\"itemlist\":[" + soul + "]}}");
 		});
@@ -123,7 +123,7 @@ public class SquadTests
 		// The first commit holds no hunter soul or pet screen: the entries leave Home for the
 		// screen's model and the top bar only.
 		foreach (string button in new[] { "FightSoulBtn", "PetBtn" }) {
-			using var h = HomeTests.Home(null, null);
+			using var h = Harness.Home();
 			h.Do("click V_MainScene/" + button);
 			string s = h.Show();
 			Assert.DoesNotContain("V_MainScene", s);
@@ -134,18 +134,12 @@ public class SquadTests
 	[Fact]
 	public void FullHeroBagStopsTheSweepAndOpensTheHeroList()
 	{
-		using var h = HomeTests.Home(x => {
+		using var h = Harness.Home(x => {
 			HeroTests.SpareHero(x);
-			HeroTests.Patch(x, "area/11-1", "\"bagsize\":{\"heroes\":\"50\"", "\"bagsize\":{\"heroes\":\"2\"");
-			x.Reply("area/17-1", "{\"code\":0,\"content\":{\"copylist\":[{\"copy_id\":\"1\",\"stars\":\"3\",\"passtime\":\"1\"}],\"elitecopylist\":[],\"activitycopylist\":[],\"elitecopy\":{}}}");
-			x.Reply("area/17-11", "{\"code\":0,\"content\":{\"multifights\":10,\"pointlist\":[{\"point_id\":\"1001\",\"copy_id\":\"1\",\"passtimes\":[\"1\"],\"lasttime\":\"0\"}],\"boxstarlist\":[]}}");
-		}, null);
-		h.Do("click V_GameMenu/DuplicateBtn");
-		h.WaitFor("V_Duplicate");
-		h.Do("click V_Duplicate/ScrollviewList/0/BgClick");
-		h.WaitFor("V_CopyPoint");
-		h.Do("click V_CopyPoint/PointParent/0/IconBtn");
-		h.WaitFor("PointDiffObj(Clone)");
+			x.Patch("area/11-1", "\"bagsize\":{\"heroes\":\"50\"", "\"bagsize\":{\"heroes\":\"2\"");
+			x.Copies(true);
+		});
+		h.Stage("0");
 		h.Do("click V_CopyPoint/PointDiffObj(Clone)/MupFight[0]");
 		Assert.Contains("Tips \"Player, your Hero bag is full. Make some room first.\"", h.WaitFor("V_BagFullTips"));
 		h.Do("click V_BagFullTips/BagBtn");

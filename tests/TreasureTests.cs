@@ -1,6 +1,3 @@
-using System;
-using System.IO;
-using System.Text.Json.Nodes;
 using Xunit;
 
 /// <summary>Issue 11: the treasure hub (J50), raid list (J51) and detail (J52), opened from Home.</summary>
@@ -10,27 +7,12 @@ public class TreasureTests
 		"{\"action\":\"insert\",\"id\":\"" + id + "\",\"item_id\":\"" + itemId + "\",\"type\":\"" + type + "\",\"count\":\"" + count
 		+ "\",\"hero_id\":\"0\",\"strengthlevel\":\"0\",\"strengthexp\":\"0\",\"strengthexps\":\"0\",\"strengthcoppers\":\"0\",\"forwardlevel\":\"0\",\"forwardexp\":\"0\",\"washdata\":\"\",\"washcount\":\"0\",\"refinedata\":\"\"}";
 
-	/// <summary>Enters Home as a level-30 role with the treasure and guild modules open, in guild teamId, holding the items.</summary>
-	public static Harness Home(string teamId, params string[] items)
-	{
-		var h = new Harness(false);
-		var n = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies/area/11-1.json")));
-		n["content"]["userinfo"]["level"] = "30";
-		n["content"]["userinfo"]["team_id"] = teamId;
-		n["content"]["modules"] = JsonNode.Parse("{\"snatch\":true,\"bag\":true,\"team\":true,\"teamskill\":true,\"teamcopy\":true,\"teamfight\":true}");
-		h.Reply("area/11-1", n.ToJsonString());
-		h.Reply("area/13-1", "{\"code\":0,\"content\":{\"items\":[" + string.Join(",", items) + "],\"iteminfolist\":[]}}");
-		h.Boot();
-		h.WaitFor("S2");
-		h.Do("click V_Login/AreaGrid/AreaItem(Clone)#1/BgBtn");
-		h.Do("click V_Login/StartBtn");
-		Assert.Contains("V_MainScene", h.WaitFor("V_MainScene", 20));
-		return h;
-	}
+	/// <summary>Enters Home holding only the items.</summary>
+	static Harness Home(params string[] items) => Harness.Home(x => x.Reply("area/13-1", "{\"code\":0,\"content\":{\"items\":[" + string.Join(",", items) + "],\"iteminfolist\":[]}}"));
 
 	static Harness Hub(params string[] items)
 	{
-		var h = Home("0", items);
+		var h = Home(items);
 		h.Do("click V_MainScene/PlunderBtn");
 		h.WaitFor("V_Treasure");
 		return h;
@@ -39,25 +21,18 @@ public class TreasureTests
 	static string Icons(string screen) => screen.Substring(screen.IndexOf("IconGrid"), screen.IndexOf("ContentGrid") - screen.IndexOf("IconGrid"));
 
 	[Fact]
-	public void J50_HubShowsPlatesPiecesAndPieceInfo()
+	public void J50_HubShowsPlatesPiecesAndPieceInfoAndOffersCombineOnlyWithEveryPiece()
 	{
-		using var h = Hub(Item("3", "5013011", "12", "2"));
+		using var h = Hub(Item("3", "5013011", "12", "2"), Item("4", "5013012", "12", "1"), Item("5", "5013021", "12", "1"));
+		// Both masks have every piece held, so their tab and icons carry the dot; the badges have none.
 		string screen = h.WaitFor("Tiger Mask");
 		Assert.Contains("Icon [item_5013012]", screen);
 		Assert.Contains("Num \"2\"", screen);
-		h.Do("click V_Treasure/ContentGrid/TreasureMC(Clone)/IconMC(Clone)#0/IconBtn");
-		Assert.Contains("Name \"Tiger Mask Piece A\"", h.WaitFor("Piece A"));
-	}
-
-	[Fact]
-	public void J50_CombineIsOfferedOnlyWithEveryPiece()
-	{
-		using var h = Hub(Item("3", "5013011", "12", "1"), Item("4", "5013012", "12", "1"), Item("5", "5013021", "12", "1"));
-		// Both masks have every piece held, so their tab and icons carry the dot; the badges have none.
-		string screen = h.WaitFor("Tiger Mask");
 		Assert.Contains("MaskRedDot", screen);
 		Assert.DoesNotContain("BadgeRedDot", screen);
 		Assert.Contains("RedDot", Icons(screen));
+		h.Do("click V_Treasure/ContentGrid/TreasureMC(Clone)/IconMC(Clone)#0/IconBtn");
+		Assert.Contains("Name \"Tiger Mask Piece A\"", h.WaitFor("Piece A"));
 		h.Do("click V_Treasure/TabBtns[1]");
 		Assert.DoesNotContain("RedDot", Icons(h.WaitFor("item_502301")));
 	}
@@ -83,24 +58,9 @@ public class TreasureTests
 		Assert.DoesNotContain("StrengthBtn", screen.Substring(screen.IndexOf("V_TreasureInfo")));
 	}
 
-	[Fact]
-	public void J53_StrengthenFeedsAnotherTreasureOfTheBag()
-	{
-		using var h = Home("0", Item("4", "501302", "11", "1"), Item("5", "501301", "11", "1"));
-		h.Do("click V_GameMenu/BagBtn");
-		h.WaitFor("V_Bag");
-		h.Do("click V_Bag/BtnMenuM[1]");
-		h.WaitFor("Mask\"");
-		h.Do("click V_Bag/Grid/0/Btns[0]");
-		Assert.Contains("UserCoin \"5000\"", h.WaitFor("V_TreasureStrength"));
-		h.Do("click V_TreasureStrength/AutoAddBtn");
-		h.Do("click V_TreasureStrength/StrengthBtn");
-		Assert.Contains("user_item_ids", h.WaitForRequest("area 13-10"));
-	}
-
 	static Harness Bag(params string[] items)
 	{
-		var h = Home("0", items);
+		var h = Home(items);
 		h.Do("click V_GameMenu/BagBtn");
 		h.WaitFor("V_Bag");
 		h.Do("click V_Bag/BtnMenuM[1]");
@@ -109,16 +69,18 @@ public class TreasureTests
 	}
 
 	[Fact]
-	public void J53_StrengthenCostsFifteenCopperPerExpOfTheFedTreasures()
+	public void J53_StrengthenCostsFifteenCopperPerExpOfTheFedTreasuresAndSends()
 	{
 		// Each fed treasure gives sg_item.sellexp (10) plus its own strengthexps (20).
 		using var h = Bag(Item("4", "501302", "11", "1"), Item("5", "501301", "11", "1").Replace("\"strengthexps\":\"0\"", "\"strengthexps\":\"20\""));
 		h.Do("click V_Bag/Grid/0/Btns[0]");
-		h.WaitFor("V_TreasureStrength");
+		Assert.Contains("UserCoin \"5000\"", h.WaitFor("V_TreasureStrength"));
 		h.Do("click V_TreasureStrength/AutoAddBtn");
 		string screen = h.Show();
 		Assert.Contains("CostCoin \"450\"", screen);
 		Assert.Contains("GetExp \"30\"", screen);
+		h.Do("click V_TreasureStrength/StrengthBtn");
+		Assert.Contains("user_item_ids", h.WaitForRequest("area 13-10"));
 	}
 
 	[Fact]

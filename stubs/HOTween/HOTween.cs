@@ -19,7 +19,6 @@ namespace Holoville.HOTween
 		internal TweenDelegate.TweenCallback onComplete;
 
 		public TweenParms Prop(string p_propName, object p_endVal) { props.Add(new KeyValuePair<string, object>(p_propName, p_endVal)); return this; }
-		public TweenParms Prop(string p_propName, ABSTweenPlugin p_plugin) { return Prop(p_propName, (object)p_plugin); }
 		public TweenParms Ease(EaseType p_easeType) { ease = p_easeType; return this; }
 		public TweenParms Delay(float p_delay) { delay = p_delay; return this; }
 		public TweenParms OnComplete(TweenDelegate.TweenCallback p_function) { onComplete = p_function; return this; }
@@ -33,7 +32,6 @@ namespace Holoville.HOTween
 		internal bool started;
 		internal MemberInfo[] members;
 		internal object[] from;
-		public bool isComplete;
 
 		object Get(MemberInfo m) { return m is PropertyInfo ? ((PropertyInfo)m).GetValue(target, null) : ((FieldInfo)m).GetValue(target); }
 		void Set(MemberInfo m, object v)
@@ -79,7 +77,6 @@ namespace Holoville.HOTween
 				} else Set(members[i], Lerp(from[i], to, e));
 			}
 			if (t < 1f) return true;
-			isComplete = true;
 			if (parms.onComplete != null) parms.onComplete();
 			return false;
 		}
@@ -138,9 +135,7 @@ namespace Holoville.HOTween.Core
 
 namespace Holoville.HOTween.Plugins
 {
-	public abstract class ABSTweenPlugin { }
-
-	public class PlugVector3Path : ABSTweenPlugin
+	public class PlugVector3Path
 	{
 		Vector3[] points;
 		PathType type;

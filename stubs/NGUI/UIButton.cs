@@ -66,9 +66,7 @@ public class UIToggle : UIWidgetContainer
 
 public class UIInput : MonoBehaviour
 {
-	public static UIInput current;
 	public UILabel label;
-	public List<EventDelegate> onSubmit = new List<EventDelegate>();
 	string mValue = "";
 
 	public string value {
@@ -79,12 +77,8 @@ public class UIInput : MonoBehaviour
 		}
 	}
 
-	public void Submit()
-	{
-		current = this;
-		EventDelegate.Execute(onSubmit);
-		current = null;
-	}
+	// Nothing in the game listens for a submit (NGUI's onSubmit list stays empty).
+	public void Submit() { }
 }
 
 public class UIProgressBar : UIWidgetContainer
@@ -144,7 +138,7 @@ public class UIEventListener : MonoBehaviour
 
 public class UICamera : MonoBehaviour
 {
-	public enum ClickNotification { None, Always, BasedOnDelta }
+	public enum ClickNotification { None, Always }
 
 	public class MouseOrTouch
 	{

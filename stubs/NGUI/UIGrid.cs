@@ -4,29 +4,19 @@ using UnityEngine;
 
 public class UIWidgetContainer : MonoBehaviour
 {
-	// The active children (all of them when hideInactive is off), by name when sorted.
-	protected static List<Transform> Children(Transform t, bool sorted, bool hideInactive)
+	protected static List<Transform> Children(Transform t)
 	{
 		var list = new List<Transform>();
-		for (int i = 0; i < t.childCount; i++) {
-			Transform c = t.GetChild(i);
-			if (!hideInactive || c.gameObject.activeSelf) list.Add(c);
-		}
-		if (sorted) list.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
+		for (int i = 0; i < t.childCount; i++)
+			if (t.GetChild(i).gameObject.activeSelf) list.Add(t.GetChild(i));
 		return list;
 	}
 }
 
 public class UIGrid : UIWidgetContainer
 {
-	public enum Arrangement { Horizontal, Vertical }
-
-	public Arrangement arrangement = Arrangement.Horizontal;
-	public int maxPerLine;
 	public float cellWidth = 200f;
 	public float cellHeight = 200f;
-	public bool sorted;
-	public bool hideInactive = true;
 
 	bool mReposition;
 	public bool repositionNow { set { if (value) { mReposition = true; enabled = true; } } }
@@ -39,28 +29,18 @@ public class UIGrid : UIWidgetContainer
 		enabled = false;
 	}
 
-	// Cell i goes to column x, row y (top-left first): x right by cellWidth, y down by cellHeight.
+	// One horizontal line: cell i goes cellWidth * i to the right.
 	public virtual void Reposition()
 	{
 		mReposition = false;
-		int x = 0, y = 0;
-		foreach (Transform t in Children(transform, sorted, hideInactive)) {
-			float z = t.localPosition.z;
-			t.localPosition = arrangement == Arrangement.Horizontal
-				? new Vector3(cellWidth * x, -cellHeight * y, z)
-				: new Vector3(cellWidth * y, -cellHeight * x, z);
-			if (++x >= maxPerLine && maxPerLine > 0) { x = 0; ++y; }
-		}
+		int x = 0;
+		foreach (Transform t in Children(transform))
+			t.localPosition = new Vector3(cellWidth * x++, 0f, t.localPosition.z);
 	}
 }
 
 public class UITable : UIWidgetContainer
 {
-	public int columns;
-	public Vector2 padding;
-	public bool sorted;
-	public bool hideInactive = true;
-
 	bool mReposition;
 	public bool repositionNow { set { if (value) { mReposition = true; enabled = true; } } }
 
@@ -72,29 +52,22 @@ public class UITable : UIWidgetContainer
 		enabled = false;
 	}
 
-	// Rows stack downward, each as tall as its tallest widget; columns sit side by side (one column when columns is 0).
+	// One column: each child goes below the last, by its widget's height.
 	public virtual void Reposition()
 	{
 		mReposition = false;
-		List<Transform> list = Children(transform, sorted, hideInactive);
-		int cols = columns > 0 ? columns : 1;
 		float y = 0f;
-		for (int i = 0; i < list.Count; i += cols) {
-			float x = 0f, rowH = 0f;
-			for (int j = i; j < i + cols && j < list.Count; j++) {
-				UIWidget w = list[j].GetComponent<UIWidget>();
-				list[j].localPosition = new Vector3(x + padding.x, y - padding.y, list[j].localPosition.z);
-				x += (w != null ? w.width : 0) + padding.x * 2f;
-				if (w != null && w.height > rowH) rowH = w.height;
-			}
-			y -= rowH + padding.y * 2f;
+		foreach (Transform t in Children(transform)) {
+			UIWidget w = t.GetComponent<UIWidget>();
+			t.localPosition = new Vector3(0f, y, t.localPosition.z);
+			y -= w != null ? w.height : 0;
 		}
 	}
 }
 
 public class UIScrollView : MonoBehaviour
 {
-	public enum Movement { Horizontal, Vertical, Unrestricted, Custom }
+	public enum Movement { Horizontal, Vertical }
 	public delegate void OnDragNotification();
 
 	public Movement movement = Movement.Horizontal;

@@ -33,14 +33,9 @@ public abstract class UITweener : MonoBehaviour
 		}
 	}
 
-	public void Play() { Play(true); }
-	public void PlayForward() { Play(true); }
-	public void PlayReverse() { Play(false); }
-	public void Play(bool forward)
-	{
-		mDirection = forward ? 1f : -1f;
-		enabled = true;
-	}
+	public void Play() { PlayForward(); }
+	public void PlayForward() { mDirection = 1f; enabled = true; }
+	public void PlayReverse() { mDirection = -1f; enabled = true; }
 
 	public void ResetToBeginning()
 	{
@@ -144,11 +139,8 @@ public class TweenTransform : UITweener
 
 public class SpringPanel : MonoBehaviour
 {
-	public delegate void OnFinished();
-
 	public Vector3 target;
 	public float strength = 10f;
-	public OnFinished onFinished;
 
 	// Moves the panel toward target a little each frame; the clip offset follows so the content stays put on screen.
 	void Update()
@@ -162,10 +154,7 @@ public class SpringPanel : MonoBehaviour
 		transform.localPosition = after;
 		UIPanel panel = GetComponent<UIPanel>();
 		if (panel != null) panel.clipOffset = new Vector2(panel.clipOffset.x - (after.x - before.x), panel.clipOffset.y - (after.y - before.y));
-		if (done) {
-			enabled = false;
-			if (onFinished != null) onFinished();
-		}
+		if (done) enabled = false;
 	}
 
 	static Vector3 Lerp(Vector3 a, Vector3 b, float f) { return a + (b - a) * f; }
@@ -176,7 +165,6 @@ public class SpringPanel : MonoBehaviour
 		if (sp == null) sp = go.AddComponent<SpringPanel>();
 		sp.target = pos;
 		sp.strength = strength;
-		sp.onFinished = null;
 		sp.enabled = true;
 		return sp;
 	}

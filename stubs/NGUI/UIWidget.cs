@@ -9,10 +9,7 @@ public class UIRect : MonoBehaviour
 		public void Set(float relative, float absolute) { this.relative = relative; this.absolute = absolute; }
 	}
 
-	public AnchorPoint leftAnchor = new AnchorPoint();
-	public AnchorPoint rightAnchor = new AnchorPoint();
 	public AnchorPoint bottomAnchor = new AnchorPoint();
-	public AnchorPoint topAnchor = new AnchorPoint();
 
 	float mAlpha = 1f;
 	public virtual float alpha { get { return mAlpha; } set { mAlpha = value; } }
@@ -21,7 +18,7 @@ public class UIRect : MonoBehaviour
 
 public class UIWidget : UIRect
 {
-	public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
+	public enum Pivot { Left, Center, Right }
 
 	Color mColor = Color.white;
 	Texture mTexture;
@@ -32,13 +29,13 @@ public class UIWidget : UIRect
 	public int height = 100;
 	public Pivot pivot = Pivot.Center;
 	public virtual Texture mainTexture { get { return mTexture; } set { mTexture = value; } }
-	public virtual void MakePixelPerfect() { }
+	public void MakePixelPerfect() { }
 }
 
 public class UIBasicSprite : UIWidget
 {
-	public enum Type { Simple, Sliced, Tiled, Filled, Advanced }
-	public enum Flip { Nothing, Horizontally, Vertically, Both }
+	public enum Type { Simple }
+	public enum Flip { Nothing, Horizontally }
 
 	Type mType = Type.Simple;
 	public virtual Type type { get { return mType; } set { mType = value; } }
@@ -50,22 +47,20 @@ public class UISprite : UIBasicSprite
 {
 	public UIAtlas atlas { get; set; }
 	public string spriteName { get; set; }
-	public override void MakePixelPerfect() { }
 }
 
 public class UITexture : UIBasicSprite
 {
-	public override void MakePixelPerfect() { }
 }
 
 public static class NGUIText
 {
-	public enum Alignment { Automatic, Left, Center, Right, Justified }
+	public enum Alignment { Automatic, Right }
 }
 
 public class UILabel : UIWidget
 {
-	public enum Effect { None, Shadow, Outline }
+	public enum Effect { None, Outline }
 
 	string mText = "";
 	public string text { get { return mText; } set { mText = value ?? ""; } }

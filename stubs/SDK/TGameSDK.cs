@@ -16,11 +16,10 @@ public static class TGameSDK
 	public static string IDFA = string.Empty;
 	public static string Device = string.Empty;
 	public static string DeviceVersion = string.Empty;
-	/// <summary>Set only by a test: the next purchase succeeds and its order lands in PaidOrder.</summary>
+	// Set only by a test: the next purchase succeeds and its order lands in PaidOrder.
 	public static bool TestPaid;
 	public static string PaidOrder;
 
-	/// <summary>A new session: nobody signed in yet.</summary>
 	public static void initTGameSDK()
 	{
 		IsLogined = false;
@@ -33,7 +32,7 @@ public static class TGameSDK
 		MACAddress = nic == null ? string.Empty : nic.GetPhysicalAddress().ToString();
 	}
 
-	/// <summary>Signs in at once as GAME_SDK_ACCOUNT (default player1); the uin reaches the login state next frame.</summary>
+	// Signs in at once as GAME_SDK_ACCOUNT (default player1); the uin reaches the login state next frame.
 	public static void loginTGameSDK()
 	{
 		string uin = Environment.GetEnvironmentVariable("GAME_SDK_ACCOUNT");

@@ -16,7 +16,6 @@ namespace UnityEngine
 		/// Component types that live only in the scene: prefab placeholders leave such fields null (a prefab can't point into the scene).
 		public static readonly HashSet<Type> SceneOnly = new HashSet<Type>();
 		internal static int frameCount;
-		internal static bool inFrame;
 		static List<GameObject> objects = new List<GameObject>();
 		static List<Coroutine> coroutines = new List<Coroutine>();
 		static List<Inv> invokes = new List<Inv>();
@@ -65,7 +64,6 @@ namespace UnityEngine
 
 		public static void Step()
 		{
-			inFrame = true;
 			AwaitPosts();
 			Action a;
 			while (posted.TryDequeue(out a)) Safe(a);
@@ -78,9 +76,8 @@ namespace UnityEngine
 					var r = Call(mb, "Start") as IEnumerator;
 					if (r != null) StartCoroutine(mb, r);
 				}
-			foreach (string phase in new[] { "FixedUpdate", "Update", "LateUpdate" })
-				foreach (MonoBehaviour mb in Behaviours())
-					if (mb.started && mb.isActiveAndEnabled) Call(mb, phase);
+			foreach (MonoBehaviour mb in Behaviours())
+				if (mb.started && mb.isActiveAndEnabled) Call(mb, "Update");
 			foreach (Coroutine c in coroutines.ToList())
 				if (!c.done && c.Ready()) Advance(c);
 			foreach (Inv i in invokes.ToList())
@@ -96,7 +93,6 @@ namespace UnityEngine
 				if (d.Value <= Time.time + 1e-5f) { toDestroy.Remove(d); DestroyNow(d.Key); }
 			coroutines.RemoveAll(c => c.done);
 			objects.RemoveAll(g => g.destroyed);
-			inFrame = false;
 		}
 
 		/// Destroys every object and clears timers, coroutines and time.
@@ -137,7 +133,6 @@ namespace UnityEngine
 			return types[name] = t;
 		}
 
-		// --- lifecycle ---
 		internal static object Call(MonoBehaviour mb, string method)
 		{
 			MethodInfo m = Messages.FindMethod(mb.GetType(), method, 0);
@@ -181,7 +176,6 @@ namespace UnityEngine
 			foreach (Transform t in g.transform.children.ToList()) RefreshActivation(t.gameObject);
 		}
 
-		// --- destroy ---
 		internal static void ScheduleDestroy(Object o, float delay) { toDestroy.Add(new KeyValuePair<Object, float>(o, Time.time + delay)); }
 		internal static void DestroyNow(Object o)
 		{
@@ -217,7 +211,6 @@ namespace UnityEngine
 			c.destroyed = true;
 		}
 
-		// --- coroutines ---
 		internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine)
 		{
 			if (routine == null) return null;
@@ -254,7 +247,6 @@ namespace UnityEngine
 			foreach (Coroutine c in coroutines) if (c.owner == mb && which(c)) c.done = true;
 		}
 
-		// --- Invoke ---
 		internal static void AddInvoke(MonoBehaviour mb, string name, float time, float rate)
 		{
 			invokes.Add(new Inv { mb = mb, name = name, at = Time.time + Math.Max(0f, time), rate = rate });
@@ -288,9 +280,7 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 
-	// SendMessage / BroadcastMessage by method name.
 	static class Messages
 	{
 		static Dictionary<string, MethodInfo> cache = new Dictionary<string, MethodInfo>();
@@ -310,9 +300,8 @@ namespace UnityEngine
 			cache[key] = m;
 			return m;
 		}
-		internal static bool Send(GameObject g, string name, object value, bool hasValue, SendMessageOptions options)
+		internal static void Send(GameObject g, string name, object value, bool hasValue)
 		{
-			bool any = false;
 			if (g != null && g.activeInHierarchy) // Unity sends no messages to inactive objects
 				foreach (Component c in g.components.ToList())
 				{
@@ -321,19 +310,10 @@ namespace UnityEngine
 					if (m == null) continue;
 					var ps = m.GetParameters();
 					if (ps.Length == 1 && value != null && !ps[0].ParameterType.IsInstanceOfType(value)) continue;
-					any = true;
 					object[] args = ps.Length == 0 ? null : new[] { value ?? (ps[0].ParameterType.IsValueType ? Activator.CreateInstance(ps[0].ParameterType) : null) };
 					try { m.Invoke(c, args); }
 					catch (Exception e) { Debug.LogException(e); }
 				}
-			if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + name + " has no receiver!");
-			return any;
-		}
-		internal static void Broadcast(GameObject g, string name, object value, bool hasValue, SendMessageOptions options)
-		{
-			bool any = false;
-			g.transform.Walk(false, t => any |= Send(t.gameObject, name, value, hasValue, SendMessageOptions.DontRequireReceiver));
-			if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + name + " has no receiver!");
 		}
 	}
 }

@@ -18,10 +18,6 @@ namespace UnityEngine
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, true) { }
-		public GameObject(string name, params Type[] components) : this(name, true)
-		{
-			foreach (Type t in components) AddComponent(t);
-		}
 		internal GameObject(string name, bool register)
 		{
 			this.name = name;
@@ -51,12 +47,6 @@ namespace UnityEngine
 			activeSelfFlag = value;
 			Engine.RefreshActivation(this);
 		}
-		public void SetActiveRecursively(bool state)
-		{
-			foreach (Transform t in trans.GetComponentsInChildren<Transform>(true)) t.gameObject.activeSelfFlag = state;
-			Engine.RefreshActivation(this);
-		}
-		public bool CompareTag(string t) { return tag == t; }
 
 		public Component AddComponent(Type componentType)
 		{
@@ -90,8 +80,6 @@ namespace UnityEngine
 			if (c == null && fromPlaceholder && !destroyed && !type.IsAbstract && Placeholders.CanAdd(type)) c = Placeholders.AddFilled(this, type, components.Count == 1 ? 0 : 1);
 			return c;
 		}
-		// Never adds a placeholder component: for probes.
-		public bool TryGetComponent<T>(out T component) { component = (T)(object)Find(typeof(T)); return component != null; }
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 		public Component GetComponent(string type)
 		{
@@ -100,26 +88,9 @@ namespace UnityEngine
 		}
 		public Component[] GetComponents(Type type) { return components.Where(c => type.IsInstanceOfType(c) && !c.destroyed).ToArray(); }
 		public T[] GetComponents<T>() { return GetComponents(typeof(T)).Cast<T>().ToArray(); }
-		public T GetComponentInChildren<T>() { return trans.GetComponentInChildren<T>(); }
-		public Component GetComponentInChildren(Type t) { return trans.GetComponentInChildren(t); }
-		public T[] GetComponentsInChildren<T>() { return trans.GetComponentsInChildren<T>(false); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return trans.GetComponentsInChildren<T>(includeInactive); }
-		public T GetComponentInParent<T>() { return trans.GetComponentInParent<T>(); }
 
-		public void SendMessage(string methodName) { Messages.Send(this, methodName, null, false, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { Messages.Send(this, methodName, value, true, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, SendMessageOptions options) { Messages.Send(this, methodName, null, false, options); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { Messages.Send(this, methodName, value, true, options); }
-		public void BroadcastMessage(string methodName) { Messages.Broadcast(this, methodName, null, false, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object value) { Messages.Broadcast(this, methodName, value, true, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { Messages.Broadcast(this, methodName, null, false, options); }
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { Messages.Broadcast(this, methodName, value, true, options); }
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			bool any = false;
-			for (Transform t = trans; t != null; t = t.parent) any |= Messages.Send(t.gameObject, methodName, value, value != null, SendMessageOptions.DontRequireReceiver);
-			if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
+		public void SendMessage(string methodName, SendMessageOptions options) { Messages.Send(this, methodName, null, false); }
+		public void SendMessage(string methodName, object value, SendMessageOptions options) { Messages.Send(this, methodName, value, true); }
 
 		// Finds an active object by name, or by path "root/child/...".
 		public static GameObject Find(string name)
@@ -136,8 +107,5 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public static GameObject FindWithTag(string tag) { return Engine.Scene().FirstOrDefault(g => g.activeInHierarchy && g.tag == tag); }
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-		public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.Scene().Where(g => g.activeInHierarchy && g.tag == tag).ToArray(); }
 	}
 }

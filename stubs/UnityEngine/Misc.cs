@@ -11,19 +11,14 @@ namespace UnityEngine
 		static double now, unscaledNow;
 		public static float time { get { return (float)now; } }
 		public static float deltaTime { get; private set; }
-		public static float unscaledTime { get { return (float)unscaledNow; } }
-		public static float unscaledDeltaTime { get; private set; }
-		public static float realtimeSinceStartup { get { return unscaledTime; } }
-		public static float timeSinceLevelLoad { get { return time; } }
-		public static float fixedDeltaTime { get { return Engine.FixedStep; } set { } }
+		public static float realtimeSinceStartup { get { return (float)unscaledNow; } }
 		public static float timeScale { get; set; } = 1f;
-		public static int frameCount { get { return Engine.frameCount; } }
 		internal static void Advance(float step)
 		{
-			unscaledDeltaTime = step; unscaledNow += step;
+			unscaledNow += step;
 			deltaTime = step * timeScale; now += (double)step * timeScale;
 		}
-		internal static void ResetClock() { now = unscaledNow = 0; deltaTime = unscaledDeltaTime = 0; timeScale = 1f; }
+		internal static void ResetClock() { now = unscaledNow = 0; deltaTime = 0; timeScale = 1f; }
 	}
 
 	public static class Debug
@@ -36,12 +31,6 @@ namespace UnityEngine
 			if (e is System.Reflection.TargetInvocationException && e.InnerException != null) e = e.InnerException;
 			Console.Error.WriteLine("Exception: " + e);
 		}
-		public static void Log(object message, Object context) { Log(message); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
-		public static void LogError(object message, Object context) { LogError(message); }
-		public static void Break() { }
-		public static void DrawLine(Vector3 a, Vector3 b) { }
-		public static bool isDebugBuild { get { return true; } }
 	}
 
 	public static class Application
@@ -49,15 +38,6 @@ namespace UnityEngine
 		static string streaming, persistent;
 		public static string streamingAssetsPath { get { return streaming ?? Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } set { streaming = value; } }
 		public static string persistentDataPath { get { return persistent ?? Path.Combine(AppContext.BaseDirectory, "PlayerData"); } set { persistent = value; PlayerPrefs.Unload(); } }
-		public static string dataPath { get { return AppContext.BaseDirectory; } }
-		public static string temporaryCachePath { get { return Path.GetTempPath(); } }
-		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-		public static bool isEditor { get { return false; } }
-		public static bool isPlaying { get { return true; } }
-		public static bool isMobilePlatform { get { return false; } }
-		public static string version { get { return "1.0"; } }
-		public static int targetFrameRate { get; set; }
-		public static bool runInBackground { get; set; }
 		public static void OpenURL(string url) { Console.WriteLine("OpenURL " + url); }
 		public static void Quit() { Engine.QuitRequested = true; }
 	}
@@ -65,15 +45,11 @@ namespace UnityEngine
 	public static class Screen
 	{
 		public static int width = 960, height = 640;
-		public static float dpi { get { return 160f; } }
-		public static int sleepTimeout { get; set; }
 	}
 
 	public static class Handheld
 	{
 		public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode) { return true; }
-		public static bool PlayFullScreenMovie(string path) { return true; }
-		public static void Vibrate() { }
 	}
 
 	public static class PlayerPrefs
@@ -97,28 +73,17 @@ namespace UnityEngine
 		static void Set(string key, object v) { Values[key] = JsonSerializer.SerializeToElement(v); Save(); }
 		public static void SetInt(string key, int value) { Set(key, value); }
 		public static void SetFloat(string key, float value) { Set(key, value); }
-		public static void SetString(string key, string value) { Set(key, value); }
-		public static int GetInt(string key) { return GetInt(key, 0); }
-		public static int GetInt(string key, int defaultValue)
+		public static int GetInt(string key)
 		{
 			JsonElement e;
-			return Values.TryGetValue(key, out e) && e.ValueKind == JsonValueKind.Number && e.TryGetInt32(out int i) ? i : defaultValue;
+			return Values.TryGetValue(key, out e) && e.ValueKind == JsonValueKind.Number && e.TryGetInt32(out int i) ? i : 0;
 		}
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
 		public static float GetFloat(string key, float defaultValue)
 		{
 			JsonElement e;
 			return Values.TryGetValue(key, out e) && e.ValueKind == JsonValueKind.Number ? e.GetSingle() : defaultValue;
 		}
-		public static string GetString(string key) { return GetString(key, ""); }
-		public static string GetString(string key, string defaultValue)
-		{
-			JsonElement e;
-			return Values.TryGetValue(key, out e) && e.ValueKind == JsonValueKind.String ? e.GetString() : defaultValue;
-		}
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-		public static void DeleteAll() { Values.Clear(); Save(); }
 		public static void Save()
 		{
 			Directory.CreateDirectory(Application.persistentDataPath);

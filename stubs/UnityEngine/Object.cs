@@ -13,7 +13,6 @@ namespace UnityEngine
 		[NonSerialized] readonly int id = ++nextId;
 
 		public virtual string name { get { return objName; } set { objName = value ?? ""; } }
-		public int GetInstanceID() { return id; }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 		public override bool Equals(object o) { return o is Object ? this == (Object)o : o == null && destroyed; }
 		public override int GetHashCode() { return id; }
@@ -29,13 +28,6 @@ namespace UnityEngine
 		public static implicit operator bool(Object o) { return !IsNull(o); }
 
 		public static Object Instantiate(Object original) { return Cloner.Clone(original); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			Object o = Cloner.Clone(original);
-			Transform t = o is GameObject ? ((GameObject)o).transform : o is Component ? ((Component)o).transform : null;
-			if (t != null) { t.position = position; t.rotation = rotation; }
-			return o;
-		}
 		public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original); }
 
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
@@ -45,10 +37,7 @@ namespace UnityEngine
 			Engine.ScheduleDestroy(obj, t);
 		}
 		public static void DestroyObject(Object obj) { Destroy(obj); }
-		public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
 		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { Engine.DestroyNow(obj); }
-		public static void DontDestroyOnLoad(Object target) { }
 
 		public static Object[] FindObjectsOfType(Type type)
 		{
@@ -62,8 +51,6 @@ namespace UnityEngine
 			}
 			return list.ToArray();
 		}
-		public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
 		public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 	}
 }

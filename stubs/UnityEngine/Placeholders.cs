@@ -1,7 +1,6 @@
 // Placeholder assets: a prefab path whose last segment names a MonoBehaviour gives a template carrying it, inspector
 // fields filled with child objects; optional values come from <exe dir>/Resources/<path>.json.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -178,8 +177,6 @@ namespace UnityEngine
 		static object Convert(JsonElement v, Type t)
 		{
 			if (v.ValueKind == JsonValueKind.Undefined || v.ValueKind == JsonValueKind.Null) return t.IsValueType ? Activator.CreateInstance(t) : null;
-			if (t == typeof(string)) return v.ValueKind == JsonValueKind.String ? v.GetString() : v.GetRawText();
-			if (t.IsEnum) return Enum.Parse(t, v.ValueKind == JsonValueKind.String ? v.GetString() : v.GetRawText());
 			return JsonSerializer.Deserialize(v.GetRawText(), t, new JsonSerializerOptions { IncludeFields = true });
 		}
 	}

@@ -9,6 +9,5 @@ namespace UnityEngine
 		public static Object Load(string path, Type systemTypeInstance) { return Placeholders.Load(path, systemTypeInstance); }
 		public static T Load<T>(string path) where T : Object { return Placeholders.Load(path, typeof(T)) as T; }
 		public static void UnloadAsset(Object assetToUnload) { }
-		public static void UnloadUnusedAssets() { }
 	}
 }

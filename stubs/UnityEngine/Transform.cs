@@ -38,11 +38,6 @@ namespace UnityEngine
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
-		public int GetSiblingIndex() { return parentRef == null ? 0 : parentRef.children.IndexOf(this); }
-		public void SetSiblingIndex(int i) { if (parentRef == null) return; parentRef.children.Remove(this); parentRef.children.Insert(Math.Max(0, Math.Min(i, parentRef.children.Count)), this); }
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
-		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentRef) if (t == p) return true; return false; }
 		public void DetachChildren() { foreach (Transform c in children.ToList()) c.parent = null; }
 
 		// Finds a direct child by name, or a descendant by path "a/b". On a placeholder object a plain name
@@ -81,11 +76,7 @@ namespace UnityEngine
 			set { localRotation = parentRef == null ? value : Quaternion.Inverse(parentRef.rotation) * value; }
 		}
 		public Vector3 lossyScale { get { return parentRef == null ? localScale : Vector3.Scale(parentRef.lossyScale, localScale); } }
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
+		public Vector3 localEulerAngles { set { localRotation = Quaternion.Euler(value); } }
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
@@ -98,14 +89,7 @@ namespace UnityEngine
 			Vector3 v = Quaternion.Inverse(localRotation) * (p - localPosition);
 			return new Vector3(Div(v.x, localScale.x, 0), Div(v.y, localScale.y, 0), Div(v.z, localScale.z, 0));
 		}
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 		public void Rotate(float x, float y, float z) { localRotation = localRotation * Quaternion.Euler(x, y, z); }
-		public void Rotate(Vector3 e) { Rotate(e.x, e.y, e.z); }
-		public void Translate(Vector3 d) { localPosition += localRotation * d; }
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-		public void LookAt(Vector3 target) { Vector3 d = target - position; if (d.sqrMagnitude > 0) rotation = Quaternion.FromToRotation(Vector3.forward, d); }
-		public void LookAt(Transform target) { LookAt(target.position); }
 
 		internal void Walk(bool includeInactive, Action<Transform> f)
 		{
@@ -118,22 +102,6 @@ namespace UnityEngine
 			var list = new List<T>();
 			Walk(includeInactive, t => list.AddRange(t.gameObject.components.Where(c => c is T && !c.destroyed).Cast<T>()));
 			return list.ToArray();
-		}
-		public new T GetComponentInChildren<T>() { return GetComponentsInChildren<T>(false).FirstOrDefault(); }
-		public new Component GetComponentInChildren(Type type)
-		{
-			Component r = null;
-			Walk(false, t => { if (r == null) r = t.gameObject.Find(type); });
-			return r;
-		}
-		public new T GetComponentInParent<T>()
-		{
-			for (Transform t = this; t != null; t = t.parentRef)
-			{
-				object c = t.gameObject.Find(typeof(T));
-				if (c != null) return (T)c;
-			}
-			return default(T);
 		}
 	}
 }

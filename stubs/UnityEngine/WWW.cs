@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	public class WWW : IDisposable
+	public class WWW
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromMilliseconds(Engine.WaitTimeout - 500) };
 		volatile bool done;
@@ -44,7 +44,6 @@ namespace UnityEngine
 		}
 
 		public bool isDone { get { return done; } }
-		public float progress { get { return done ? 1f : 0f; } }
 		public string error { get { return err; } }
 		public byte[] bytes { get { return data; } }
 		public string text { get { return done ? System.Text.Encoding.UTF8.GetString(data) : ""; } }
@@ -57,11 +56,8 @@ namespace UnityEngine
 				return bundle;
 			}
 		}
-		public Texture2D texture { get { return new Texture2D { name = url }; } }
-		public void Dispose() { }
 
 		public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
 		public static string EscapeURL(string s) { return Uri.EscapeDataString(s ?? "").Replace("%20", "+"); }
-		public static string UnEscapeURL(string s) { return Uri.UnescapeDataString((s ?? "").Replace("+", " ")); }
 	}
 }
