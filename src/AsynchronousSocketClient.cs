@@ -1,12 +1,14 @@
 using UnityEngine;
 using System;
+using System.Collections.Concurrent;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 
 /// <summary>
 /// TCP client of the area server. Each message is a 4-byte big-endian length and UTF-8 text;
-/// connect, disconnect and incoming texts reach NetProxy on the main thread.
+/// connect, disconnect and incoming texts reach NetProxy on the main thread. While a connect or
+/// a request ("01P…") waits for its answer, the engine's frames wait for it too.
 /// </summary>
 public class AsynchronousSocketClient : MonoBehaviour {
 
@@ -14,6 +16,7 @@ public class AsynchronousSocketClient : MonoBehaviour {
 	public int Port;
 
 	private TcpClient client;
+	private ConcurrentQueue<int> waits = new ConcurrentQueue<int>();
 
 	private NetProxy Proxy {
 		get { return SceneConfig.instance()._root.NetProxyInc; }
@@ -26,6 +29,7 @@ public class AsynchronousSocketClient : MonoBehaviour {
 		client = c;
 		string host = Host;
 		int port = Port;
+		waits.Enqueue(Engine.BeginWait());
 		new Thread(() => receive(c, host, port)) { IsBackground = true }.Start();
 	}
 
@@ -39,7 +43,7 @@ public class AsynchronousSocketClient : MonoBehaviour {
 			lost(c);
 			return;
 		}
-		Engine.Post(() => { if (client == c) Proxy.on_socket_connect(); });
+		Engine.Post(() => { answered(); if (client == c) Proxy.on_socket_connect(); });
 		try {
 			byte[] len = new byte[4];
 			while (read(stream, len)) {
@@ -47,7 +51,8 @@ public class AsynchronousSocketClient : MonoBehaviour {
 				if (!read(stream, data))
 					break;
 				string msg = Encoding.UTF8.GetString(data);
-				Engine.Post(() => { if (client == c) Proxy.socket_in(msg); });
+				bool reply = msg.Length > 2 && msg[2] == 'P';
+				Engine.Post(() => { if (reply) answered(); if (client == c) Proxy.socket_in(msg); });
 			}
 		} catch (Exception) {
 		}
@@ -59,9 +64,20 @@ public class AsynchronousSocketClient : MonoBehaviour {
 		Engine.Post(() => {
 			if (client != c)
 				return;
+			while (answered()) { }
 			client = null;
 			Proxy.on_socket_disconnent(0);
 		});
+	}
+
+	// Ends the oldest wait; false when none is left.
+	private bool answered()
+	{
+		int token;
+		if (!waits.TryDequeue(out token))
+			return false;
+		Engine.EndWait(token);
+		return true;
 	}
 
 	private static bool read(NetworkStream s, byte[] buf)
@@ -87,6 +103,8 @@ public class AsynchronousSocketClient : MonoBehaviour {
 		frame[2] = (byte)(data.Length >> 8);
 		frame[3] = (byte)data.Length;
 		data.CopyTo(frame, 4);
+		if (_Data.StartsWith("01P"))
+			waits.Enqueue(Engine.BeginWait());
 		try {
 			c.GetStream().Write(frame, 0, frame.Length);
 		} catch (Exception) {
@@ -109,6 +127,7 @@ public class AsynchronousSocketClient : MonoBehaviour {
 	{
 		TcpClient c = client;
 		client = null;
+		while (answered()) { }
 		if (c != null)
 			c.Close();
 	}
