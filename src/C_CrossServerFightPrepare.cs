@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Controller for the cross-server sign-up stage (MVCConfig CrossServerFightPrepare); only the model calls are known.
+/// Controller for the cross-server sign-up stage (MVCConfig CrossServerFightPrepare); only the model calls are known, so it builds no view.
 /// </summary>
 public class C_CrossServerFightPrepare : ControlBase {
 	public M_CrossServerFightPrepare Modeler;
@@ -12,6 +12,5 @@ public class C_CrossServerFightPrepare : ControlBase {
 		BuildModel(typeof(M_CrossServerFightPrepare));
 		Modeler = ModelerGameObj.GetComponent(typeof(M_CrossServerFightPrepare)) as M_CrossServerFightPrepare;
 		Modeler.Controler = this;
-		BuildView("V_CrossServerFightPrepare");
 	}
 }

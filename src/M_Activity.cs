@@ -30,6 +30,7 @@ public class M_Activity : ModelBase
 		this.Viewer.CampBattleBtn.onClick.Add(new EventDelegate(this, "on_CampBattleBtn_click", new EventData(this, null)));
 		this.Viewer.CrossServerFightBtn.onClick.Add(new EventDelegate(this, "on_CrossServerFightBtn_click", new EventData(this, null)));
 		this.Viewer.RebelBossBtn.onClick.Add(new EventDelegate(this, "on_RebelBossBtn_click", new EventData(this, null)));
+		this.Viewer.DragonPearlBtn.onClick.Add(new EventDelegate(this, "on_DragonPearlBtn_click", new EventData(this, null)));
 		EventCenter.instance().asyn_add(this, "Php_34_1");
 		EventCenter.instance().asyn_add(this, "Php_41_1");
 		this.initTopBar();
@@ -240,7 +241,7 @@ public class M_Activity : ModelBase
 	}
 
 	/// <summary>
-	/// No button is bound to this handler in init; it only shows the maintenance tip.
+	/// Only shows the maintenance tip.
 	/// </summary>
 	public void on_DragonPearlBtn_click()
 	{
@@ -354,7 +355,7 @@ public class M_Activity : ModelBase
 
 	public void on_CrossServerFightBtn_click()
 	{
-		this._root.MVCManagerInc.add_control_json(this._root.MVCConfig["CrossServerFightPrepare"]);
+		this._root.MVCManagerInc.add_control_json(this._root.MVCConfig["CrossServerFight"]);
 	}
 
 	public void initTopBar()

@@ -990,7 +990,7 @@ public class M_MainScene : ModelBase
             SceneConfig.instance().show_systemTips(_root.getLanguageByCode(10071));
             return;
         }
-        _root.MVCManagerInc.add_control_json(_root.MVCConfig["CrossServerFightPrepare"]);
+        _root.MVCManagerInc.add_control_json(_root.MVCConfig["CrossServerFight"]);
     }
 
     public void on_ClassWarBtn_click(EventData e)
