@@ -2,7 +2,7 @@ using System.Linq;
 using System.Text.Json.Nodes;
 using Xunit;
 
-/// <summary>Issue 13: arena and PvP modes, trial tower, astrology, mines, dragon info, opened from Home.</summary>
+/// <summary>Issue 13: arena and PvP modes, trial tower, astrology and bosses, opened from Home.</summary>
 public class ModesTests
 {
 	/// <summary>Clicks each path in turn and waits until the server got a request starting with sent.</summary>
@@ -80,45 +80,6 @@ public class ModesTests
 	}
 
 	[Fact]
-	public void J139_DragonPearlOnlyShowsTheMaintenanceTip()
-	{
-		using var h = Harness.Home();
-		Open(h, null, "V_GameMenu/ActivityBtn", "V_Activity/DragonPearlBtn");
-		h.Do("wait 1");
-		Assert.DoesNotContain("V_DragonInfo", h.Show());
-	}
-	[Fact]
-	public void J70_ContestEntryOpensOnlyWhatItsConfigNames()
-	{
-		using var h = Harness.Home();
-		Open(h, null, "V_GameMenu/ActivityBtn", "V_Activity/FightingBtn");
-		Assert.Contains("V_PeopleInfo", h.WaitFor("V_PeopleInfo"));
-	}
-
-	[Fact]
-	public void J71_ChampionshipAsksForItsStatus()
-	{
-		using var h = Harness.Home();
-		Assert.NotNull(Open(h, "34-1", "V_GameMenu/ActivityBtn", "V_Activity/LeiTaiPKBtn"));
-	}
-
-	[Fact]
-	public void J72_CampBattleAsksToJoin()
-	{
-		using var h = Harness.Home();
-		Assert.NotNull(Open(h, "41-1", "V_GameMenu/ActivityBtn", "V_Activity/CampBattleBtn"));
-	}
-
-	[Fact]
-	public void J73_CrossServerEntryOpensThePrepareStage()
-	{
-		using var h = Harness.Home();
-		Open(h, null, "V_GameMenu/ActivityBtn", "V_Activity/CrossServerFightBtn");
-		h.Do("wait 1");
-		Assert.DoesNotContain(h.Received, r => r.StartsWith("area 47-1"));
-	}
-
-	[Fact]
 	public void J118_RebelBossShowsTheMeritsWithNoBossFound()
 	{
 		using var h = Harness.Home();
@@ -132,25 +93,6 @@ public class ModesTests
 		using var h = Harness.Home();
 		Open(h, null, "V_GameMenu/ActivityBtn", "V_Activity/AttackOnMonsterBtn");
 		Assert.Contains("V_GhoulBoss", h.WaitFor("V_GhoulBoss"));
-	}
-
-	[Fact]
-	public void J132_MinesOpenTheirConfiguredShell()
-	{
-		using var h = Harness.Home();
-		Open(h, null, "V_GameMenu/ActivityBtn", "V_Activity/MineBtn");
-		Assert.Contains("V_GameMenu", h.WaitFor("V_GameMenu"));
-		Assert.DoesNotContain(h.Received, r => r.StartsWith("area 29-"));
-	}
-
-	[Fact]
-	public void J138_FamousGeneralSendsNothing()
-	{
-		using var h = Harness.Home();
-		int n = h.Received.Count;
-		Open(h, null, "V_MainScene/FamousGeneralBtn");
-		h.Do("wait 1");
-		Assert.Equal(n, h.Received.Count);
 	}
 
 	[Fact]

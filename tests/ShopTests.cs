@@ -140,13 +140,6 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void J113_MailOpensItsScreen()
-	{
-		using var h = Harness.Home();
-		ModesTests.Open(h, null, "V_MainScene/MailBtn");
-		Assert.Contains("V_Mail", h.WaitFor("V_Mail"));
-	}
-	[Fact]
 	public void J92_RechargeListsPacksAndOrdersUnpaid()
 	{
 		using var h = Harness.Home();

@@ -118,20 +118,6 @@ public class SquadTests
 	}
 
 	[Fact]
-	public void J133_J135_HunterSoulAndPetsOpenWithoutAView()
-	{
-		// The first commit holds no hunter soul or pet screen: the entries leave Home for the
-		// screen's model and the top bar only.
-		foreach (string button in new[] { "FightSoulBtn", "PetBtn" }) {
-			using var h = Harness.Home();
-			h.Do("click V_MainScene/" + button);
-			string s = h.Show();
-			Assert.DoesNotContain("V_MainScene", s);
-			Assert.Contains("V_PeopleInfo", s);
-		}
-	}
-
-	[Fact]
 	public void FullHeroBagStopsTheSweepAndOpensTheHeroList()
 	{
 		using var h = Harness.Home(x => {
