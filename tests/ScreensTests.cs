@@ -37,6 +37,15 @@ public class ScreensTests
 		Assert.Contains("CostScore \"40\"", s);
 		s = Open(h, "V_WonderfulActivity", "V_HeroScoreExchge/ReturnBtn");
 		Assert.DoesNotContain("V_HeroScoreExchge", s);
+		Assert.Contains("V_MainScene", Open(h, "V_MainScene", "V_GameMenu/HomeBtn"));
+	}
+
+	[Fact]
+	public void J130_HubPageNotInTheFirstCommitLeavesTheHubAndItsMenu()
+	{
+		using var h = Harness.Home();
+		Open(h, "V_LuckyTurn", "V_MainScene/WonderfulActivityBtn", "V_WonderfulActivity/Grid/Item(Clone)#12/IconBtn");
+		Assert.Contains("V_MainScene", Open(h, "V_MainScene", "V_GameMenu/HomeBtn"));
 	}
 
 	[Fact]
