@@ -57,6 +57,8 @@ public class ScreensTests
 		Assert.NotNull(h.WaitForRequest("area 47-1"));
 		Assert.Contains("PlayersLevel[2] \"Power 9200\"", s);
 		Assert.Contains("V_Activity", Open(h, "CampBattleBtn", "V_CrossServerFight/ReturnBtn"));
+		Open(h, "Lu Bu", "V_GameMenu/HomeBtn", "V_MainScene/CrossWarBtn");
+		Assert.True(h.WaitUntil(() => h.Received.Count(r => r.StartsWith("area 47-1")) == 2));
 	}
 
 	[Fact]
@@ -79,6 +81,15 @@ public class ScreensTests
 		Assert.Contains("RewardIntroView", Open(h, "RewardIntroView", "V_CampBattle/RewardIntroBtn"));
 		s = Open(h, "V_Activity", "V_CampBattle/Return");
 		Assert.DoesNotContain("V_CampBattle", s);
+	}
+
+	[Fact]
+	public void J72_CampBattleFromHomeReturnsHome()
+	{
+		using var h = Harness.Home();
+		Open(h, "V_CampBattle", "V_MainScene/ClassWarBtn");
+		Assert.DoesNotContain("V_MainScene", h.Show());
+		Assert.Contains("V_MainScene", Open(h, "V_MainScene", "V_CampBattle/Return"));
 	}
 
 	[Fact]
