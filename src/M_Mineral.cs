@@ -3,8 +3,8 @@ using SimpleJSON;
 
 /// <summary>
 /// Model of the mine screen (M_headItem keeps a reference). The first commit names no request that
-/// lists the mines, so the screen shows the player's fight value and purse and wires its back,
-/// mail, introduction, journal and mine-detail buttons; the fights go through the row classes.
+/// lists the mines, so no mine rows are listed: the screen shows the player's fight value and purse
+/// and wires its back, mail, introduction, journal and mine-detail close buttons.
 /// </summary>
 public class M_Mineral : ModelBase {
 	public V_Mineral Viewer;
