@@ -20,6 +20,9 @@ public class M_Treasure : ModelBase
 	private List<C_TreasurePlate> plateList;
 	private C_TreasurePieceInfo pieceInfo;
 	private C_TreasureAvoidWar avoidWar;
+	// Treasure whose combine was answered; its detail opens after the plate's combine animation.
+	private string combinedId;
+	private int truceTime;
 
 	// The same fixed treasures TreasureCombineInfo always lists.
 	private static readonly string[] fixedIds = {"501301","501302","502301","502302"};
@@ -30,6 +33,9 @@ public class M_Treasure : ModelBase
 		plateList = new List<C_TreasurePlate>();
 		Viewer.BackBtn.onClick.Add(new EventDelegate(this,"on_BackBtn_click",new EventData(this,null)));
 		Viewer.AvoidWarBtn.onClick.Add(new EventDelegate(this,"on_AvoidWarBtn_click",new EventData(this,null)));
+		Viewer.CombineBtn.onClick.Add(new EventDelegate(this,"on_CombineBtn_click",new EventData(this,null)));
+		EventCenter.instance().asyn_add(this,"Php_27_1");
+		EventCenter.instance().asyn_add(this,"Php_27_2");
 		for(int i = 0;i < Viewer.TabBtns.Length;i++){
 			Viewer.TabBtns[i].onClick.Add(new EventDelegate(this,"on_TabBtn_click",new EventData(this,null,i)));
 		}
@@ -40,6 +46,8 @@ public class M_Treasure : ModelBase
 
 	public void Destroy ()
 	{
+		EventCenter.instance().remove(this,"Php_27_1");
+		EventCenter.instance().remove(this,"Php_27_2");
 		clearList();
 		if(pieceInfo != null) pieceInfo.Destroy();
 		if(avoidWar != null) avoidWar.Destroy();
@@ -170,20 +178,84 @@ public class M_Treasure : ModelBase
 	}
 
 	/// <summary>
-	/// The rival list comes from a server request whose code no line of the game names, so
-	/// it is not sent.
+	/// Asks for the rivals holding pieceItemInfo; the reply goes to M_TreasureRobList.setInfo.
 	/// </summary>
 	public void getRobList ()
 	{
+		JSONNode param = new JSONClass();
+		// No line names the rival list's code (setInfo reads its armylist): 27-1 is one no other line uses.
+		param["code"] = "27-1";
+		param["data"] = new JSONClass();
+		param["data"]["item_id"] = pieceItemInfo["id"];
+		_root.NetProxyInc.send_to_socket_php(param,true);
+	}
+
+	public void Php_27_1 (EventData e)
+	{
+		M_TreasureRobList robList = _root.MVCManagerInc.get_model("C_TreasureRobList") as M_TreasureRobList;
+		if(robList != null) robList.setInfo((e.Data as JSONNode)["content"]);
 	}
 
 	/// <summary>
-	/// Called after a plate's combine animation: shows the treasures again.
+	/// Combines the selected treasure when every piece is held; otherwise says pieces are missing.
+	/// </summary>
+	public void on_CombineBtn_click (EventData e)
+	{
+		if(currentIndex >= plateList.Count) return;
+		if(!plateList[currentIndex].Modeler.isEnougth()){
+			SceneConfig.instance().show_systemTips(_root.getLanguageByCode(10459));
+			return;
+		}
+		JSONNode param = new JSONClass();
+		// No line names the combine's code: 27-2 is one no other line uses.
+		param["code"] = "27-2";
+		param["data"] = new JSONClass();
+		param["data"]["item_id"] = treasureList[currentIndex]["id"];
+		_root.NetProxyInc.send_to_socket_php(param,true);
+	}
+
+	public void Php_27_2 (EventData e)
+	{
+		JSONNode content = (e.Data as JSONNode)["content"];
+		_root.BagDataInc.analyseArrayDatas(content["itemlist"] as JSONArray,false);
+		if(currentIndex >= plateList.Count) return;
+		combinedId = treasureList[currentIndex]["id"];
+		plateList[currentIndex].Modeler.showCombineEffect();
+	}
+
+	/// <summary>
+	/// Called after a plate's combine animation: shows the treasures again and the combined one's detail.
 	/// </summary>
 	public void showTreasureInfo ()
 	{
 		initOptionTabRed();
 		refreshInfo(currentIndex);
+		if(combinedId == null) return;
+		C_TreasureInfo info = new C_TreasureInfo();
+		_root.MVCManagerInc.add_control("C_TreasureInfo",info);
+		info.Modeler.setInfo(_root.BagDataInc.LoadSampleById(combinedId),9);
+		combinedId = null;
+	}
+
+	/// <summary>
+	/// Shows the truce's countdown, from the seconds the truce reply gives.
+	/// </summary>
+	public void setTruceTime (int seconds)
+	{
+		truceTime = seconds;
+		CancelInvoke("truceCount");
+		InvokeRepeating("truceCount",0,1);
+	}
+
+	void truceCount ()
+	{
+		if(truceTime <= 0){
+			Viewer.FreeTime.text = string.Empty;
+			CancelInvoke("truceCount");
+			return;
+		}
+		Viewer.FreeTime.text = _root.getLanguageByCode(10492) + StringUtil.getFormatTime(truceTime);
+		truceTime -= 1;
 	}
 
 	public void on_BackBtn_click (EventData e)

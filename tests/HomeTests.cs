@@ -293,6 +293,16 @@ public class HomeTests
 	}
 
 	[Fact]
+	public void J107_FinishedOnlineRewardIsClaimedAndTheNextCountdownShows()
+	{
+		using var h = Harness.Home(x => x.Reply("area/37-2", "{\"code\":0,\"content\":{\"onlinegiftlist\":[{\"remainseconds\":\"1800\"}]}}"));
+		Assert.Contains("OnlinerewardRed", h.Show());
+		h.Do("click V_PeopleInfo/OnlineRewardBtn");
+		Assert.NotNull(h.WaitForRequest("area 37-2"));
+		Assert.Contains("LeftTime \"00:30:00\"", h.WaitFor("LeftTime \"00:30:00\""));
+	}
+
+	[Fact]
 	public void J115_ServerOpenRankingListsRanksAndRewards()
 	{
 		using var h = Harness.Home(x => x.Reply("area/38-1", "{\"code\":0,\"content\":[{\"id\":\"23\",\"name\":\"Server Ranking\",\"status\":\"true\",\"tips\":\"false\",\"openlevel\":\"1\",\"day\":\"1\"}]}"));

@@ -1,6 +1,7 @@
+using System.Linq;
 using Xunit;
 
-/// <summary>Issue 11: the treasure hub (J50), raid list (J51) and detail (J52), opened from Home.</summary>
+/// <summary>Issues 11 and 21: the treasure hub (J50: combine, truce), raid list (J51) and detail (J52), opened from Home.</summary>
 public class TreasureTests
 {
 	static string Item(string id, string itemId, string type, string count) =>
@@ -38,13 +39,63 @@ public class TreasureTests
 	}
 
 	[Fact]
-	public void J51_RobButtonOpensTheRaidList()
+	public void J50_CombineWithEveryPieceSendsAndShowsTheNewTreasure()
+	{
+		using var h = Hub(Item("3", "5013011", "12", "1"), Item("4", "5013012", "12", "1"));
+		h.Reply("area/27-2", "{\"code\":0,\"content\":{\"itemlist\":[" + Item("3", "5013011", "12", "1").Replace("insert", "delete") + ","
+			+ Item("4", "5013012", "12", "1").Replace("insert", "delete") + "," + Item("7", "501301", "11", "1") + "]}}");
+		h.WaitFor("Tiger Mask");
+		h.Do("click V_Treasure/CombineBtn");
+		Assert.Contains("\"item_id\":\"501301\"", h.WaitForRequest("area 27-2"));
+		string screen = h.WaitFor("V_TreasureInfo");
+		Assert.Contains("Desc \"A treasure mask.\"", screen);
+		Assert.DoesNotContain("MaskRedDot", screen);
+	}
+
+	[Fact]
+	public void CombineWithAPieceMissingSaysSoAndSendsNothing()
+	{
+		using var h = Hub(Item("3", "5013011", "12", "1"));
+		h.WaitFor("Tiger Mask");
+		h.Do("click V_Treasure/CombineBtn");
+		Assert.Contains("Not enough items.", h.WaitFor("Not enough items."));
+		Assert.DoesNotContain(h.Received, r => r.StartsWith("area 27-2"));
+	}
+
+	[Fact]
+	public void J50_TruceButtonsSendAndTheHubCountsTheTruceDown()
+	{
+		using var h = Hub();
+		h.Reply("area/27-4", "{\"code\":0,\"content\":{\"itemlist\":[],\"purse\":{\"level\":\"60\",\"gold\":\"77\"},\"userinfo\":{\"truceremainseconds\":\"7200\"}}}");
+		h.WaitFor("Tiger Mask");
+		h.Do("click V_Treasure/AvoidWarBtn");
+		h.Do("click V_Treasure/PieceInfoParentMc/AvoidWarMC(Clone)/GoldBtn");
+		Assert.Contains("\"type\":\"2\"", h.WaitForRequest("area 27-4"));
+		string screen = h.WaitFor("FreeTime \"Truce: 02:00:00\"");
+		Assert.Contains("Gold \"77\"", screen);
+		Assert.DoesNotContain("AvoidWarMC(Clone)", screen);
+		h.Do("click V_Treasure/AvoidWarBtn");
+		h.Do("click V_Treasure/PieceInfoParentMc/AvoidWarMC(Clone)/AvoidWarCardBtn");
+		Assert.True(h.WaitUntil(() => h.Received.Any(r => r.StartsWith("area 27-4") && r.Contains("\"type\":\"1\""))));
+	}
+
+	[Fact]
+	public void J51_RaidListShowsTheRivalsAndARaidPlaysToItsSettlement()
 	{
 		using var h = Hub(Item("3", "5013011", "12", "2"));
+		h.Reply("area/27-1", "{\"code\":0,\"content\":{\"armylist\":[{\"id\":\"7001\",\"nickname\":\"Yellow Bandit\",\"level\":\"21\",\"isnpc\":\"1\",\"hero_id\":\"1003\",\"gender\":\"1\",\"hero_ids\":[\"1003\"]},"
+			+ "{\"id\":\"30303\",\"nickname\":\"Dongzhuo\",\"level\":\"47\",\"isnpc\":\"0\",\"hero_id\":\"1001\",\"gender\":\"1\",\"hero_ids\":[\"1001\",\"1003\"]}],\"userinfo\":{\"truceremainseconds\":\"0\"}}}");
 		h.WaitFor("Tiger Mask");
 		h.Do("click V_Treasure/ContentGrid/TreasureMC(Clone)/IconMC(Clone)#1/IconBtn");
 		h.Do("click V_Treasure/PieceInfoParentMc/PieceInfoMC(Clone)/RobBtn");
-		Assert.Contains("Endrance \"30/30\"", h.WaitFor("V_TreasureRobList"));
+		Assert.Contains("\"item_id\":\"5013012\"", h.WaitForRequest("area 27-1"));
+		string screen = h.WaitFor("Dongzhuo");
+		Assert.Contains("Name \"Yellow Bandit\"", screen);
+		Assert.Contains("Level \"47\"", screen);
+		Assert.Contains("Endrance \"30/30\"", screen);
+		h.Do("click V_TreasureRobList/Grid/RobItem(Clone)#1/RobBtn");
+		Assert.Contains("\"army_id\":\"30303\"", h.WaitForRequest("area 27-3"));
+		Assert.Contains("V_PvpWin", h.WaitFor("V_PvpWin", 30));
 	}
 
 	[Fact]

@@ -122,7 +122,7 @@ namespace UnityEngine
 		}
 
 		// Inspector values: {"Field": value, "ArrayField": {"length": 3}, "Map": [{"Name": "buffword"}]}; on an object,
-		// "active": false leaves it inactive in the prefab, "parent": "Name" moves it under that object of the prefab root,
+		// "active": false leaves it inactive in the prefab, "parent": "Name" moves it under that object of its host,
 		// "child": "Name" gives it an empty child so named.
 		static void Apply(object target, GameObject host, JsonElement json)
 		{
@@ -132,7 +132,8 @@ namespace UnityEngine
 				if (g != null && p.Name == "active") { g.SetActive(p.Value.GetBoolean()); continue; }
 				if (g != null && p.Name == "parent") { g.transform.SetParent(Block(host, p.Value.GetString()), false); continue; }
 				if (g != null && p.Name == "child") { new GameObject(p.Value.GetString()) { fromPlaceholder = true }.transform.SetParent(g.transform, false); continue; }
-				if (p.Name == "$type") continue;
+				// On a nested object "$type" gives it that (filled) behaviour, whose fields the following values set.
+				if (p.Name == "$type") { if (g != null) target = g.GetComponent(Engine.FindType(p.Value.GetString())); continue; }
 				FieldInfo f = target.GetType().GetField(p.Name, BindingFlags.Instance | BindingFlags.Public);
 				if (f == null) { Debug.LogWarning("placeholder: no field " + p.Name + " in " + target.GetType().Name); continue; }
 				JsonElement v = p.Value;
@@ -158,11 +159,10 @@ namespace UnityEngine
 				else f.SetValue(target, Convert(v, ft));
 			}
 		}
-		// The object so named right under the prefab root, made empty when missing.
+		// The object so named right under the host (the prefab root, or the nested object whose values these are), made empty when missing.
 		static Transform Block(GameObject host, string name)
 		{
 			Transform r = host.transform;
-			while (r.parent != null) r = r.parent;
 			Transform b = r.Lookup(name);
 			if (b == null) { b = new GameObject(name) { fromPlaceholder = true }.transform; b.SetParent(r, false); }
 			return b;
