@@ -40,7 +40,9 @@ public class M_TreasureAvoidWar : ModelBase
 		JSONNode content = (e.Data as JSONNode)["content"];
 		_root.BagDataInc.analyseArrayDatas(content["itemlist"] as JSONArray,false);
 		_root.RefreshPurse(content["purse"],false);
-		(_root.MVCManagerInc.get_model("C_Treasure") as M_Treasure).setTruceTime(content["userinfo"]["truceremainseconds"].AsInt);
+		M_Treasure treasure = _root.MVCManagerInc.get_model("C_Treasure") as M_Treasure;
+		treasure.setUserInfo();
+		treasure.setTruceTime(content["userinfo"]["truceremainseconds"].AsInt);
 		Viewer.gameObject.SetActive(false);
 	}
 

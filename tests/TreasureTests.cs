@@ -72,7 +72,7 @@ public class TreasureTests
 		h.Do("click V_Treasure/PieceInfoParentMc/AvoidWarMC(Clone)/GoldBtn");
 		Assert.Contains("\"type\":\"2\"", h.WaitForRequest("area 27-4"));
 		string screen = h.WaitFor("FreeTime \"Truce: 02:00:00\"");
-		Assert.Contains("Gold \"77\"", screen);
+		Assert.Contains("Gold \"77\"", screen.Substring(screen.IndexOf("V_Treasure\n")));
 		Assert.DoesNotContain("AvoidWarMC(Clone)", screen);
 		h.Do("click V_Treasure/AvoidWarBtn");
 		h.Do("click V_Treasure/PieceInfoParentMc/AvoidWarMC(Clone)/AvoidWarCardBtn");
