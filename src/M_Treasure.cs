@@ -201,7 +201,6 @@ public class M_Treasure : ModelBase
 	/// </summary>
 	public void on_CombineBtn_click (EventData e)
 	{
-		if(currentIndex >= plateList.Count) return;
 		if(!plateList[currentIndex].Modeler.isEnougth()){
 			SceneConfig.instance().show_systemTips(_root.getLanguageByCode(10459));
 			return;
@@ -218,7 +217,6 @@ public class M_Treasure : ModelBase
 	{
 		JSONNode content = (e.Data as JSONNode)["content"];
 		_root.BagDataInc.analyseArrayDatas(content["itemlist"] as JSONArray,false);
-		if(currentIndex >= plateList.Count) return;
 		combinedId = treasureList[currentIndex]["id"];
 		plateList[currentIndex].Modeler.showCombineEffect();
 	}
