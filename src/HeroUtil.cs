@@ -100,70 +100,153 @@ public static class HeroUtil
 		return bounsText(ability(_Good), _Good.getStrengthlevel(), string.Empty, StringUtil.str2Array(_Good.getWashdata()));
 	}
 
-	// No first-commit line gives the stat formulas: the base values of sg_hero are shown.
+	// Stat types as abilitydata, herogrowdata and destiny rows number them (M_HeroPeiYang, M_Destiny).
+	private const int HP = 1, DEF = 4, MDEF = 5, ATK = 9;
+
+	// A stat of an sg_hero row at strength level _Lv and forward level _Fw: base plus the growth of
+	// each level past 1 (attack has no growth column: the hero's quality stands for it), and each
+	// forward level adds a tenth.
+	private static int levelStat(JSONNode _Row, int _Type, int _Lv, int _Fw)
+	{
+		string[] _Cols = _Type == HP ? new string[] { "healthfactor1", "healthfactor2" } : _Type == DEF ? new string[] { "physicaldefensebase", "physicaldefensegrow" }
+			: _Type == MDEF ? new string[] { "magicaldefensebase", "magicaldefensegrow" } : new string[] { "attackbase", "quality" };
+		return (int)((_Row[_Cols[0]].AsFloat + _Row[_Cols[1]].AsFloat * Mathf.Max(_Lv - 1, 0)) * (10 + _Fw) / 10f);
+	}
+
+	// Sum of the [type, value] rows of _Type (herogrowdata, destinydata, wash data).
+	private static float rowsSum(string[][] _Rows, int _Type, int _Col)
+	{
+		float _Sum = 0f;
+		foreach (string[] _Row in _Rows) {
+			if (_Row.Length > _Col && _Row[0] == _Type.ToString()) {
+				_Sum += float.Parse(_Row[_Col]);
+			}
+		}
+		return _Sum;
+	}
+
+	private static string[][] rows(JSONNode _Data)
+	{
+		return _Data != null && _Data.Count > 0 ? StringUtil.jsonArr2Str(_Data.AsArray) : new string[0][];
+	}
+
+	// The bonus of _Type that the bag goods named by [item, goods id] rows give at their strength
+	// level (base + grow * 0.01 * level, as bounsText counts it) with their wash values.
+	private static float goodsAdds(JSONNode _Data, int _Type)
+	{
+		float _Sum = 0f;
+		foreach (string[] _Entry in rows(_Data)) {
+			Goods _Good = _Entry.Length > 1 ? root().BagDataInc.getGoodsById(int.Parse(_Entry[1])) : null;
+			if (_Good == null) {
+				continue;
+			}
+			foreach (string[] _Row in ability(_Good)) {
+				if (_Row[0] == _Type.ToString()) {
+					_Sum += int.Parse(_Row[1]) + (_Row.Length > 2 ? int.Parse(_Row[2]) * 0.01f * _Good.getStrengthlevel() : 0f);
+				}
+			}
+			_Sum += rowsSum(StringUtil.str2Array(_Good.getWashdata()), _Type, 1);
+		}
+		return _Sum;
+	}
+
+	// _Current false takes the sg_hero row that heroevolution names for the forward level (the
+	// stage reached by an advance) instead of the loaded one. Training (herogrowdata), destiny,
+	// equipment and treasures add; the awakening level's sg_fate abilitydata adds hundredths of a
+	// percent (heroAdvanceSuccess shows them / 100 + "%"). sg_profit holds no bonus for the lineup.
+	private static int caculate(Hero _Hero, int _Type, bool _Current)
+	{
+		JSONNode _Row = _Hero.SampleData;
+		string[][] _Evolution = StringUtil.str2Array(_Hero.getHeroevolution());
+		if (!_Current && _Hero.getForwardlevel() < _Evolution.Length) {
+			_Row = root().getData("sg_hero", _Evolution[_Hero.getForwardlevel()][1]) ?? _Row;
+		}
+		float _Value = levelStat(_Row, _Type, _Hero.getStrengthlevel(), _Hero.getForwardlevel());
+		_Value += rowsSum(_Hero.getHeroGrowData(), _Type, 1) + getDestinyAdds(_Hero.getDestinydata(), _Type);
+		_Value += goodsAdds(_Hero.getEquipdata(), _Type) + goodsAdds(_Hero.getTreasuredata(), _Type);
+		JSONNode _Fate = root().getData("sg_fate", _Hero.getFateLevel());
+		if (_Fate != null) {
+			_Value *= 1f + rowsSum(StringUtil.str2Array(_Fate["abilitydata"].Value), _Type, 1) / 10000f;
+		}
+		return (int)_Value;
+	}
+
 	public static int caculate_atk(Hero _Hero, List<Hero> _Lineup, bool _Current = true)
 	{
-		return (int)_Hero.getAttackbase();
+		return caculate(_Hero, ATK, _Current);
 	}
 
 	public static int caculate_def(Hero _Hero, List<Hero> _Lineup, bool _Current = true)
 	{
-		return (int)_Hero.getPhysicaldefensebase();
+		return caculate(_Hero, DEF, _Current);
 	}
 
 	public static int caculateMagicDef(Hero _Hero, List<Hero> _Lineup, bool _Current = true)
 	{
-		return (int)_Hero.getMagicaldefensebase();
+		return caculate(_Hero, MDEF, _Current);
 	}
 
 	public static int caculate_hp(Hero _Hero, List<Hero> _Lineup, bool _Current = true)
 	{
-		return (int)_Hero.getHealthfactor1();
+		return caculate(_Hero, HP, _Current);
 	}
 
+	// The advance screen's columns: the row's stat at strength level _CurrentLv and forward level _NextLevel.
 	public static int getHeroBaseAtk(Hero _Hero, int _CurrentLv, int _NextLevel, bool _IsLead)
 	{
-		return (int)_Hero.getAttackbase();
+		return levelStat(_Hero.SampleData, ATK, _CurrentLv, _NextLevel);
 	}
 
 	public static int getHeroBaseDef(Hero _Hero, int _CurrentLv, int _NextLevel, bool _IsLead)
 	{
-		return (int)_Hero.getPhysicaldefensebase();
+		return levelStat(_Hero.SampleData, DEF, _CurrentLv, _NextLevel);
 	}
 
 	public static int getHeroBaseMdef(Hero _Hero, int _CurrentLv, int _NextLevel, bool _IsLead)
 	{
-		return (int)_Hero.getMagicaldefensebase();
+		return levelStat(_Hero.SampleData, MDEF, _CurrentLv, _NextLevel);
 	}
 
 	public static int getHeroBaseHP(Hero _Hero, int _CurrentLv, int _NextLevel, bool _IsLead)
 	{
-		return (int)_Hero.getHealthfactor1();
+		return levelStat(_Hero.SampleData, HP, _CurrentLv, _NextLevel);
 	}
 
+	// destinydata holds [type, value] totals, as the destiny screen's bottom row shows them.
 	public static float getDestinyAdds(JSONNode _DestinyData, int _Type)
 	{
-		return 0f;
+		return rowsSum(rows(_DestinyData), _Type, 1);
 	}
 
+	// dressdata rows name the worn costume's bag goods (HeroIconUtil): its bonus of _Type.
 	public static float getDressAdds(JSONNode _DressData, int _Type)
 	{
-		return 0f;
+		return goodsAdds(_DressData, _Type);
 	}
 
 	public static void CalcTalentNationInfo()
 	{
 	}
 
-	// sg_hero names no sg_levelup row and no line reads one for heroes: 0 (M_HeroStrength treats 0 as 1).
+	// Exp from _Level to the next: column "lv" + (_Level + 1) of the sg_levelup row of the hero's
+	// type, as the equipment curves are read (M_EquipStrength); 0 past the last column.
 	public static int strengthNeedExp(int _Type, int _Nation, int _Level)
 	{
-		return 0;
+		JSONNode _Row = root().getData("sg_levelup", _Type.ToString());
+		return _Row == null || _Level >= _Row["maxlevel"].AsInt ? 0 : _Row["lv" + (_Level + 1)].AsInt;
 	}
 
+	// The level that the hero's exp plus _Exp reaches, spending each level's need in turn.
 	public static int getHeroNextLvByUseExp(Hero _Hero, int _Exp)
 	{
-		return _Hero.getStrengthlevel() + 1;
+		int _Lv = _Hero.getStrengthlevel();
+		int _Left = _Hero.getStrengthexp() + _Exp;
+		int _Need;
+		while ((_Need = strengthNeedExp(_Hero.getType(), _Hero.getNation(), _Lv)) > 0 && _Left >= _Need) {
+			_Left -= _Need;
+			_Lv++;
+		}
+		return _Lv;
 	}
 
 	public static Hero loadHeroInfoById(string _Id)
@@ -205,59 +288,82 @@ public static class HeroUtil
 		return "props_" + _Star;
 	}
 
-	// The names and colours below are not given by any first-commit line.
+	// Second frame layer over props_N (M_CommonIcon.setIconBg2).
 	public static string getIconBgByStar2(int _Color)
 	{
-		return string.Empty;
+		return "propsbg_" + _Color;
 	}
 
+	// The card frame of the shop's drawn heroes (M_ShopCard).
 	public static string getIconBgByStar3(int _Color)
 	{
-		return string.Empty;
+		return "cardbg_" + _Color;
 	}
 
+	// The hero frames by rank that MainCore.getHeroIconBgSpriteByStars names.
 	public static string getSquadIconBgSpriteName(int _Color)
 	{
-		return string.Empty;
+		return root().getHeroIconBgSpriteByStars(Mathf.Clamp(_Color, 0, 7));
 	}
 
+	// Nation icon; heroes above four stars take the senior variant (their senior frame, M_GeneralsAdvanced).
 	public static string getNationSpriteName(int _Nation, int _Stars)
 	{
-		return string.Empty;
+		return "nation_" + _Nation + (_Stars > 4 ? "_s" : string.Empty);
 	}
 
+	// Equipment categories 1-4 are weapon, armour, helm and boots (Hero.setEquipInfo, sg_item); type 11 is a treasure.
 	public static string getGoodTypeLabelByType(int _Type, int _Category)
 	{
-		return string.Empty;
+		string[] _Equips = { "Weapon", "Armour", "Helm", "Boots" };
+		if (_Type == 1 && _Category >= 1 && _Category <= _Equips.Length) {
+			return _Equips[_Category - 1];
+		}
+		return _Type == 11 ? "Treasure" : string.Empty;
+	}
+
+	// Name colours by colour rank, white to orange as M_HeroJueXing's probability colours run, then red.
+	private static string[] TextColors = { "ffffff", "ffffff", "B7F12D", "00E6F0", "F63ECE", "ED8C0C", "ff0000" };
+
+	private static string textColor(int _Color)
+	{
+		return TextColors[Mathf.Clamp(_Color, 0, TextColors.Length - 1)];
 	}
 
 	public static string getTextColorBgStar(int _Color)
 	{
-		return string.Empty;
+		return "[" + textColor(_Color) + "]";
 	}
 
 	public static Color getTextColorBgStar2(int _Color)
 	{
-		return Color.white;
+		int _Rgb = System.Convert.ToInt32(textColor(_Color), 16);
+		return new Color((_Rgb >> 16) / 255f, (_Rgb >> 8 & 255) / 255f, (_Rgb & 255) / 255f);
+	}
+
+	// The lord hero of a gender: male (1) 20001, female 20002 (BattleDecode's lord heads).
+	private static JSONNode lord(int _Gender)
+	{
+		return root().getData("sg_hero", _Gender == 1 ? "20001" : "20002") ?? new JSONClass();
 	}
 
 	public static string getUserIconBgColor(int _Gender)
 	{
-		return string.Empty;
+		return getIconBgByStar(lord(_Gender)["color"].AsInt);
 	}
 
 	public static string getUserIconSpriteName(int _Gender)
 	{
-		return string.Empty;
+		return lord(_Gender)["headpic"].Value;
 	}
 
 	public static string getUserNameColor(int _Gender)
 	{
-		return string.Empty;
+		return getTextColorBgStar(lord(_Gender)["color"].AsInt);
 	}
 
 	public static string getUserTextureName(int _Gender)
 	{
-		return string.Empty;
+		return lord(_Gender)["quanjiangpic2"].Value;
 	}
 }

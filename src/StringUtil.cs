@@ -10,8 +10,8 @@ using SimpleJSON;
 /// </summary>
 public static class StringUtil
 {
-	// No first-commit line gives the maintenance text.
-	public static string maintenanceCode = string.Empty;
+	// The tip of entries that are closed for maintenance; no sg_code row holds it.
+	public static string maintenanceCode = "This feature is under maintenance. Please try again later.";
 
 	private static MainCore root()
 	{
@@ -28,9 +28,14 @@ public static class StringUtil
 		SceneConfig.instance().show_systemTips(root().getLanguageByCode(_Code));
 	}
 
+	// Copper from 100000 up in units of 10000, floored, as ActivityCopyInfoItem shows large values.
 	public static string copperTranslate(string _Copper)
 	{
-		return _Copper;
+		double _Value;
+		if (!double.TryParse(_Copper, out _Value) || _Value < 100000) {
+			return _Copper;
+		}
+		return Math.Floor(_Value / 10000) + "W";
 	}
 
 	/// <summary>
@@ -214,40 +219,45 @@ public static class StringUtil
 		return _Ret;
 	}
 
-	// The sprite names and labels below are not given by any first-commit line.
+	// The atlas row title of a colour rank.
 	public static string getCardNameByStar(int _Star)
 	{
-		return string.Empty;
+		return _Star + "-Star";
 	}
 
+	// The colour base under a drawn hero card (M_ShopCard).
 	public static string getColorDiByStars(int _Star)
 	{
-		return string.Empty;
+		return "colordi_" + _Star;
 	}
 
 	public static string getDiscountPicByCount(int _Count)
 	{
-		return string.Empty;
+		return "discount_" + _Count;
 	}
 
+	// The difficulty prefix of a rebel boss's name.
 	public static string getRebelBossDiffLv(int _Lv)
 	{
-		return string.Empty;
+		return "Lv." + _Lv + " ";
 	}
 
+	// Tag sprite of a hero mark; 0 is the soul (fragment) tag (M_CommonIcon).
 	public static string getTagNameByHeromark(int _Mark)
 	{
-		return string.Empty;
+		return "tag_" + _Mark;
 	}
 
+	// A VIP level as one sprite.
 	public static string getVipBigSpriteNameByVipLevel2(int _Lv)
 	{
-		return string.Empty;
+		return "vip_" + _Lv;
 	}
 
+	// One digit of a VIP level: M_VipLevelDes builds levels from 10 up of two of them.
 	public static string getVipSmallSpriteNameByVipLevel(int _Lv)
 	{
-		return string.Empty;
+		return "vipnum_" + _Lv;
 	}
 
 	/// <summary>

@@ -22,7 +22,7 @@ public class BattleTests
 		Assert.Contains("Coppers[0] \"290\"", h.Stage());
 		h.Do("click V_CopyPoint/PointDiffObj(Clone)/Fight[0]");
 		Assert.Contains("\"copy_id\":\"1\",\"point_id\":\"1001\",\"difficulty\":\"0\"", h.WaitForRequest("area 17-2"));
-		Assert.Contains("NameLabel \"Zhang Fei\"", h.WaitFor("RoundText \"1/15\""));
+		Assert.Contains("NameLabel \"[F63ECE]Zhang Fei\"", h.WaitFor("RoundText \"1/15\""));
 		h.WaitFor("GotSiviler \"120\"");
 		h.Do("click V_FightWin/ConfirmBtnClick");
 		string screen = h.WaitFor("V_CopyPoint");
@@ -44,8 +44,8 @@ public class BattleTests
 		string request = h.WaitForRequest("area 17-2");
 		Assert.Contains("\"point_id\":\"1001\",\"difficulty\":\"-1\",\"count\":\"1\",\"round\":\"1\"", request);
 		string screen = h.WaitFor("RoundText \"1/15\"");
-		Assert.Contains("NameLabel \"Liu Bei\"", screen);
-		Assert.Contains("NameLabel \"Zhang Fei\"", screen);
+		Assert.Contains("NameLabel \"[ED8C0C]Liu Bei\"", screen);
+		Assert.Contains("NameLabel \"[F63ECE]Zhang Fei\"", screen);
 		screen = h.WaitFor("V_FightWin");
 		Assert.Contains("GotSiviler \"120\"", h.WaitFor("GotSiviler \"120\""));
 		Assert.DoesNotContain("Zhang Fei", screen);
@@ -153,7 +153,7 @@ public class BattleTests
 		h.Do("click V_DuplicateElite_Rank/CloseBtn");
 		h.Do("click V_DuplicateElite/ShopBtn");
 		string shop = h.WaitFor("V_DuplicateElite_Shop");
-		Assert.Contains("Name \"Stamina Pill\"", h.WaitFor("RenownValue \"100\""));
+		Assert.Contains("Name \"[ffffff]Stamina Pill\"", h.WaitFor("RenownValue \"100\""));
 		Assert.Contains("TotalStars \"3\"", shop);
 		h.Do("click V_DuplicateElite_Shop/ShopGrid/DuplicateEliteShopItem(Clone)/ChgeBtn");
 		h.WaitFor("PropConfirmBtn");

@@ -35,7 +35,7 @@ public class EquipTests
 		using var h = Bag();
 		h.Do("click " + Item + "/IconBtn");
 		string s = h.WaitFor("V_EquipInfo");
-		Assert.Contains("EquipName \"Iron Sword\"", s);
+		Assert.Contains("EquipName \"[B7F12D]Iron Sword\"", s);
 		Assert.Contains("StrengthLv \"1/120\"", s);
 	}
 
@@ -69,7 +69,7 @@ public class EquipTests
 		h.Do("click V_Squad/Equips[1]/AddBtn");
 		Assert.Contains("\"point_ids\":[\"1001\"]", h.WaitForRequest("area 17-19"));
 		string s = h.WaitFor("Village Gate");
-		Assert.Contains("Name \"Bronze Armour\"", s);
+		Assert.Contains("Name \"[00E6F0]Bronze Armour\"", s);
 		Assert.Contains("DropName \"Stage\"", s);
 		Assert.Contains("DropDesc \"[Yellow Turban Revolt - Village Gate]\"", s);
 		Assert.Contains("DropName \"Secret Shop\"", s);

@@ -50,8 +50,8 @@ public class HeroTests
 		using var h = Generals();
 		h.Do("click " + Row + "1/IconBtn");
 		string s = h.WaitFor("V_HeroInfo");
-		Assert.Contains("HeroName \"Guan Yu\"", s);
-		Assert.Contains("Attack \"150\"", s);
+		Assert.Contains("HeroName \"[ED8C0C]Guan Yu\"", s);
+		Assert.Contains("Attack \"170\"", s); // attackbase 150 + quality 5 a level past 1, at Lv5
 		Assert.Contains("UnlockBtnLabel \"Lock\"", s);
 		h.Do("click V_HeroInfo/UnlockBtn");
 		Assert.Contains("\"user_hero_id\":\"2\",\"action\":\"1\"", h.WaitForRequest("area 18-16"));
@@ -66,7 +66,7 @@ public class HeroTests
 	{
 		using var h = Generals();
 		h.Do("click " + Row + "1/StrengthBtn");
-		h.WaitFor("V_HeroStrength");
+		Assert.Contains("ExpPersent \"0/300\"", h.WaitFor("V_HeroStrength")); // sg_levelup 11, lv6
 		h.Do("click V_HeroStrength/CardAddHeroBtn[0]");
 		h.WaitFor("V_StrengthChoose");
 		h.Do("click V_StrengthChoose/Grid/HeroItem(Clone)/Check");
@@ -77,6 +77,7 @@ public class HeroTests
 		Assert.Contains("\"user_hero_id\":\"2\",\"user_hero_ids\":[\"3\"]", h.WaitForRequest("area 18-14"));
 		s = h.WaitFor("StrenghtLv \"6\"");
 		Assert.Contains("Coin \"4900\"", s);
+		Assert.Contains("Act \"175\"", s);
 	}
 
 	[Fact]
@@ -86,6 +87,8 @@ public class HeroTests
 		h.Do("click " + Row + "1/LvUpBtn");
 		string s = h.WaitFor("V_GeneralsAdvanced");
 		Assert.Contains("ForwardLevel[1] \"+1\"", s);
+		Assert.Contains("Attack[0] \"170\"", s);
+		Assert.Contains("Attack[1] \"187\"", s); // a forward level adds a tenth
 		Assert.Contains("CostMoney \"1000\"", s);
 		h.Do("click V_GeneralsAdvanced/AdvancedBtn");
 		Assert.Contains("\"user_hero_id\":\"2\"", h.WaitForRequest("area 18-2"));
@@ -160,7 +163,7 @@ public class HeroTests
 		h.Do("click V_MainScene/RedCardBtn");
 		string s = h.WaitFor("TodayCanSummonTimes \"10\"");
 		Assert.Contains("LuckyValue_Total \"100\"", s);
-		Assert.Contains("GetHeroNames[1] \"Guan Yu\"", s);
+		Assert.Contains("GetHeroNames[1] \"[ED8C0C]Guan Yu\"", s);
 		Assert.Contains("TodayFreeNums \"1\"", s);
 		h.Do("click V_RedCard/SummonOneBtn");
 		Assert.Contains("\"count\":\"1\"", h.WaitForRequest("area 48-2"));
@@ -190,7 +193,7 @@ public class HeroTests
 		h.Do("click V_RefineChoose/Grid/HeroItem(Clone)/Check");
 		Assert.Contains("SelectNums \"1/5\"", h.Show());
 		h.Do("click V_RefineChoose/ConfirmBtn");
-		Assert.Contains("IconLabels[0] \"Zhang Fei\"", h.WaitFor("IconLabels[0] \"Zhang Fei\""));
+		Assert.Contains("IconLabels[0] \"[F63ECE]Zhang Fei\"", h.WaitFor("IconLabels[0] \"[F63ECE]Zhang Fei\""));
 		h.Do("click V_Refine/RefineBtn");
 		Assert.Contains("\"ids\":[\"3\"]", h.WaitForRequest("area 25-1"));
 	}

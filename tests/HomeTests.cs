@@ -11,7 +11,7 @@ public class HomeTests
 		string s = h.Show();
 		foreach (string v in new[] { "V_MainScene", "V_PeopleInfo", "V_GameMenu", "V_SystemNotice" })
 			Assert.Contains("\n" + v + "\n", "\n" + s);
-		Assert.Contains("Name \"Player\"", s);
+		Assert.Contains("Name \"[ED8C0C]Player\"", s);
 	}
 
 	[Fact]
@@ -107,6 +107,7 @@ public class HomeTests
 		using var h = Harness.Home();
 		string s = h.Show();
 		Assert.Contains("Level \"60\"", s);
+		Assert.Contains("Icon [head_20001]", s); // gender 1: the male lord's head
 		Assert.Contains("Exp \"3000/6100\"", s);
 		Assert.Contains("Content \"VIP 0 privileges\"", Open(h, "V_PeopleInfo/VIPBtn", "V_VIP"));
 		h.Do("click V_PeopleInfo/RechargeBtn");
@@ -163,7 +164,7 @@ public class HomeTests
 		Assert.Contains("Star_Reward", h.Show());
 		h.Do("click V_Menu/ExchangeBtn");
 		Assert.NotNull(h.WaitForRequest("area 11-3"));
-		Assert.Contains("Name \"Stamina Pill\"", h.WaitFor("SignInRewardMC(Clone)"));
+		Assert.Contains("Name \"[ffffff]Stamina Pill\"", h.WaitFor("SignInRewardMC(Clone)"));
 		h.Do("click V_Menu/ListBtn[6]");
 		Assert.Contains("V_Login", h.WaitFor("V_Login"));
 	}
@@ -203,9 +204,11 @@ public class HomeTests
 	[Fact]
 	public void J23_NotEnoughGoldOpensTheRechargeGuide()
 	{
-		using var h = Harness.Home(x => x.Role("gold", "0"));
+		using var h = Harness.Home(x => x.Role("gold", "0", "vip", "2"));
 		Open(h, "V_MainScene/LimitTuanGouBtn", "ItemPrice \"80\"");
-		Assert.Contains("V_GuideRecharge", Open(h, "V_LimitTuanGou/ItemBuyBtn", "V_GuideRecharge"));
+		string s = Open(h, "V_LimitTuanGou/ItemBuyBtn", "V_GuideRecharge");
+		Assert.Contains("CurrentVipLevel [vip_2]", s);
+		Assert.Contains("NextVipLevel [vip_3]", s);
 		Assert.DoesNotContain(h.Received, r => r.StartsWith("area 20-2"));
 	}
 
@@ -214,11 +217,11 @@ public class HomeTests
 	{
 		using var h = Harness.Home();
 		string s = Open(h, "V_MainScene/RankingBtn", "FightRankingItem(Clone)");
-		Assert.Contains("MidLabel2 \"Cao Cao\"", s);
+		Assert.Contains("MidLabel2 \"[ED8C0C]Cao Cao\"", s);
 		Assert.Contains("Ranking \"3\"", s);
 		Assert.Contains("Ranking \"Not ranked\"", Open(h, "V_Ranking/TabBtns[2]", "GuildRankItem(Clone)"));
 		Open(h, "V_Ranking/TabBtns[1]", "LevelRankingItem(Clone)");
-		Assert.Contains("Name \"Cao Cao\"", Open(h, "V_Ranking/Grid/LevelRankingItem(Clone)#0/IconClick", "V_IconInfo"));
+		Assert.Contains("Name \"[ED8C0C]Cao Cao\"", Open(h, "V_Ranking/Grid/LevelRankingItem(Clone)#0/IconClick", "V_IconInfo"));
 		h.Do("click V_IconInfo/AddFriendBtn");
 		Assert.Contains("\"friend_user_id\":\"7\"", h.WaitForRequest("area 14-2"));
 		Assert.Contains("Friend request sent.", h.WaitFor("Friend request sent."));
@@ -228,10 +231,11 @@ public class HomeTests
 	public void J25_AtlasListsHeroesByRank()
 	{
 		using var h = Harness.Home();
-		string s = Open(h, "V_MainScene/AtlasBtn", "Name \"Liu Bei\"");
-		Assert.Contains("Name \"Zhang Fei\"", s);
+		string s = Open(h, "V_MainScene/AtlasBtn", "Name \"[ED8C0C]Liu Bei\"");
+		Assert.Contains("Name \"[F63ECE]Zhang Fei\"", s);
 		Assert.Contains("CollectMax \"2\"", s);
-		Assert.Contains("Name \"Sun Shangxiang\"", Open(h, "V_Atlas/TypeBtns[1]", "Sun Shangxiang"));
+		Assert.Contains("StarTypeName \"[ED8C0C]5-Star\"", s);
+		Assert.Contains("Name \"[F63ECE]Sun Shangxiang\"", Open(h, "V_Atlas/TypeBtns[1]", "Sun Shangxiang"));
 	}
 
 	[Fact]
@@ -312,7 +316,7 @@ public class HomeTests
 		h.Do("type V_UserInfo/ChangeName Taken");
 		h.Do("click V_UserInfo/ChangeNameBtn");
 		Assert.Contains("Not enough gold.", h.WaitFor("Not enough gold."));
-		Assert.Contains("Name \"Player\"", h.Show());
+		Assert.Contains("Name \"[ED8C0C]Player\"", h.Show());
 	}
 
 	[Fact]

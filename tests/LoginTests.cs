@@ -96,7 +96,7 @@ public class LoginTests
 		Assert.NotNull(h.WaitForRequest("connect 20001"));
 		Assert.Contains("\"user_id\":\"20001\"", h.WaitForRequest("area 11-1"));
 		Assert.Contains("V_MainScene", h.WaitFor("V_MainScene"));
-		Assert.Contains("Name \"Player\"", h.WaitFor("Name \"Player\""));
+		Assert.Contains("Name \"[ED8C0C]Player\"", h.WaitFor("Name \"[ED8C0C]Player\""));
 		foreach (string code in new[] { "area 18-1", "area 13-1", "area 17-1", "area 11-4", "http public/notice" })
 			Assert.Contains(h.Received, r => r.StartsWith(code));
 	}

@@ -134,9 +134,9 @@ public class ShopTests
 		using var h = Harness.Home();
 		Hub(h, "10");
 		Assert.Contains("Caocao", h.WaitFor("HeroTexture(Clone) [DialogHead/card_1001]"));
-		Assert.Contains("heroName \"Liu Bei\"", h.Show());
+		Assert.Contains("heroName \"[ED8C0C]Liu Bei\"", h.Show());
 		var hero = JsonNode.Parse(h.Text("area/38-9"))["content"]["rewards"];
-		Claim(h, "38-9", "V_LimitHero/GoldGetBtn;V_LimitHero/OneGodCard", new JsonObject { ["tag"] = "3", ["rewards"] = hero.DeepClone() }.ToJsonString(), "HeroName \"Guan Yu\"");
+		Claim(h, "38-9", "V_LimitHero/GoldGetBtn;V_LimitHero/OneGodCard", new JsonObject { ["tag"] = "3", ["rewards"] = hero.DeepClone() }.ToJsonString(), "HeroName \"[ED8C0C]Guan Yu\"");
 	}
 
 	[Fact]

@@ -19,11 +19,11 @@ public class SquadTests
 	{
 		using var h = Squad();
 		string s = h.Show();
-		Assert.Contains("HeroName \"Player\"", s);
+		Assert.Contains("HeroName \"[ED8C0C]Player\"", s);
 		Assert.Contains("Icon [head_1002]", s);
 		h.Do("click V_Squad/OneKeyEquipBtn");
 		Assert.Contains("\"user_hero_id\":\"1\"", h.WaitForRequest("area 18-7"));
-		Assert.Contains("Name \"Iron Sword\"", h.WaitFor("Iron Sword"));
+		Assert.Contains("Name \"[B7F12D]Iron Sword\"", h.WaitFor("Iron Sword"));
 	}
 
 	[Fact]
@@ -46,7 +46,7 @@ public class SquadTests
 		h.Do("click " + Icon + "1/IconBtn");
 		h.WaitFor("HeroName \"Guan Yu\"");
 		h.Do("click V_Squad/Equips[0]/AddBtn");
-		Assert.Contains("Name \"Iron Sword\"", h.WaitFor("V_ChangeEquip"));
+		Assert.Contains("Name \"[B7F12D]Iron Sword\"", h.WaitFor("V_ChangeEquip"));
 		h.Do("click V_ChangeEquip/Grid/0/Btns[2]");
 		Assert.Contains("\"user_hero_id\":\"2\",\"old_user_item_id\":\"\",\"new_user_item_id\":\"1\"", h.WaitForRequest("area 18-10"));
 		string s = h.WaitFor("Guan Yu activates Trusted Blade");
@@ -73,7 +73,7 @@ public class SquadTests
 		using var h = Squad();
 		h.Do("click V_Squad/DoubtfulBtn");
 		string s = h.WaitFor("V_LineUp");
-		Assert.Contains("HeroLineupObj[1]\n    Slot\n    1002\n      Name \"Guan Yu[00ff00] +0\"", s);
+		Assert.Contains("HeroLineupObj[1]\n    Slot\n    1002\n      Name \"[ED8C0C]Guan Yu[00ff00] +0\"", s);
 		// Closing without moving a card saves nothing.
 		h.Do("click V_LineUp/CloseBtn");
 		Assert.DoesNotContain("V_LineUp", h.Show());
@@ -91,7 +91,7 @@ public class SquadTests
 		h.Do("click V_Arena/Grid/ArenaItem(Clone)/LineUpBtn");
 		Assert.Contains("\"user_id\":\"20101\"", h.WaitForRequest("area 18-20"));
 		string s = h.WaitFor("V_ViewOtherSquad");
-		Assert.Contains("HeroName \"Caocao\"", s);
+		Assert.Contains("HeroName \"[ED8C0C]Caocao\"", s);
 		Assert.Contains("Icon [head_1003]", s);
 	}
 
@@ -114,7 +114,7 @@ public class SquadTests
 		Assert.Contains("\"user_hero_id\":\"1\",\"new_user_item_id\":\"11\"", s = h.WaitForRequest("area 18-10"));
 		Assert.Contains("\"position\":\"0\"", h.WaitForRequest("area 18-10"));
 		Assert.True(h.WaitUntil(() => !h.Show().Contains("V_SoulList")));
-		Assert.Contains("Souls[0]\n      SoulName \"Flame Soul\"", h.WaitFor("SoulName \"Flame Soul\""));
+		Assert.Contains("Souls[0]\n      SoulName \"[00E6F0]Flame Soul\"", h.WaitFor("SoulName \"[00E6F0]Flame Soul\""));
 	}
 
 	[Fact]

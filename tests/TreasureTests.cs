@@ -32,7 +32,7 @@ public class TreasureTests
 		Assert.DoesNotContain("BadgeRedDot", screen);
 		Assert.Contains("RedDot", Icons(screen));
 		h.Do("click V_Treasure/ContentGrid/TreasureMC(Clone)/IconMC(Clone)#0/IconBtn");
-		Assert.Contains("Name \"Tiger Mask Piece A\"", h.WaitFor("Piece A"));
+		Assert.Contains("Name \"[00E6F0]Tiger Mask Piece A\"", h.WaitFor("Piece A"));
 		h.Do("click V_Treasure/TabBtns[1]");
 		Assert.DoesNotContain("RedDot", Icons(h.WaitFor("item_502301")));
 	}
