@@ -53,6 +53,8 @@ public class HeroTests
 		Assert.Contains("HeroName \"[ED8C0C]Guan Yu\"", s);
 		Assert.Contains("Attack \"170\"", s); // attackbase 150 + quality 5 a level past 1, at Lv5
 		Assert.Contains("UnlockBtnLabel \"Lock\"", s);
+		h.Do("click V_HeroInfo/ChangeSkillBtn");
+		Assert.Contains("under maintenance", h.WaitFor("under maintenance"));
 		h.Do("click V_HeroInfo/UnlockBtn");
 		Assert.Contains("\"user_hero_id\":\"2\",\"action\":\"1\"", h.WaitForRequest("area 18-16"));
 		Assert.True(h.WaitUntil(() => h.Show().Split("GeneralsItem(Clone)")[2].Contains("LockObj")));
