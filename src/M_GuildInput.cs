@@ -3,7 +3,7 @@ using System;
 
 /// <summary>
 /// Guild text input: notice (types 1 and 2) and the password prompts (3 disband, 4 change,
-/// 5 transfer). Confirm hands the first field's text to confirm, when a caller set one.
+/// 5 transfer). Confirm hands the first field's text to the confirm action that its caller set.
 /// </summary>
 public class M_GuildInput : ModelBase
 {
@@ -28,8 +28,6 @@ public class M_GuildInput : ModelBase
 	public void on_confirm_click()
 	{
 		string text = Viewer.Input[0].value;
-		// Saving the notice needs a request whose code the game never names, so only callers'
-		// confirm actions run.
 		if(confirm != null)
 		{
 			confirm(text);

@@ -51,6 +51,7 @@ public class M_GuildMain : ModelBase
 		EventCenter.instance().asyn_add(this, "Php_36_24");
 		EventCenter.instance().asyn_add(this, "Php_36_4");
 		EventCenter.instance().asyn_add(this, "Socket_36_1");
+		EventCenter.instance().asyn_add(this, "Php_36_8");
 		
 		//添加侦听
 		Viewer.AnnouncementBtn.onClick.Add(new EventDelegate(this, "on_notice_click", new EventData(this)));
@@ -290,6 +291,7 @@ public class M_GuildMain : ModelBase
 			C_GuildInput c = new C_GuildInput();
 			_root.MVCManagerInc.add_control("C_GuildInput", c);
 			c.Modeler.setInfo(Viewer.Announcement.text, 1);
+			c.Modeler.confirm = sendCodeNotice;
 		}
 	}
 	
@@ -499,6 +501,27 @@ public class M_GuildMain : ModelBase
 			SimpleJSON.JSONNode content = (_v.Data as SimpleJSON.JSONNode)["content"];
 			// Only teaminfo is replaced; the player's own member info stays as it was.
 			_root.GuildInfo["teaminfo"] = content["teaminfo"];
+			initData(_root.GuildInfo);
+		}
+	}
+	
+	/// <summary>
+	/// No line names the notice's code; 36-8 is one that no other line uses.
+	/// </summary>
+	public void sendCodeNotice(string _notice)
+	{
+		SimpleJSON.JSONNode jn = new SimpleJSON.JSONClass();
+		jn["code"] = "36-8";
+		jn["data"]["notice"] = _notice;
+		_root.NetProxyInc.send_to_socket_php(jn, true);
+	}
+	
+	/** 联盟公告*/
+	private void Php_36_8(EventData _v)
+	{
+		if((_v.Data as SimpleJSON.JSONNode)["code"].AsInt == 0)
+		{
+			_root.GuildInfo["teaminfo"] = (_v.Data as SimpleJSON.JSONNode)["content"]["teaminfo"];
 			initData(_root.GuildInfo);
 		}
 	}
@@ -725,6 +748,7 @@ public class M_GuildMain : ModelBase
 		// screen.
 		EventCenter.instance().remove(this, "Php_36_4");
 		EventCenter.instance().remove(this, "Socket_36_1");
+		EventCenter.instance().remove(this, "Php_36_8");
 		
 		M_PeopleInfo pit = _root.MVCManagerInc.get_model("C_PeopleInfo") as M_PeopleInfo;
 		if(pit != null)

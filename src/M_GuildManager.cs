@@ -35,6 +35,7 @@ public class M_GuildManager : ModelBase
 				C_GuildInput c0 = new C_GuildInput();
 				_root.MVCManagerInc.add_control("C_GuildInput", c0);
 				c0.Modeler.setInfo(string.Empty, 2);
+				c0.Modeler.confirm = (_root.MVCManagerInc.get_model("C_GuildMain") as M_GuildMain).sendCodeNotice;
 				
 				on_close_click();//关掉该界面
 				break;
@@ -43,6 +44,7 @@ public class M_GuildManager : ModelBase
 				C_ChangegGuildPassword c1 = new C_ChangegGuildPassword();
 				_root.MVCManagerInc.add_control("C_ChangegGuildPassword",c1);
 				c1.Modeler.setInfo(string.Empty, 4);
+				c1.Modeler.confirm = onPasswordConfirm;
 				on_close_click();//关掉该界面
 				break;
 			case 2:
@@ -93,6 +95,17 @@ public class M_GuildManager : ModelBase
 		_root.NetProxyInc.send_to_socket_php(jn, true);
 		
 		on_close_click();
+	}
+	
+	/// <summary>
+	/// No line names the password change's code; 36-14 is one that no other line uses.
+	/// </summary>
+	void onPasswordConfirm(string _pwd)
+	{
+		SimpleJSON.JSONNode jn = new SimpleJSON.JSONClass();
+		jn["code"] = "36-14";
+		jn["data"]["password"] = MD5.create(_pwd);
+		_root.NetProxyInc.send_to_socket_php(jn, true);
 	}
 	
 	//--------------------------初始化完~开始销毁--------------------------

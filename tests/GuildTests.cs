@@ -22,12 +22,38 @@ public class GuildTests
 		return screen;
 	}
 
-	[Fact]
-	public void J74_WithoutGuildTheListAndCreatePanelOpen()
+	/// <summary>Waits until the server received a request of that code holding every part.</summary>
+	static void Sent(Harness h, string code, params string[] parts)
 	{
-		using var h = Harness.Home();
-		Open(h, null, "V_GuildCreate", "V_MainScene/GuildBtn");
-		Open(h, null, "GuildInputName", "V_GuildCreate/CreateBtn");
+		Assert.True(h.WaitUntil(() => h.Received.Exists(r => r.StartsWith("area " + code + " ") && System.Array.TrueForAll(parts, r.Contains))),
+			code + " with " + string.Join(", ", parts) + " not received");
+	}
+
+	static string User(string id, string name) => "\"userinfo\":{\"user_id\":\"" + id + "\",\"nickname\":\"" + name + "\",\"level\":\"3" + id[^1] + "\",\"gender\":\"1\",\"strength\":\"7" + id[^1] + "00\"}";
+
+	static string Team(string id, string name, string leader) => "{\"id\":\"" + id + "\",\"name\":\"" + name + "\",\"level\":\"" + id + "\",\"rank\":\"" + id + "\",\"notice\":\"Hi\",\"members\":\"3\",\"maxmembers\":\"20\",\"strength\":\"9000\"," + User("9" + id, leader) + "}";
+
+	[Fact]
+	public void J74_GuildListSearchApplyRankingAndCreate()
+	{
+		using var h = Harness.Home(x => {
+			x.Reply("area/36-3", "{\"code\":0,\"content\":{\"teamlist\":[" + Team("5", "Willow", "Ann") + "," + Team("6", "Birch", "Bo") + "]}}");
+			x.Reply("area/36-7", "{\"code\":0,\"content\":{\"teaminfo\":{\"id\":\"1\"},\"purse\":{\"gold\":\"40\"}}}");
+		});
+		string screen = Open(h, "36-3", "Name \"Birch\"", "V_MainScene/GuildBtn");
+		Assert.Contains("LeaderName \"Ann\"", screen);
+		Assert.Contains("Name \"Willow\"", screen);
+		h.Do("click V_GuildCreate/Wrap/1/Btn");
+		Sent(h, "36-5", "\"apply\"", "6");
+		h.Do("type V_GuildCreate/SearchInput Wil");
+		h.Do("click V_GuildCreate/SearchBtn");
+		Sent(h, "36-3", "\"name\":\"Wil\"");
+		Open(h, "40-3", "V_RankingWindow", "V_GuildCreate/RankingBtn");
+		h.Do("click V_GuildCreate/CreateBtn");
+		h.Do("type V_GuildCreate/GuildInputName Elm");
+		h.Do("click V_GuildCreate/GoldCreateBtn");
+		Sent(h, "36-7", "\"name\":\"Elm\"", "\"type\":\"gold\"");
+		Assert.Contains("GuildName \"Oak\"", h.WaitFor("GuildName \"Oak\""));
 	}
 
 	[Fact]
