@@ -68,7 +68,38 @@ public class GuildTests
 	public void J76_BuildAsksForDonations() { using var h = Hall(); Open(h, "36-13", "V_GuildBuild", "V_GuildMain/ModuleBtns[0]"); }
 
 	[Fact]
-	public void J77_MembersOpenFromTheManagerMenu() { using var h = Hall(); Open(h, null, "MemberPanel", "V_GuildMain/ManagerBtn", "V_GuildManager/BtnMenu[2]"); }
+	public void J77_MembersAppointAndApplicationsAudit()
+	{
+		using var h = Hall(x => {
+			x.Reply("area/36-10", "{\"code\":0,\"content\":{\"teammemberlist\":[{\"rank\":\"2\",\"worth\":\"80\"," + User("10006", "Player") + "},{\"rank\":\"0\",\"worth\":\"30\"," + User("21", "Lin") + "}]}}");
+			x.Reply("area/36-11", "{\"code\":0,\"content\":{\"teamapplylist\":[{" + User("31", "Mei") + "},{" + User("32", "Tao") + "}]}}");
+			x.Reply("area/36-12", "{\"code\":0,\"content\":{\"teamapplylist\":[{" + User("32", "Tao") + "}]}}");
+		});
+		string screen = Open(h, "36-10", "MemberName \"Lin\"", "V_GuildMain/ManagerBtn", "V_GuildManager/BtnMenu[2]");
+		Assert.Contains("PersonalContribute \"30\"", screen);
+		h.Do("click V_GuildMember/Grid/1/JunwuBtn");
+		h.Do("click V_GuildMember/JunwuPop(Clone)/Btns[2]");
+		Sent(h, "36-6", "\"type\":\"appoint\"", "\"user_id\":\"21\"");
+		Open(h, "36-11", "Name \"Tao\"", "V_GuildMember/AuditBtn");
+		h.Do("click V_GuildMember/AuditGrid/0/AgreenBtn");
+		Sent(h, "36-12", "\"type\":\"agree\"", "\"user_id\":\"31\"");
+		Assert.True(h.WaitUntil(() => !h.Show().Contains("Name \"Mei\"")));
+	}
+
+	[Fact]
+	public void J78_NoticeAndPasswordAreSent()
+	{
+		using var h = Hall(x => x.Patch("area/36-8", "Welcome", "Meet at dawn"));
+		Open(h, null, "V_GuildInput", "V_GuildMain/AnnouncementBtn");
+		h.Do("type V_GuildInput/Input[0] Meet at dawn");
+		h.Do("click V_GuildInput/ConfirmBtn");
+		Sent(h, "36-8", "\"notice\":\"Meet at dawn\"");
+		Assert.Contains("Announcement \"Meet at dawn\"", h.WaitFor("Announcement \"Meet at dawn\""));
+		Open(h, null, "V_ChangeguildPassword", "V_GuildMain/ManagerBtn", "V_GuildManager/BtnMenu[1]");
+		h.Do("type V_ChangeguildPassword/Input[0] xyz");
+		h.Do("click V_ChangeguildPassword/ConfirmBtn");
+		Sent(h, "36-14", "d16fb36f0911f878998c136191af705e");
+	}
 
 	[Fact]
 	public void J78_DisbandSendsThePasswordHash()
@@ -112,19 +143,48 @@ public class GuildTests
 	}
 
 	[Fact]
-	public void J79_MessageBoardOpensAndCloses()
+	public void J79_MessagesListAndPost()
 	{
-		using var h = Hall();
-		Open(h, null, "V_GuildMessage", "V_GuildMain/MessageBtn");
-		h.Do("click V_GuildMessage/CloseBtn");
-		Assert.True(h.WaitUntil(() => !h.Show().Contains("V_GuildMessage")));
+		string list = "{\"code\":0,\"content\":{\"teammessagelist\":[{\"rank\":\"1\",\"content\":\"Hello all\",\"createtime\":\"1700000000\"," + User("21", "Lin") + "},{\"rank\":\"0\",\"content\":\"Boss at 8\",\"createtime\":\"1700000000\"," + User("22", "Kai") + "}]}}";
+		using var h = Hall(x => {
+			x.Reply("area/36-16", list);
+			x.Reply("area/36-17", list.Replace("Hello all", "See you"));
+		});
+		string screen = Open(h, "36-16", "Content \"Boss at 8\"", "V_GuildMain/MessageBtn");
+		Assert.Contains("Name \"Lin\"", screen);
+		h.Do("type V_GuildMessage/Input See you");
+		h.Do("click V_GuildMessage/MessageBtn");
+		Sent(h, "36-17", "\"content\":\"See you\"");
+		Assert.DoesNotContain("Content \"Hello all\"", h.WaitFor("Content \"See you\""));
 	}
 
 	[Fact]
-	public void J80_DynamicsOpenInPlaceOfTheHall() { using var h = Hall(); Assert.DoesNotContain("V_GuildMain", Open(h, null, "V_GuildMove", "V_GuildMain/DynamicBtn")); }
+	public void J80_DynamicsListTheGuildLog()
+	{
+		using var h = Hall(x => x.Reply("area/36-18", "{\"code\":0,\"content\":{\"teamloglist\":[{\"content\":\"Lin joined\"},{\"content\":\"Kai left\"}]}}"));
+		string screen = Open(h, "36-18", "\"Kai left\"", "V_GuildMain/DynamicBtn");
+		Assert.Contains("0 \"Lin joined\"", screen);
+		Assert.DoesNotContain("V_GuildMain", screen);
+	}
+
+	static string Goods(string id, string name, string bought) => "{\"id\":\"" + id + "\",\"name\":\"" + name + "\",\"rewarddata\":\"3|3001|1\",\"rebate\":\"0\",\"worth\":\"" + id + "\",\"consume_item_id\":\"\",\"needlevel\":\"1\",\"maxbuynums\":\"5\",\"buynums\":\"" + bought + "\"}";
 
 	[Fact]
-	public void J81_ShopShowsContribution() { using var h = Hall(); Assert.Contains("CurContribute \"50\"", Open(h, null, "V_GuildShop", "V_GuildMain/ModuleBtns[2]")); }
+	public void J81_ShopListsGoodsAndExchanges()
+	{
+		using var h = Hall(x => {
+			x.Reply("area/36-19", "{\"code\":0,\"content\":{\"teamstorelist\":[" + Goods("12", "Pill Pack", "0") + "," + Goods("15", "Tonic", "0") + "]}}");
+			x.Reply("area/36-20", "{\"code\":0,\"content\":{\"purse\":{\"gold\":\"90\"},\"teammemberinfo\":{\"rank\":\"2\",\"worth\":\"35\"},\"rewards\":{},\"teamstorelist\":[" + Goods("12", "Pill Pack", "0") + "," + Goods("15", "Tonic", "2") + "]}}");
+		});
+		string screen = Open(h, "36-19", "ItemName \"Tonic\"", "V_GuildMain/ModuleBtns[2]");
+		Assert.Contains("CostDevote \"12\"", screen);
+		Assert.Contains("CurContribute \"50\"", screen);
+		h.Do("click V_GuildShop/Grid/1/BuyBtn");
+		Sent(h, "36-20", "\"id\":\"15\"");
+		screen = h.WaitFor("CurContribute \"35\"");
+		Assert.Contains("Can buy 3 more", screen);
+		Assert.Contains("RewardPop(Clone)", screen);
+	}
 
 	[Fact]
 	public void J82_SkillsListFromTheServer() { using var h = Hall(); Open(h, "36-45", "SkillName \"Guild Attack\"", "V_GuildMain/ModuleBtns[1]"); }
