@@ -2,7 +2,8 @@ using UnityEngine;
 using SimpleJSON;
 
 /// <summary>
-/// One stage of the guild copy: opens its entry panel (43-2) or its drop list.
+/// One stage of the guild copy, named and pictured from sg_teamcopy: opens its entry panel (43-2)
+/// or its drop list.
 /// </summary>
 public class M_GuildCopyItem : ModelBase
 {
@@ -20,6 +21,12 @@ public class M_GuildCopyItem : ModelBase
 	{
 		copyId = node["teamcopy_id"];
 		Viewer.TeamNum.text = node["teams"];
+		JSONNode copy = _root.getData("sg_teamcopy", copyId);
+		if(copy != null)
+		{
+			Viewer.Name.text = copy["name"];
+			Viewer.BossIcon.mainTexture = SceneConfig.instance().LoadTexture("DialogHead/" + copy["icon"].Value, "GuildCopy");
+		}
 	}
 
 	public void on_icon_click()

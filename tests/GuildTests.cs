@@ -38,7 +38,7 @@ public class GuildTests
 	{
 		using var h = Harness.Home(x => {
 			x.Reply("area/36-3", "{\"code\":0,\"content\":{\"teamlist\":[" + Team("5", "Willow", "Ann") + "," + Team("6", "Birch", "Bo") + "]}}");
-			x.Reply("area/36-7", "{\"code\":0,\"content\":{\"teaminfo\":{\"id\":\"1\"},\"purse\":{\"gold\":\"40\"}}}");
+			x.Reply("area/36-7", "{\"code\":0,\"content\":{\"teaminfo\":{\"id\":\"1\"},\"purse\":{\"level\":\"60\",\"gold\":\"40\"}}}");
 		});
 		string screen = Open(h, "36-3", "Name \"Birch\"", "V_MainScene/GuildBtn");
 		Assert.Contains("LeaderName \"Ann\"", screen);
@@ -174,7 +174,7 @@ public class GuildTests
 	{
 		using var h = Hall(x => {
 			x.Reply("area/36-19", "{\"code\":0,\"content\":{\"teamstorelist\":[" + Goods("12", "Pill Pack", "0") + "," + Goods("15", "Tonic", "0") + "]}}");
-			x.Reply("area/36-20", "{\"code\":0,\"content\":{\"purse\":{\"gold\":\"90\"},\"teammemberinfo\":{\"rank\":\"2\",\"worth\":\"35\"},\"rewards\":{},\"teamstorelist\":[" + Goods("12", "Pill Pack", "0") + "," + Goods("15", "Tonic", "2") + "]}}");
+			x.Reply("area/36-20", "{\"code\":0,\"content\":{\"purse\":{\"level\":\"60\",\"gold\":\"90\"},\"teammemberinfo\":{\"rank\":\"2\",\"worth\":\"35\"},\"rewards\":{},\"teamstorelist\":[" + Goods("12", "Pill Pack", "0") + "," + Goods("15", "Tonic", "2") + "]}}");
 		});
 		string screen = Open(h, "36-19", "ItemName \"Tonic\"", "V_GuildMain/ModuleBtns[2]");
 		Assert.Contains("CostDevote \"12\"", screen);
@@ -190,11 +190,33 @@ public class GuildTests
 	public void J82_SkillsListFromTheServer() { using var h = Hall(); Open(h, "36-45", "SkillName \"Guild Attack\"", "V_GuildMain/ModuleBtns[1]"); }
 
 	[Fact]
-	public void J84_CopyStageOpensItsEntryPanel()
+	public void J84_CopyStagesTeamsJoinCreateAndHire()
 	{
-		using var h = Hall();
-		Open(h, "43-1", "LeftTimes \"3/3\"", "V_GuildMain/ModuleBtns[4]");
-		Open(h, "43-2", "CopyPoint(Clone)", "V_GuildCopy/Grid/1/IconBtn");
+		string captain = "{\"code\":0,\"content\":{\"id\":\"{0}\",\"teamcopy_id\":\"400101\",\"teams\":\"3\"}}";
+		using var h = Hall(x => {
+			x.Edit("area/43-1", c => c["teamcopylist"][0]["teams"] = "4");
+			x.Reply("area/43-2", "{\"code\":0,\"content\":{\"teamcopy_id\":\"400101\",\"teamcopyteamlist\":[{\"id\":\"11\"," + User("41", "Ann") + "},{\"id\":\"12\"," + User("42", "Bo") + "}]}}");
+			x.Reply("area/43-5", captain.Replace("{0}", "12"));
+			x.Reply("area/43-3", captain.Replace("{0}", "13"));
+			x.Reply("area/43-6", "{\"code\":0,\"content\":{\"teamcopyhirelist\":[{" + User("51", "Fei") + "},{" + User("52", "Chao") + "}]}}");
+		});
+		string screen = Open(h, "43-1", "Name \"Tiger Pass\"", "V_GuildMain/ModuleBtns[4]");
+		Assert.Contains("Name \"Bandit Camp\"", screen);
+		Assert.Contains("TeamNum \"4\"", screen);
+		screen = Open(h, "43-2", "CaptainName \"Bo\"", "V_GuildCopy/Grid/1/IconBtn");
+		Assert.Contains("CopyName \"Bandit Camp\"", screen);
+		h.Do("click V_GuildCopy/CopyPoint(Clone)/Grid/1/JoinBtn");
+		Sent(h, "43-5", "\"team_copy_team_id\":\"12\"");
+		Assert.Contains("CopyPoint_Captain(Clone)", h.WaitFor("CopyPoint_Captain(Clone)"));
+		h.Do("click V_GuildCopy/CopyPoint_Captain(Clone)/ReturnBtn");
+		Open(h, null, "CaptainName \"Ann\"", "V_GuildCopy/Grid/1/IconBtn");
+		h.Do("click V_GuildCopy/CopyPoint(Clone)/CreateTeamBtn");
+		Sent(h, "43-3", "\"teamcopy_id\":\"400101\"");
+		Open(h, "43-6", "PlayerName \"Chao\"", "V_GuildCopy/CopyPoint_Captain(Clone)/HireBtn");
+		Sent(h, "43-6", "\"team_copy_team_id\":\"13\"");
+		h.Do("click V_GuildCopy/CopyPoint_Captain(Clone)/Grid/1/HireBtn");
+		Sent(h, "43-7", "\"user_id\":\"52\"");
+		Assert.True(h.WaitUntil(() => h.Show().Contains("HasHirePic")), h.Show());
 	}
 
 	[Fact]
