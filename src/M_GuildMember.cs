@@ -121,7 +121,6 @@ public class M_GuildMember : ModelBase
 				auditList.Add(row);
 			}
 			Viewer.AuditGrid.Reposition();
-			M_GuildMain.memberRedPoint = auditList.Count;
 		}
 	}
 
