@@ -90,9 +90,9 @@ public static class Host
 				if (!float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out s)) return "bad wait: " + arg;
 				Engine.Run(s);
 				return "";
-			case "click": case "press": case "release": case "type":
+			case "click": case "press": case "release": case "type": case "drag":
 				string path = arg, text = null;
-				if (cmd == "type")
+				if (cmd == "type" || cmd == "drag")
 				{
 					int i = arg.IndexOf(' ');
 					path = i < 0 ? arg : arg.Substring(0, i);
@@ -100,6 +100,7 @@ public static class Host
 				}
 				GameObject target = At(path);
 				if (target == null) return "no object " + path;
+				if (cmd == "drag") return Drag(target, path, text);
 				if (cmd != "type")
 				{
 					// NGUI's UICamera reaches only objects whose collider is on
@@ -121,6 +122,27 @@ public static class Host
 		}
 		Engine.Run(CommandFrames);
 		return result;
+	}
+
+	// As NGUI's camera does when a touch moves off the pressed object and is lifted over another: press, drag
+	// start, drag, drag end (the item drops on the hovered object), drop on that object, release.
+	static string Drag(GameObject from, string fromPath, string toPath)
+	{
+		GameObject to = At(toPath);
+		if (to == null) return "no object " + toPath;
+		if (from.GetComponents<Collider>().Any(c => !c.enabled)) return "collider disabled " + fromPath;
+		UICamera.currentTouch = new UICamera.MouseOrTouch { totalDelta = new Vector2(100f, 0f), clickNotification = UICamera.ClickNotification.None };
+		from.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+		from.SendMessage("OnDragStart", SendMessageOptions.DontRequireReceiver);
+		from.SendMessage("OnDrag", UICamera.currentTouch.totalDelta, SendMessageOptions.DontRequireReceiver);
+		UICamera.hoveredObject = to;
+		from.SendMessage("OnDragEnd", SendMessageOptions.DontRequireReceiver);
+		to.SendMessage("OnDrop", from, SendMessageOptions.DontRequireReceiver);
+		from.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+		UICamera.currentTouch = null;
+		UICamera.hoveredObject = null;
+		Engine.Run(CommandFrames);
+		return "";
 	}
 
 	// PATH: '/'-separated names of active objects under the UI root; name#N is the N-th active child so named.

@@ -78,6 +78,13 @@ public class SquadTests
 		h.Do("click V_LineUp/CloseBtn");
 		Assert.DoesNotContain("V_LineUp", h.Show());
 		Assert.Null(h.WaitForRequest("area 18-9", 0.5));
+		// Dropping Guan Yu on Liu Bei swaps their places; closing saves the new order.
+		h.Do("click V_Squad/DoubtfulBtn");
+		h.WaitFor("V_LineUp");
+		Assert.Equal("", h.Do("drag V_LineUp/HeroLineupObj[1]/1002 V_LineUp/HeroLineupObj[0]/1001"));
+		Assert.Contains("HeroLineupObj[0]\n    Slot\n    1002", h.Show());
+		h.Do("click V_LineUp/CloseBtn");
+		Assert.Contains("\"site\":[\"1002\",\"1001\",\"0\"", h.WaitForRequest("area 18-9"));
 	}
 
 	[Fact]

@@ -148,6 +148,8 @@ public class UICamera : MonoBehaviour
 
 	// The touch being handled; null between events (the Player may set it while it presses).
 	public static MouseOrTouch currentTouch;
+	// The object under the touch (the Player sets it while it drags): where a dragged item is dropped.
+	public static GameObject hoveredObject;
 }
 
 public static class NGUITools

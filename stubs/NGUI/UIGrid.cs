@@ -114,19 +114,40 @@ public class UIDragDropItem : MonoBehaviour
 {
 	protected Transform mTrans;
 	protected Transform mParent;
+	protected Collider mCollider;
+	bool mDragging;
 
-	protected virtual void Start() { mTrans = transform; }
+	protected virtual void Start() { mTrans = transform; mCollider = GetComponent<Collider>(); }
+
+	// NGUI's camera sends OnDragStart, OnDrag and OnDragEnd to the pressed object; the release lands on the hovered one.
+	protected virtual void OnDragStart()
+	{
+		if (!enabled || mDragging) return;
+		mDragging = true;
+		OnDragDropStart();
+	}
+	protected virtual void OnDrag(Vector2 delta) { if (mDragging) OnDragDropMove(delta); }
+	protected virtual void OnDragEnd()
+	{
+		if (!mDragging) return;
+		mDragging = false;
+		OnDragDropRelease(UICamera.hoveredObject);
+	}
 
 	protected virtual void OnDragDropStart()
 	{
 		if (mTrans == null) mTrans = transform;
+		if (mCollider != null) mCollider.enabled = false;
 		mParent = mTrans.parent;
 	}
+
+	protected virtual void OnDragDropMove(Vector2 delta) { mTrans.localPosition += new Vector3(delta.x, delta.y, 0f); }
 
 	// Drops the item back under mParent (its slot, or the one the override chose).
 	protected virtual void OnDragDropRelease(GameObject surface)
 	{
 		if (mTrans == null) mTrans = transform;
+		if (mCollider != null) mCollider.enabled = true;
 		if (mParent != null) mTrans.parent = mParent;
 	}
 }

@@ -123,7 +123,7 @@ namespace UnityEngine
 
 		// Inspector values: {"Field": value, "ArrayField": {"length": 3}, "Map": [{"Name": "buffword"}]}; on an object,
 		// "active": false leaves it inactive in the prefab, "parent": "Name" moves it under that object of the prefab root,
-		// "child": "Name" gives it an empty child so named.
+		// "child": "Name" gives it an empty child so named, "components": ["T", ...] gives it just those components.
 		static void Apply(object target, GameObject host, JsonElement json)
 		{
 			foreach (JsonProperty p in json.EnumerateObject())
@@ -132,6 +132,14 @@ namespace UnityEngine
 				if (g != null && p.Name == "active") { g.SetActive(p.Value.GetBoolean()); continue; }
 				if (g != null && p.Name == "parent") { g.transform.SetParent(Block(host, p.Value.GetString()), false); continue; }
 				if (g != null && p.Name == "child") { new GameObject(p.Value.GetString()) { fromPlaceholder = true }.transform.SetParent(g.transform, false); continue; }
+				if (g != null && p.Name == "components")
+				{
+					// The object carries just these components: GetComponent adds no other.
+					foreach (JsonElement t in p.Value.EnumerateArray())
+						if (g.Find(Engine.FindType(t.GetString())) == null) AddFilled(g, Engine.FindType(t.GetString()), 0);
+					g.fromPlaceholder = false;
+					continue;
+				}
 				if (p.Name == "$type") continue;
 				FieldInfo f = target.GetType().GetField(p.Name, BindingFlags.Instance | BindingFlags.Public);
 				if (f == null) { Debug.LogWarning("placeholder: no field " + p.Name + " in " + target.GetType().Name); continue; }
