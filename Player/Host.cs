@@ -120,6 +120,7 @@ public static class Host
 				break;
 			default: return "unknown command " + cmd;
 		}
+		if (cmd != "show") Engine.DestroyDue();
 		Engine.Run(CommandFrames);
 		return result;
 	}
@@ -141,6 +142,7 @@ public static class Host
 		from.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 		UICamera.currentTouch = null;
 		UICamera.hoveredObject = null;
+		Engine.DestroyDue();
 		Engine.Run(CommandFrames);
 		return "";
 	}

@@ -19,10 +19,14 @@ public sealed class Harness : IDisposable
 {
 	readonly string dir = Path.Combine(Path.GetTempPath(), "cardgame-test-" + Guid.NewGuid().ToString("N"));
 	public readonly Server Server;
+	// The game's error output for this run: a test whose run logs an exception fails at its next command.
+	readonly StringWriter errors = new StringWriter();
+	readonly TextWriter stderr = Console.Error;
 
 	/// <summary>Sets the replies (the defaults as the replies action leaves them), then boots.</summary>
 	public Harness(Action<Harness> replies = null)
 	{
+		Console.SetError(TextWriter.Synchronized(errors));
 		string bin = AppContext.BaseDirectory;
 		Copy(Path.Combine(bin, "replies"), Path.Combine(dir, "replies"));
 		Server = new Server(Path.Combine(dir, "replies"), 0, 0);
@@ -90,10 +94,10 @@ public sealed class Harness : IDisposable
 			c["userinfo"][pairs[i]] = pairs[i + 1];
 	});
 
-	/// <summary>Sets the copy and point replies to the first chapter with its first point, passed or not.</summary>
+	/// <summary>Sets the copy and point replies to the first chapter with its first point, passed or not (passed, the server lists the next chapter too).</summary>
 	public void Copies(bool passed)
 	{
-		Reply("area/17-1", "{\"code\":0,\"content\":{\"copylist\":[{\"copy_id\":\"1\",\"stars\":\"" + (passed ? "3\",\"passtime\":\"1" : "0\",\"passtime\":\"0") + "\"}],\"elitecopylist\":[],\"activitycopylist\":[],\"elitecopy\":{}}}");
+		Reply("area/17-1", "{\"code\":0,\"content\":{\"copylist\":[{\"copy_id\":\"1\",\"stars\":\"" + (passed ? "3\",\"passtime\":\"1" : "0\",\"passtime\":\"0") + "\"}" + (passed ? ",{\"copy_id\":\"2\",\"stars\":\"0\",\"passtime\":\"0\"}" : "") + "],\"elitecopylist\":[],\"activitycopylist\":[],\"elitecopy\":{}}}");
 		Reply("area/17-11", "{\"code\":0,\"content\":{\"multifights\":10,\"pointlist\":[{\"point_id\":\"1001\",\"copy_id\":\"1\",\"passtimes\":[" + (passed ? "\"1\"" : "") + "],\"lasttime\":\"0\"}],\"boxstarlist\":[]}}");
 	}
 
@@ -108,9 +112,17 @@ public sealed class Harness : IDisposable
 		return WaitFor("PointDiffObj(Clone)");
 	}
 
-	public string Do(string command) => Host.Do(command);
+	public string Do(string command)
+	{
+		string output = Host.Do(command);
+		string log = errors.ToString();
+		int at = log.IndexOf("Exception:");
+		if (at >= 0)
+			Assert.Fail("The game logged an exception (at \"" + command + "\"):\n" + log.Substring(log.LastIndexOf('\n', at) + 1, Math.Min(2000, log.Length - log.LastIndexOf('\n', at) - 1)));
+		return output;
+	}
 
-	public string Show() => Host.Do("show");
+	public string Show() => Do("show");
 
 	public List<string> Received => Server.Received;
 
@@ -121,7 +133,7 @@ public sealed class Harness : IDisposable
 		while (!done()) {
 			if (clock.Elapsed.TotalSeconds > seconds)
 				return false;
-			Host.Do("wait 0.1");
+			Do("wait 0.1");
 			Thread.Sleep(5);
 		}
 		return true;
@@ -147,6 +159,7 @@ public sealed class Harness : IDisposable
 	{
 		Host.Shutdown();
 		Server.Stop();
+		Console.SetError(stderr);
 		try { Directory.Delete(dir, true); } catch (IOException) { }
 	}
 

@@ -89,10 +89,16 @@ namespace UnityEngine
 			}
 			foreach (Coroutine c in coroutines.ToList())
 				if (!c.done && c.wait is WaitForEndOfFrame) Advance(c);
-			foreach (var d in toDestroy.ToList())
-				if (d.Value <= Time.time + 1e-5f) { toDestroy.Remove(d); DestroyNow(d.Key); }
+			DestroyDue();
 			coroutines.RemoveAll(c => c.done);
 			objects.RemoveAll(g => g.destroyed);
+		}
+
+		/// Carries out the destroys that are due, as at the end of a frame (the Player's input, like NGUI's camera, is handled within a frame).
+		public static void DestroyDue()
+		{
+			foreach (var d in toDestroy.ToList())
+				if (d.Value <= Time.time + 1e-5f) { toDestroy.Remove(d); DestroyNow(d.Key); }
 		}
 
 		/// Destroys every object and clears timers, coroutines and time.
@@ -146,8 +152,13 @@ namespace UnityEngine
 		{
 			var mb = c as MonoBehaviour;
 			if (mb == null || mb.destroyed) return;
-			if (!mb.awoken) { mb.awoken = true; Call(mb, "Awake"); }
+			Wake(mb);
 			if (mb.enabled && !mb.enabledCalled && mb.gameObject.activeInHierarchy) { mb.enabledCalled = true; Call(mb, "OnEnable"); }
+		}
+		internal static void Wake(Component c)
+		{
+			var mb = c as MonoBehaviour;
+			if (mb != null && !mb.destroyed && !mb.awoken) { mb.awoken = true; Call(mb, "Awake"); }
 		}
 		internal static void SetEnabledState(MonoBehaviour mb, bool on)
 		{
@@ -162,6 +173,7 @@ namespace UnityEngine
 			if (now != g.wasActive)
 			{
 				g.wasActive = now;
+				if (now) g.everActive = true;
 				foreach (Component c in g.components.ToList())
 				{
 					if (now) Activate(c);

@@ -12,6 +12,7 @@ namespace UnityEngine
 		[NonSerialized] internal bool isTemplate;      // a Resources template: kept out of the scene
 		[NonSerialized] internal bool fromPlaceholder; // GetComponent adds a filled component when missing
 		[NonSerialized] internal bool wasActive;       // activeInHierarchy as last processed
+		[NonSerialized] internal bool everActive;      // active in the hierarchy at some point (its components had Awake)
 		[NonSerialized] Transform trans;
 		public int layer;
 		public string tag = "Untagged";
@@ -77,7 +78,7 @@ namespace UnityEngine
 		{
 			Component c = Find(type);
 			// A bare object (only its Transform) stands for art of its own, like a prefab: filled from the top.
-			if (c == null && fromPlaceholder && !destroyed && !type.IsAbstract && Placeholders.CanAdd(type)) c = Placeholders.AddFilled(this, type, components.Count == 1 ? 0 : 1);
+			if (c == null && fromPlaceholder && !destroyed && !type.IsAbstract && Placeholders.CanAdd(type)) c = Placeholders.AddMissing(this, type, components.Count == 1 ? 0 : 1);
 			return c;
 		}
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }

@@ -71,6 +71,21 @@ namespace UnityEngine
 			var c = (Component)Activator.CreateInstance(Concrete(t));
 			Fill(c, g, depth);
 			g.Attach(c);
+			if (made != null) made.Add(c);
+			return c;
+		}
+
+		// What GetComponent adds to a placeholder object stood in the prefab all along: when the object was
+		// active once (at Instantiate) and is now in an inactive hierarchy, its new components have had Awake.
+		static List<Component> made;
+		internal static Component AddMissing(GameObject g, Type t, int depth)
+		{
+			bool wake = g.everActive && !g.activeInHierarchy;
+			made = wake ? new List<Component>() : null;
+			Component c = AddFilled(g, t, depth);
+			List<Component> woken = made;
+			made = null;
+			if (wake) foreach (Component m in woken) Engine.Wake(m);
 			return c;
 		}
 
