@@ -49,8 +49,9 @@ public class CoreTests
 		h.Do("click V_FriendsMain/BackBtn");
 		Assert.DoesNotContain("V_Menu", h.WaitFor("V_GameMenu"));
 		h.Do("click V_MainScene/MenuBtn");
+		Assert.Equal("", h.Do("type V_Menu/cardid XMAS-8888"));
 		h.Do("click V_Menu/ExchangeBtn");
-		Assert.NotNull(h.WaitForRequest("area 11-3"));
+		Assert.Contains("\"cardid\":\"XMAS-8888\"", h.WaitForRequest("area 11-3"));
 		string s = h.WaitFor("SignInRewardMC(Clone)");
 		Assert.Single(s.Split('\n'), l => l.Contains("SignInRewardMC(Clone)"));
 		Assert.Contains("Gold \"150\"", s);

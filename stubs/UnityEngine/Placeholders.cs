@@ -149,9 +149,18 @@ namespace UnityEngine
 				if (g != null && p.Name == "child") { new GameObject(p.Value.GetString()) { fromPlaceholder = true }.transform.SetParent(g.transform, false); continue; }
 				if (g != null && p.Name == "components")
 				{
-					// The object carries just these components: GetComponent adds no other.
-					foreach (JsonElement t in p.Value.EnumerateArray())
-						if (g.Find(Engine.FindType(t.GetString())) == null) AddFilled(g, Engine.FindType(t.GetString()), 0);
+					// The object carries just these components (GetComponent adds no other); a field that takes one
+					// of its other components points at it (an input's label on its own object).
+					foreach (JsonElement e in p.Value.EnumerateArray())
+					{
+						Type t = Engine.FindType(e.GetString());
+						if (g.Find(t) != null) continue;
+						var c = (Component)Activator.CreateInstance(t);
+						foreach (FieldInfo sf in Fields(t))
+							if (typeof(Component).IsAssignableFrom(sf.FieldType) && g.Find(sf.FieldType) != null) sf.SetValue(c, g.Find(sf.FieldType));
+						Fill(c, g, 0);
+						g.Attach(c);
+					}
 					g.fromPlaceholder = false;
 					continue;
 				}
