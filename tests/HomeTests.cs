@@ -141,6 +141,10 @@ public class HomeTests
 	{
 		using var h = Harness.Home();
 		Assert.Contains("FlyNoticeText \"Welcome to the server!\"", Reconnect(h));
+		// A push file added while the game runs is sent at once.
+		h.Reply("push/10-3", "{\"code\":0,\"content\":[{\"type\":\"notice\",\"msg\":\"Double drops tonight\",\"count\":\"1\",\"queue\":\"1\",\"interval\":\"0\"}]}");
+		h.Do("wait 15");
+		Assert.Contains("FlyNoticeText \"Double drops tonight\"", h.WaitFor("Double drops tonight"));
 	}
 
 	[Fact]

@@ -1,4 +1,4 @@
-// Console entry of the game-server stand-in: --http-port (8780) --socket-port (8781) --replies DIR.
+// Console entry of the game-server stand-in: --http-port (8780) --socket-port (8781) --replies DIR; prints each request and push.
 using System;
 using System.IO;
 using System.Threading;

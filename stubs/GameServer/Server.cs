@@ -17,6 +17,8 @@ namespace GameServer
 		int httpPort, socketPort;
 		readonly List<string> received = new List<string>();
 		readonly List<TcpClient> clients = new List<TcpClient>();
+		readonly List<Stream> sockets = new List<Stream>();
+		readonly Dictionary<string, string> pushed = new Dictionary<string, string>();
 		volatile bool running;
 		/// <summary>When set, each received request is also written here.</summary>
 		public TextWriter Echo;
@@ -47,6 +49,38 @@ namespace GameServer
 			socketPort = ((IPEndPoint)socket.LocalEndpoint).Port;
 			Accept(http, ServeHttp);
 			Accept(socket, ServeSocket);
+			Pushes(false);
+			new Thread(() => { while (running) { Thread.Sleep(100); Pushes(true); } }) { IsBackground = true }.Start();
+		}
+
+		/// <summary>Sends each push file that was added or changed since the last look to every connected client.</summary>
+		void Pushes(bool send)
+		{
+			string dir = Path.Combine(repliesDir, "push");
+			if (!Directory.Exists(dir))
+				return;
+			foreach (string f in Directory.GetFiles(dir, "*.json")) {
+				string text;
+				try {
+					text = Reply("push/" + Path.GetFileName(f));
+					JsonDocument.Parse(text).Dispose();
+				} catch (Exception) {
+					continue; // still being written: looked at again next time
+				}
+				lock (pushed) {
+					string old;
+					if (pushed.TryGetValue(f, out old) && old == text)
+						continue;
+					pushed[f] = text;
+				}
+				if (!send)
+					continue;
+				string code = Path.GetFileNameWithoutExtension(f);
+				Echo?.WriteLine("push " + code);
+				lock (sockets)
+					foreach (Stream s in sockets)
+						try { Send(s, "S" + code, text); } catch (IOException) { }
+			}
 		}
 
 		public void Stop()
@@ -128,6 +162,15 @@ namespace GameServer
 		void ServeSocket(TcpClient c)
 		{
 			var stream = c.GetStream();
+			try {
+				Serve(stream);
+			} finally {
+				lock (sockets) sockets.Remove(stream);
+			}
+		}
+
+		void Serve(Stream stream)
+		{
 			string msg;
 			while ((msg = ReadFrame(stream)) != null) {
 				int len = int.Parse(msg.Substring(0, 2));
@@ -138,6 +181,7 @@ namespace GameServer
 					if (Directory.Exists(pushDir))
 						foreach (string f in Directory.GetFiles(pushDir, "*.json"))
 							Send(stream, "S" + Path.GetFileNameWithoutExtension(f), Reply("push/" + Path.GetFileName(f)));
+					lock (sockets) sockets.Add(stream);
 				} else if (head == "P") {
 					int q = body.IndexOf("?code=");
 					string json = DecodeCode(body.Substring(q + 6));
