@@ -57,4 +57,15 @@ public class CoreTests
 		Assert.Contains("Gold \"150\"", s);
 	}
 
+	[Fact]
+	public void J99_AClaimedTierTakesNoSecondClick()
+	{
+		using var h = Harness.Home(x => x.Role("vip", "1"));
+		ShopTests.Hub(h, "24");
+		h.WaitFor("RechargeItem(Clone)");
+		const string Btn = "V_SingleRecharge/Grid/RechargeItem(Clone)#0/RewardBtn";
+		ShopTests.Claim(h, "38-23", Btn, "{\"tag\":\"2\",\"limitactivitylist\":[{\"name\":\"Top up 60\",\"target\":\"60\",\"current\":\"60\",\"icoin\":\"60\",\"rewarddata\":\"1|0|8000\",\"starttime\":\"1700000000\",\"endtime\":\"1893456000\",\"status\":\"false\",\"candraw\":\"false\"}]}");
+		Assert.Contains("FinishTip", h.Show());
+		Assert.Equal("collider disabled " + Btn, h.Do("click " + Btn));
+	}
 }

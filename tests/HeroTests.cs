@@ -127,6 +127,12 @@ public class HeroTests
 		h.Do("click V_HeroPeiYang/ReplayBtn");
 		Assert.NotNull(h.WaitForRequest("area 18-23"));
 		Assert.Contains("CurrentValues[3] \"10/", h.WaitFor("CurrentValues[3] \"10/"));
+		// The kept attribute's effect plays, then the success tip shows.
+		Assert.Contains("LiquidEffictObj[3]", h.Show());
+		h.Do("wait 1.5");
+		string s = h.Show();
+		Assert.Contains("SystemTips(Clone)", s);
+		Assert.DoesNotContain("LiquidEffictObj", s);
 	}
 
 	[Fact]

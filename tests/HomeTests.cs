@@ -185,6 +185,9 @@ public class HomeTests
 		string s = h.WaitFor("Dialog \"Defeat is part of the road. Strengthen your heroes and try again.\"");
 		Assert.Contains("V_FightLose", s);
 		Assert.DoesNotContain("V_FightWin", s);
+		// Only the marker of the fought difficulty shows.
+		Assert.Contains("FightModeSimple", s);
+		Assert.DoesNotContain("FightModeNormal", s);
 		Assert.Contains("\"isfirstfightlost\":\"1\"", h.WaitForRequest("area 11-8"));
 		h.Do("click V_Guide/BgBtn");
 		h.WaitFor("Dialog \"Upgrade equipment and level up heroes to raise your power.\"");

@@ -9,7 +9,7 @@ public class ShopTests
 	static readonly string[] HubIds = { "1", "2", "3", "4", "5", "6", "7", "8", "9", "10", "12", "13", "15", "16", "17", "18", "21", "22", "24", "25", "26", "27", "28", "31", "32", "33" };
 
 	/// <summary>Opens the activity hub and picks the activity with that id from its icon list.</summary>
-	static void Hub(Harness h, string id)
+	internal static void Hub(Harness h, string id)
 	{
 		ModesTests.Open(h, "38-1", "V_MainScene/WonderfulActivityBtn");
 		h.WaitFor("Item(Clone)");

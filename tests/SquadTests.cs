@@ -100,6 +100,9 @@ public class SquadTests
 		string s = h.WaitFor("V_ViewOtherSquad");
 		Assert.Contains("HeroName \"Caocao\"", s);
 		Assert.Contains("Icon [head_1003]", s);
+		// No slot starts selected, so another slot opens its hero.
+		h.Do("click V_ViewOtherSquad/IconGroup/IconCopyObj(Clone)#1/IconBtn");
+		Assert.Contains("HeroName \"Zhang Fei\"", h.WaitFor("HeroName \"Zhang Fei\"", 3));
 	}
 
 	[Fact]

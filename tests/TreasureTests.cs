@@ -56,6 +56,7 @@ public class TreasureTests
 		string screen = h.WaitFor("V_TreasureInfo");
 		Assert.Contains("Desc \"A treasure mask.\"", screen);
 		Assert.DoesNotContain("StrengthBtn", screen.Substring(screen.IndexOf("V_TreasureInfo")));
+		Assert.DoesNotContain("ChangeBtn", screen.Substring(screen.IndexOf("V_TreasureInfo")));
 	}
 
 	static Harness Bag(params string[] items)

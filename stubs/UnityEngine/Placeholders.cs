@@ -138,7 +138,8 @@ namespace UnityEngine
 
 		// Inspector values: {"Field": value, "ArrayField": {"length": 3}, "Map": [{"Name": "buffword"}]}; on an object,
 		// "active": false leaves it inactive in the prefab, "parent": "Name" moves it under that object of the prefab root,
-		// "child": "Name" gives it an empty child so named, "components": ["T", ...] gives it just those components.
+		// "child": "Name" gives it an empty child so named, "components": ["T", ...] gives it just those components
+		// (and a key naming a field of one of them sets that field); {"on": "Other"} makes a component field the one on Other's object.
 		static void Apply(object target, GameObject host, JsonElement json)
 		{
 			foreach (JsonProperty p in json.EnumerateObject())
@@ -157,7 +158,7 @@ namespace UnityEngine
 						if (g.Find(t) != null) continue;
 						var c = (Component)Activator.CreateInstance(t);
 						foreach (FieldInfo sf in Fields(t))
-							if (typeof(Component).IsAssignableFrom(sf.FieldType) && g.Find(sf.FieldType) != null) sf.SetValue(c, g.Find(sf.FieldType));
+							if (typeof(Component).IsAssignableFrom(sf.FieldType) && sf.FieldType != typeof(Transform) && g.Find(sf.FieldType) != null) sf.SetValue(c, g.Find(sf.FieldType));
 						Fill(c, g, 0);
 						g.Attach(c);
 					}
@@ -165,15 +166,30 @@ namespace UnityEngine
 					continue;
 				}
 				if (p.Name == "$type") continue;
+				object owner = target;
 				FieldInfo f = target.GetType().GetField(p.Name, BindingFlags.Instance | BindingFlags.Public);
+				// On an object, a field of one of its components.
+				if (f == null && g != null && (target is GameObject || target is Transform))
+					foreach (Component c in g.components)
+						if ((f = c.GetType().GetField(p.Name, BindingFlags.Instance | BindingFlags.Public)) != null) { owner = c; break; }
 				if (f == null) { Debug.LogWarning("placeholder: no field " + p.Name + " in " + target.GetType().Name); continue; }
 				JsonElement v = p.Value;
 				Type ft = f.FieldType;
+				JsonElement on;
+				if (v.ValueKind == JsonValueKind.Object && v.TryGetProperty("on", out on))
+				{
+					// {"on": "Field"}: the component on the object of that other field (a button's own collider).
+					Remove(f.GetValue(owner));
+					object other = owner.GetType().GetField(on.GetString()).GetValue(owner);
+					GameObject og = other is GameObject ? (GameObject)other : ((Component)other).gameObject;
+					f.SetValue(owner, og.GetComponent(ft));
+					continue;
+				}
 				if (ft.IsArray && (v.ValueKind == JsonValueKind.Array || v.ValueKind == JsonValueKind.Object))
 				{
 					Type et = ft.GetElementType();
 					int n = v.ValueKind == JsonValueKind.Array ? v.GetArrayLength() : v.GetProperty("length").GetInt32();
-					var old = f.GetValue(target) as Array;
+					var old = f.GetValue(owner) as Array;
 					if (old != null) foreach (object e in old) Remove(e);
 					var a = Array.CreateInstance(et, n);
 					for (int i = 0; i < n; i++)
@@ -184,10 +200,10 @@ namespace UnityEngine
 						if (ev.ValueKind == JsonValueKind.Object) Apply(e is Transform ? ((Transform)e).gameObject : e, host, ev);
 						a.SetValue(e, i);
 					}
-					f.SetValue(target, a);
+					f.SetValue(owner, a);
 				}
-				else if (v.ValueKind == JsonValueKind.Object) { object cur = f.GetValue(target); if (cur != null) Apply(cur, cur is Component ? ((Component)cur).gameObject : host, v); }
-				else f.SetValue(target, Convert(v, ft));
+				else if (v.ValueKind == JsonValueKind.Object) { object cur = f.GetValue(owner); if (cur != null) Apply(cur, cur is Component ? ((Component)cur).gameObject : host, v); }
+				else f.SetValue(owner, Convert(v, ft));
 			}
 		}
 		// The object so named right under the prefab root, made empty when missing.
