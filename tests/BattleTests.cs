@@ -215,7 +215,8 @@ public class BattleTests
 		Assert.Contains("Counts \"Fight 2\"", screen);
 		Assert.Contains("Name \"Stamina Pill\"", screen);
 		Assert.Contains("Coin \"120\"", screen);
-		h.Do("click V_FightSettlement/ConfirmBtn");
+		// The confirm button shows once the rows have scrolled by.
+		Assert.True(h.WaitUntil(() => h.Do("click V_FightSettlement/ConfirmBtn") == ""));
 		Assert.DoesNotContain("V_FightSettlement", h.WaitFor("V_CopyPoint"));
 	}
 

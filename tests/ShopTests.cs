@@ -56,7 +56,7 @@ public class ShopTests
 	[InlineData("J99", "24", "38-23", "V_SingleRecharge", "V_SingleRecharge/Grid/RechargeItem(Clone)#0/RewardBtn", "38-23", "{\"tag\":\"2\"}", null)]
 	[InlineData("J90", "25", "38-24", "Name \"Stamina Pill\"", "V_LimitShop/grid/item(Clone)#0/buyBtn", "38-24", "{\"tag\":\"2\"}", null)]
 	[InlineData("J129", "26", "38-25", "V_LimitWheel", "V_LimitWheel/startBtn", "38-25", null, null)]
-	[InlineData("J122", "27", "38-26", "V_HeroIncoming", "V_HeroIncoming/Grid/HeroIncomingItem(Clone)#0/OneCardBtn", "38-26", "{\"tag\":\"2\"}", null)]
+	[InlineData("J122", "27", "38-26", "V_HeroIncoming", "V_HeroIncoming/Grid/HeroIncomingItem(Clone)#0/OneCardBtn", "38-26", "{\"tag\":\"2\",\"rewards\":{\"herolist\":[{\"id\":\"700001\",\"hero_id\":\"1002\",\"action\":\"insert\",\"lockon\":\"0\",\"position\":\"-1\",\"starlevel\":\"0\",\"strengthlevel\":\"1\",\"strengthexp\":\"0\",\"strengthexps\":\"0\",\"strengthcoppers\":\"0\",\"forwardlevel\":\"0\",\"forwardcoppers\":\"0\",\"fate_id\":\"0\",\"fateexp\":\"0\",\"herogrowdata\":[]}],\"resource\":{\"increment\":{\"gold\":677},\"final\":{\"gold\":777}}}}", null)]
 	[InlineData("J127", "28", "38-28", "V_JuBaoPen", "V_JuBaoPen/FortuneBtn", "38-28", "{\"tag\":\"2\"}", null)]
 	[InlineData("J91", "31", "38-31", "V_LimitZheKou", "V_LimitZheKou/Grid/ItemTrsf(Clone)#0/ExchangeBtn;V_SelectGoodPanel/Grid/ItemTrsf(Clone)#0/Toggle;V_SelectGoodPanel/ConfirmBtn", "38-31", null, null)]
 	[InlineData("J101", "33", "30-1", "V_SignInReward", "V_SignInReward/Grid/item0/ReceiveBtn", "30-3", null, null)]
