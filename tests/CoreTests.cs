@@ -49,11 +49,23 @@ public class CoreTests
 		h.Do("click V_FriendsMain/BackBtn");
 		Assert.DoesNotContain("V_Menu", h.WaitFor("V_GameMenu"));
 		h.Do("click V_MainScene/MenuBtn");
+		Assert.Equal("", h.Do("type V_Menu/cardid XMAS-8888"));
 		h.Do("click V_Menu/ExchangeBtn");
-		Assert.NotNull(h.WaitForRequest("area 11-3"));
+		Assert.Contains("\"cardid\":\"XMAS-8888\"", h.WaitForRequest("area 11-3"));
 		string s = h.WaitFor("SignInRewardMC(Clone)");
 		Assert.Single(s.Split('\n'), l => l.Contains("SignInRewardMC(Clone)"));
 		Assert.Contains("Gold \"150\"", s);
 	}
 
+	[Fact]
+	public void J99_AClaimedTierTakesNoSecondClick()
+	{
+		using var h = Harness.Home(x => x.Role("vip", "1"));
+		ShopTests.Hub(h, "24");
+		h.WaitFor("RechargeItem(Clone)");
+		const string Btn = "V_SingleRecharge/Grid/RechargeItem(Clone)#0/RewardBtn";
+		ShopTests.Claim(h, "38-23", Btn, "{\"tag\":\"2\",\"limitactivitylist\":[{\"name\":\"Top up 60\",\"target\":\"60\",\"current\":\"60\",\"icoin\":\"60\",\"rewarddata\":\"1|0|8000\",\"starttime\":\"1700000000\",\"endtime\":\"1893456000\",\"status\":\"false\",\"candraw\":\"false\"}]}");
+		Assert.Contains("FinishTip", h.Show());
+		Assert.Equal("collider disabled " + Btn, h.Do("click " + Btn));
+	}
 }

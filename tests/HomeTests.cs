@@ -142,6 +142,10 @@ public class HomeTests
 	{
 		using var h = Harness.Home();
 		Assert.Contains("FlyNoticeText \"Welcome to the server!\"", Reconnect(h));
+		// A push file added while the game runs is sent at once.
+		h.Reply("push/10-3", "{\"code\":0,\"content\":[{\"type\":\"notice\",\"msg\":\"Double drops tonight\",\"count\":\"1\",\"queue\":\"1\",\"interval\":\"0\"}]}");
+		h.Do("wait 15");
+		Assert.Contains("FlyNoticeText \"Double drops tonight\"", h.WaitFor("Double drops tonight"));
 	}
 
 	[Fact]
@@ -182,6 +186,9 @@ public class HomeTests
 		string s = h.WaitFor("Dialog \"Defeat is part of the road. Strengthen your heroes and try again.\"");
 		Assert.Contains("V_FightLose", s);
 		Assert.DoesNotContain("V_FightWin", s);
+		// Only the marker of the fought difficulty shows.
+		Assert.Contains("FightModeSimple", s);
+		Assert.DoesNotContain("FightModeNormal", s);
 		Assert.Contains("\"isfirstfightlost\":\"1\"", h.WaitForRequest("area 11-8"));
 		h.Do("click V_Guide/BgBtn");
 		h.WaitFor("Dialog \"Upgrade equipment and level up heroes to raise your power.\"");
