@@ -102,7 +102,7 @@ public class SquadTests
 		Assert.Contains("Icon [head_1003]", s);
 		// No slot starts selected, so another slot opens its hero.
 		h.Do("click V_ViewOtherSquad/IconGroup/IconCopyObj(Clone)#1/IconBtn");
-		Assert.Contains("HeroName \"Zhang Fei\"", h.WaitFor("HeroName \"Zhang Fei\"", 3));
+		Assert.Matches("HeroName \"\\[[0-9A-F]{6}\\]Zhang Fei\"", h.WaitFor("Zhang Fei\"", 3));
 	}
 
 	[Fact]
