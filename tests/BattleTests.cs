@@ -220,6 +220,15 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void J61_SweepButtonShowsTheFightsLeftToday()
+	{
+		using var h = Harness.Home(x => { x.Copies(true); x.Patch("area/17-11", "\"lasttime\":\"0\"", "\"lasttime\":\"0\",\"todaynums\":[\"996\",\"0\",\"0\"]"); });
+		string screen = h.Stage("0");
+		Assert.Contains("TodayNums[0] \"4/1000\"", screen);
+		Assert.Contains("Maxfights[0] \"Sweep 4 times\"", screen);
+	}
+
+	[Fact]
 	public void J65_LevelWheelSpinsToTheRewardAndMovesToTheNextLevel()
 	{
 		using var h = Harness.Home(x => x.Copies(true));
