@@ -28,14 +28,14 @@ public class CoreTests
 	{
 		using var h = new Harness(x => {
 			x.Reply("http/public/init", "{\"code\":0,\"content\":{\"resversion\":{\"code\":2,\"url\":\"http://127.0.0.1:{{HTTP_PORT}}/data.unity3d\"},\"notice\":\"\",\"versiondata\":null,\"betatest\":{\"status\":0},\"maintenance\":{\"status\":0,\"content\":\"\"}}}");
-			x.Reply("http/user/register", "{\"code\":1011,\"content\":{}}");
+			x.Reply("http/user/register", "{\"code\":1999,\"content\":{}}");
 			File.WriteAllBytes(Path.Combine(x.Server.RepliesDir, "data.unity3d"), NewerDb());
 		});
 		Assert.NotNull(h.WaitForRequest("http data.unity3d"));
 		h.Enter(0);
 		h.WaitFor("V_CreatRole");
 		h.Do("click V_CreatRole/CreatBtn");
-		Assert.Contains("Fault 1011", h.WaitFor("Fault 1011"));
+		Assert.Contains("Fault 1999", h.WaitFor("Fault 1999"));
 	}
 
 	[Fact]
