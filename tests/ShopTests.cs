@@ -109,6 +109,23 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void J86_SummonPreviewListsEachTabsHeroesWithTheirTags()
+	{
+		using var h = Harness.Home();
+		ModesTests.Open(h, "12-1", "V_GameMenu/ShopBtn");
+		h.WaitFor("Copper \"5000\"");
+		h.Do("click V_Shop/BuyPreviewBtn");
+		string s = h.WaitFor("Token summon");
+		Assert.Contains("Sun Shangxiang", s);
+		Assert.Contains("Name \"[ED8C0C]Guan Yu\"\n      IconBtn\n      Tag [tag_1]", s);
+		h.Do("click V_ShopPreview/TabBtns[1]");
+		s = h.WaitFor("Gold summon");
+		Assert.Equal(2, s.Split("HeroIconMC(Clone)").Length - 1);
+		h.Do("click V_ShopPreview/CloseBtn");
+		Assert.DoesNotContain("V_ShopPreview", h.Show());
+	}
+
+	[Fact]
 	public void J110_DailyTasksShowRowsFromTheTablesAndClaimOne()
 	{
 		using var h = Harness.Home();
