@@ -146,7 +146,8 @@ namespace UnityEngine
 			{
 				GameObject g = target as GameObject ?? (target is Component ? ((Component)target).gameObject : null);
 				if (g != null && p.Name == "active") { g.SetActive(p.Value.GetBoolean()); continue; }
-				if (g != null && p.Name == "parent") { g.transform.SetParent(Block(host, p.Value.GetString()), false); continue; }
+				// (a component field's own values name a block beside it, under its parent: a grid inside its scroll view)
+				if (g != null && p.Name == "parent") { g.transform.SetParent(Block(g == host ? host.transform.parent.gameObject : host, p.Value.GetString()), false); continue; }
 				if (g != null && p.Name == "child") { new GameObject(p.Value.GetString()) { fromPlaceholder = true }.transform.SetParent(g.transform, false); continue; }
 				if (g != null && p.Name == "components")
 				{
@@ -202,6 +203,16 @@ namespace UnityEngine
 						a.SetValue(e, i);
 					}
 					f.SetValue(owner, a);
+				}
+				else if (v.ValueKind == JsonValueKind.Array && ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)
+					&& ft.GetGenericArguments()[0].GetConstructor(new[] { typeof(MonoBehaviour), typeof(string) }) != null)
+				{
+					// An EventDelegate list (a tween's onFinished): [{"method": "Destroy"}] calls that method of the prefab's behaviour.
+					var list = (System.Collections.IList)Activator.CreateInstance(ft);
+					MonoBehaviour mb = host.transform.root.gameObject.components.OfType<MonoBehaviour>().FirstOrDefault();
+					foreach (JsonElement e in v.EnumerateArray())
+						list.Add(Activator.CreateInstance(ft.GetGenericArguments()[0], mb, e.GetProperty("method").GetString()));
+					f.SetValue(owner, list);
 				}
 				else if (v.ValueKind == JsonValueKind.Object) { object cur = f.GetValue(owner); if (cur != null) Apply(cur, cur is Component ? ((Component)cur).gameObject : host, v); }
 				else f.SetValue(owner, Convert(v, ft));
