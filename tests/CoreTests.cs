@@ -68,4 +68,29 @@ public class CoreTests
 		Assert.Contains("FinishTip", h.Show());
 		Assert.Equal("collider disabled " + Btn, h.Do("click " + Btn));
 	}
+
+	[Fact]
+	public void J122_TenDrawAsksFirstAndDrawsOnConfirm()
+	{
+		using var h = Harness.Home();
+		ShopTests.Hub(h, "27");
+		h.WaitFor("HeroIncomingItem(Clone)");
+		h.Do("click V_HeroIncoming/ScrollView/Grid/HeroIncomingItem(Clone)#1/TenCardBtn");
+		Assert.Contains("[D89B0F]2800[-]", h.WaitFor("TipPanelTrsf(Clone)"));
+		h.Do("click TipPanelTrsf(Clone)/ConfirmBtn");
+		Assert.Contains("\"type\":\"2\",\"count\":\"10\",\"index\":\"1\"", h.WaitForRequest("area 38-26 {\"code\":\"38-26\",\"data\":{"));
+		Assert.DoesNotContain("TipPanelTrsf(Clone)", h.Show());
+	}
+
+	[Fact]
+	public void SystemTipFadesAndGoes()
+	{
+		using var h = Harness.Home();
+		h.Do("click V_GameMenu/ActivityBtn");
+		h.WaitFor("V_Activity");
+		h.Do("click V_Activity/DragonPearlBtn");
+		Assert.Contains("SystemTips(Clone)", h.Show());
+		h.Do("wait 3");
+		Assert.DoesNotContain("SystemTips(Clone)", h.Show());
+	}
 }
