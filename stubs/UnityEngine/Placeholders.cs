@@ -138,7 +138,7 @@ namespace UnityEngine
 
 		// Inspector values: {"Field": value, "ArrayField": {"length": 3}, "Map": [{"Name": "buffword"}]}; on an object,
 		// "active": false leaves it inactive in the prefab, "parent": "Name" moves it under that object of its host,
-		// "child": "Name" gives it an empty child so named, "components": ["T", ...] gives it just those components
+		// "child": "Name" gives it an empty child so named (after "components", GetComponent adds nothing to it), "components": ["T", ...] gives it just those components
 		// (and a key naming a field of one of them sets that field); {"on": "Other"} makes a component field the one on Other's object.
 		static void Apply(object target, GameObject host, JsonElement json)
 		{
@@ -148,7 +148,7 @@ namespace UnityEngine
 				if (g != null && p.Name == "active") { g.SetActive(p.Value.GetBoolean()); continue; }
 				// (a component field's own values name a block beside it, under its parent: a grid inside its scroll view)
 				if (g != null && p.Name == "parent") { g.transform.SetParent(Block(g == host ? host.transform.parent.gameObject : host, p.Value.GetString()), false); continue; }
-				if (g != null && p.Name == "child") { new GameObject(p.Value.GetString()) { fromPlaceholder = true }.transform.SetParent(g.transform, false); continue; }
+				if (g != null && p.Name == "child") { new GameObject(p.Value.GetString()) { fromPlaceholder = g.fromPlaceholder }.transform.SetParent(g.transform, false); continue; }
 				if (g != null && p.Name == "components")
 				{
 					// The object carries just these components (GetComponent adds no other); a field that takes one
