@@ -119,7 +119,7 @@ public class SquadTests
 		h.Do("click V_Squad/FightSoulT/Souls[0]/AddBtn");
 		string s = h.WaitFor("V_SoulList");
 		Assert.Contains("SoulName \"Flame Soul\"", s);
-		Assert.Contains("Des \"Attack+25\"", s);
+		Assert.Contains("Des \"Physical Defence+25\"", s);
 		h.Do("click V_SoulList/SoulListGrid/item0/Upgrade");
 		Assert.Contains("\"user_hero_id\":\"1\",\"new_user_item_id\":\"11\"", s = h.WaitForRequest("area 18-10"));
 		Assert.Contains("\"position\":\"0\"", h.WaitForRequest("area 18-10"));
