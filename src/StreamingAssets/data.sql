@@ -591,7 +591,7 @@ INSERT OR IGNORE INTO sg_code VALUES(1033, 'Spirit');
 INSERT OR IGNORE INTO sg_code VALUES(1292, 'Not enough points to exchange.');
 INSERT OR IGNORE INTO sg_code VALUES(1744, 'The camp battle is not open yet.');
 INSERT OR IGNORE INTO sg_code VALUES(1822, 'The hero level is too low to advance.');
-INSERT OR IGNORE INTO sg_code VALUES(2702, 'This treasure gives no bonus.');
+INSERT OR IGNORE INTO sg_code VALUES(2702, 'This treasure is part of no bond.');
 INSERT OR IGNORE INTO sg_code VALUES(3350, 'No resets left today.');
 INSERT OR IGNORE INTO sg_code VALUES(3681, 'You joined the guild.');
 INSERT OR IGNORE INTO sg_code VALUES(3682, 'You are now the guild leader.');
