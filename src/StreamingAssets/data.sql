@@ -476,7 +476,7 @@ INSERT OR IGNORE INTO sg_code VALUES(11071, 'Get {0} gold a day');
 INSERT OR IGNORE INTO sg_code VALUES(11072, 'Pooled: {0} Pours needed: {1}');
 INSERT OR IGNORE INTO sg_code VALUES(11074, 'Clear {0} elite copies');
 INSERT OR IGNORE INTO sg_code VALUES(11076, 'Not enough gold.');
-INSERT OR IGNORE INTO sg_code VALUES(11099, ' off');
+INSERT OR IGNORE INTO sg_code VALUES(11099, '/10 of the price');
 INSERT OR IGNORE INTO sg_code VALUES(11101, 'Needs {0} points');
 INSERT OR IGNORE INTO sg_code VALUES(11116, 'Claimed');
 INSERT INTO sg_item VALUES(5013021, 'Wolf Mask Piece', 'A piece of the Wolf Mask.', 12, 1, 3, 3, 3, 'item_5013021', 'item_5013021', 501302, 0, 0, 0, 0, 0, 0, '', '', '', 100, 10, '');
