@@ -145,6 +145,11 @@ public class M_GuildCopyPoint : ModelBase
 		JSONNode content = node["content"];
 		M_GuildCopy copy = _root.MVCManagerInc.get_model("C_GuildCopy") as M_GuildCopy;
 		on_close_click();
+		// M_SystemNotice opens the team panel for a 43-5 once an invitation was accepted.
+		if(_root.MVCManagerInc.get_model("C_GuildCopyPoint_Captain") != null)
+		{
+			return;
+		}
 		if(captain)
 		{
 			copy.OnCopyPoint_CaptainOpen(content["teams"].AsInt, content);
