@@ -256,9 +256,12 @@ public class M_Treasure : ModelBase
 		truceTime -= 1;
 	}
 
+	/// <summary>
+	/// The "Treasure" screen set drops Home, so going back rebuilds it.
+	/// </summary>
 	public void on_BackBtn_click (EventData e)
 	{
-		_root.MVCManagerInc.del_control("C_Treasure");
+		_root.MVCManagerInc.add_control_json(_root.MVCConfig["Home"]);
 	}
 
 	public void on_TabBtn_click (EventData e)

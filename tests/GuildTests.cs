@@ -152,6 +152,7 @@ public class GuildTests
 		});
 		string screen = Open(h, "36-16", "Content \"Boss at 8\"", "V_GuildMain/MessageBtn");
 		Assert.Contains("Name \"Lin\"", screen);
+		Assert.DoesNotContain("Rank[3]", screen);
 		h.Do("type V_GuildMessage/Input See you");
 		h.Do("click V_GuildMessage/MessageBtn");
 		Sent(h, "36-17", "\"content\":\"See you\"");

@@ -95,7 +95,13 @@ public class TreasureTests
 		Assert.Contains("Endrance \"30/30\"", screen);
 		h.Do("click V_TreasureRobList/Grid/RobItem(Clone)#1/RobBtn");
 		Assert.Contains("\"army_id\":\"30303\"", h.WaitForRequest("area 27-3"));
-		Assert.Contains("V_PvpWin", h.WaitFor("V_PvpWin", 30));
+		string win = h.WaitFor("V_PvpWin", 30);
+		Assert.Contains("GotSilver \"+120\"", win);
+		Assert.Contains("RobGoodsName \"Tiger Mask Piece B\"", win);
+		h.Do("click V_PvpWin/ConfirmBtn");
+		h.WaitFor("V_Treasure\n");
+		h.Do("click V_Treasure/BackBtn");
+		Assert.Contains("V_MainScene", h.WaitFor("V_MainScene"));
 	}
 
 	[Fact]
