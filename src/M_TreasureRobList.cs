@@ -19,6 +19,29 @@ public class M_TreasureRobList : ModelBase
 		controlList = new List<C_TreasureRobItem>();
 		Viewer.BackBtn.onClick.Add(new EventDelegate(this,"on_back_click",new EventData(this,null)));
 		Viewer.RefreshBtn.onClick.Add(new EventDelegate(this,"on_RefreshBtn_click",new EventData(this,null)));
+		EventCenter.instance().asyn_add(this,"Php_27_3");
+	}
+
+	/// <summary>
+	/// The five-raid sweep (count 5, sent by M_TreasureRobItem without a battle) ends on the
+	/// settlement screen. No line reads this reply: its keys are setInfo's names, robresult and
+	/// fixedresource as M_PvpWin reads them.
+	/// </summary>
+	void Php_27_3 (EventData e)
+	{
+		if(battleParam == null || battleParam["data"]["count"].Value != "5") return;
+		JSONNode content = (e.Data as JSONNode)["content"];
+		new RewardData().init(_root, content["rewards"]);
+		_root.RefreshPurse(content["purse"]);
+		C_TreasureRobSettlement settlement = new C_TreasureRobSettlement();
+		_root.MVCManagerInc.add_control("C_TreasureRobSettlement", settlement);
+		settlement.Modeler.setInfo(content["fightresult"].AsBool, content["robresult"].AsBool, content["robcount"].AsInt,
+			battleParam["data"]["item_id"].Value, content["multiluckyinfo"].Value, content["fixedresource"]);
+	}
+
+	void OnDestroy ()
+	{
+		EventCenter.instance().remove(this,"Php_27_3");
 	}
 
 	public void setUserInfo ()

@@ -105,6 +105,30 @@ public class TreasureTests
 	}
 
 	[Fact]
+	public void J51_FiveRaidSweepShowsItsSettlementPerRound()
+	{
+		using var h = Hub(Item("3", "5013011", "12", "2"));
+		h.Reply("area/27-3", "{\"code\":0,\"content\":{\"fightresult\":true,\"robresult\":true,\"robcount\":\"2\",\"multiluckyinfo\":\"3|3001|2\",\"fixedresource\":{\"copper\":\"110\",\"exp\":\"25\",\"endurance\":\"2\"},\"rewards\":{\"itemlist\":["
+			+ Item("8", "5013012", "12", "1") + "]}}}");
+		h.WaitFor("Tiger Mask");
+		h.Do("click V_Treasure/ContentGrid/TreasureMC(Clone)/IconMC(Clone)#1/IconBtn");
+		h.Do("click V_Treasure/PieceInfoParentMc/PieceInfoMC(Clone)/RobBtn");
+		h.WaitFor("RobItem(Clone)");
+		h.Do("click V_TreasureRobList/Grid/RobItem(Clone)#0/RobTenBtn");
+		Assert.Contains("\"count\":\"5\"", h.WaitForRequest("area 27-3"));
+		string screen = h.WaitFor("V_TreasureRobSettlement");
+		Assert.Contains("RobName \"Tiger Mask Piece B\"", screen);
+		Assert.Contains("CountTitle \"2\"", screen);
+		Assert.Contains("Copper \"110\"", screen);
+		h.Do("click V_TreasureRobSettlement/ConfirmBtn");
+		Assert.Contains("Name \"Stamina Pill\"", h.WaitFor("SignInRewardMC(Clone)"));
+		h.Do("click SignInRewardMC(Clone)/ConfirmBtn");
+		screen = h.WaitFor("V_GameMenu");
+		Assert.DoesNotContain("V_TreasureRobSettlement", screen);
+		Assert.Contains("V_Treasure\n", screen);
+	}
+
+	[Fact]
 	public void J52_PlateOpensTreasureDetail()
 	{
 		using var h = Hub();
