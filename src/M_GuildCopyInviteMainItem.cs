@@ -27,6 +27,8 @@ public class M_GuildCopyInviteMainItem : ModelBase
 
 	public void on_accept_click()
 	{
+		// The joined team's panel (M_SystemNotice.Php_43_5) takes the place of one already open.
+		_root.MVCManagerInc.del_control("C_GuildCopyPoint_Captain");
 		JSONNode node = new JSONClass();
 		node["code"] = "43-5";
 		node["data"] = new JSONClass();

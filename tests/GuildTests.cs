@@ -228,26 +228,38 @@ public class GuildTests
 		// The gang-fight screen has no controller in the game, so the hall only goes away.
 		Assert.True(h.WaitUntil(() => !h.Show().Contains("V_GuildMain")));
 	}
-	[Fact]
-	public void J84_InvitePushOverTheCopyListsTeamsAndAcceptingOpensOneTeamPanel()
+	/// <summary>In the guild copy with its stage panel open, an invitation is pushed, listed (43-20) and the second team accepted (43-5).</summary>
+	static Harness Invited(bool ownTeam)
 	{
-		using var h = Hall(x => {
+		var h = Hall(x => {
 			x.Reply("area/43-20", "{\"code\":0,\"content\":{\"teamcopyinviteteamlist\":[{\"id\":\"21\"," + User("61", "Ann") + "},{\"id\":\"22\"," + User("62", "Bo") + "}]}}");
 			x.Reply("area/43-5", "{\"code\":0,\"content\":{\"id\":\"22\",\"teamcopy_id\":\"400102\",\"teams\":\"2\"}}");
 		});
 		Open(h, "43-1", "Name \"Tiger Pass\"", "V_GuildMain/ModuleBtns[4]");
 		Open(h, "43-2", "CopyPoint(Clone)", "V_GuildCopy/Grid/1/IconBtn");
+		if (ownTeam)
+			Open(h, "43-3", "CopyPoint_Captain(Clone)", "V_GuildCopy/CopyPoint(Clone)/CreateTeamBtn");
 		h.Reply("push/43-5", "{\"code\":0,\"content\":{}}");
 		h.WaitFor("TeamCopyInvite(Clone)");
 		string screen = Open(h, "43-20", "PlayerName \"Bo\"", "TeamCopyInvite(Clone)/CheckBtn");
 		Assert.Contains("PlayerLevel \"31\"", screen);
 		h.Do("click GuildCopyInviteMain/Grid/InvitationItem(Clone)#1/AcceptBtn");
 		Sent(h, "43-5", "\"team_copy_team_id\":\"22\"");
-		screen = h.WaitFor("CopyName \"Tiger Pass\"");
+		return h;
+	}
+
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void J84_AcceptedInvitationOpensOneTeamPanelThatCloses(bool ownTeam)
+	{
+		using var h = Invited(ownTeam);
+		string screen = h.WaitFor("CopyName \"Tiger Pass\"");
 		Assert.Single(screen.Split('\n'), l => l.Contains("CopyPoint_Captain(Clone)"));
 		Assert.DoesNotContain("GuildCopyInviteMain", screen);
 		h.Do("click CopyPoint_Captain(Clone)/ReturnBtn");
 		Assert.True(h.WaitUntil(() => !h.Show().Contains("CopyPoint_Captain(Clone)")));
 		Assert.Contains("V_GuildCopy", h.Show());
 	}
+
 }
