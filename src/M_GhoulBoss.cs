@@ -15,6 +15,13 @@ public class M_GhoulBoss : ModelBase
 	
 	public void init ()
 	{
+		Viewer.CloseBtn.onClick.Add(new EventDelegate(this, "on_CloseBtn_click", new EventData(this, null)));
+	}
+
+	// Back to the activities, where the boss is entered from.
+	public void on_CloseBtn_click(EventData e)
+	{
+		_root.MVCManagerInc.add_control_json(_root.MVCConfig["Activity"]);
 	}
 
 	public void Destroy ()
