@@ -224,6 +224,8 @@ public static class HeroUtil
 		return goodsAdds(_DressData, _Type);
 	}
 
+	// Called after the hero list loads or changes; nothing reads MainCore.TalentNationArray, which it
+	// would fill, so there is nothing to compute.
 	public static void CalcTalentNationInfo()
 	{
 	}

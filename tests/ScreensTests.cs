@@ -149,7 +149,8 @@ public class ScreensTests
 	{
 		using var h = Harness.Home();
 		foreach (var (entry, back, landed) in new[] { ("V_MainScene/TaskBtn", "V_Task_New/BackBtn", "V_MainScene"), ("V_MainScene/RefineBtn", "V_Refine/ReturnBtn", "V_MainScene"),
-			("V_MainScene/AdviceBtn", "V_AdviceGroup/CloseBtn", "V_MainScene"), ("V_Activity/RebelBossBtn", "V_RebelBoss/ReturnBtn", "V_Activity"), ("V_Activity/AttackOnMonsterBtn", "V_GhoulBoss/CloseBtn", "V_Activity") }) {
+			("V_MainScene/AdviceBtn", "V_AdviceGroup/CloseBtn", "V_MainScene"), ("V_MainScene/SeventDaysBtn", "V_7Days/ReturnBtn", "V_MainScene"),
+			("V_Activity/RebelBossBtn", "V_RebelBoss/ReturnBtn", "V_Activity"), ("V_Activity/AttackOnMonsterBtn", "V_GhoulBoss/CloseBtn", "V_Activity") }) {
 			Open(h, entry.Split('/')[0] + "\n", entry.StartsWith("V_Activity") ? "V_GameMenu/ActivityBtn" : "V_GameMenu/HomeBtn");
 			Open(h, back.Split('/')[0] + "\n", entry);
 			string s = Open(h, landed + "\n", back);
