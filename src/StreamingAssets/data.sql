@@ -295,6 +295,7 @@ INSERT INTO sg_aster VALUES(2, 'aster_2');
 INSERT INTO sg_aster VALUES(3, 'aster_3');
 INSERT INTO sg_aster VALUES(4, 'aster_4');
 INSERT INTO sg_aster VALUES(5, 'aster_5');
+INSERT INTO sg_pet VALUES(1, 'White Tiger', 3, 3, 'pet_1', 'pet_1');
 INSERT OR IGNORE INTO sg_code VALUES(10264, 'Floor ');
 INSERT OR IGNORE INTO sg_code VALUES(10431, '');
 INSERT OR IGNORE INTO sg_code VALUES(10499, 'Free resets: ');
