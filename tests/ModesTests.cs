@@ -88,6 +88,20 @@ public class ModesTests
 	}
 
 	[Fact]
+	public void J118_RebelBossRankSwitchesBetweenItsTwoLists()
+	{
+		using var h = Harness.Home(x => x.Reply("area/42-8", "{\"code\":0,\"content\":{\"rankingdata\":{\"ranking\":\"6\",\"rewarddata\":\"1|1|80\"},\"totalgestelist\":[{\"ranking\":\"1\",\"totalgeste\":\"9000\",\"userinfo\":{\"user_id\":\"7\",\"nickname\":\"Xu Chu\",\"gender\":\"1\",\"strength\":\"55000\"}}],\"rewardlist\":[{\"rankblock\":\"2-10\",\"rewarddata\":\"1|1|120\"}]}}"));
+		Open(h, "42-1", "V_GameMenu/ActivityBtn", "V_Activity/RebelBossBtn");
+		Open(h, "42-8", "V_RebelBoss/RankBtn");
+		string s = h.WaitFor("Xu Chu");
+		Assert.DoesNotContain("RankObj[1]", s);
+		h.Do("click V_RebelBoss_Rank/RewardRankBtn");
+		s = h.WaitFor("Rank 2-10");
+		Assert.Contains("RankObj[1]", s);
+		Assert.DoesNotContain("RankObj[0]", s);
+	}
+
+	[Fact]
 	public void J119_GhoulBossOpens()
 	{
 		using var h = Harness.Home();
