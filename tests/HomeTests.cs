@@ -115,6 +115,16 @@ public class HomeTests
 	}
 
 	[Fact]
+	public void J92_OnlyTheBoughtMonthCardShowsItsMarkerAndEachRowItsOwnPanel()
+	{
+		using var h = Harness.Home(h => h.Patch("area/11-7", "\"canbuy\": true}, {", "\"canbuy\": false}, {"));
+		string s = Open(h, "V_PeopleInfo/RechargeBtn", "RechargeItem(Clone)");
+		Assert.Single(System.Text.RegularExpressions.Regex.Matches(s, "HasBuyPic"));
+		Assert.DoesNotContain("RechargeObjects[3]", s);
+		Assert.Contains("RechargeAgainDebates[0] \"1.5\"", s);
+	}
+
+	[Fact]
 	public void J14_BottomMenuSwitchesScreens()
 	{
 		using var h = Harness.Home();
