@@ -150,6 +150,7 @@ INSERT INTO sg_point VALUES(1003, 1, 3, 'Rebel Leader', '1001', '1000', '3|3001|
 INSERT INTO sg_point VALUES(2001, 2, 1, 'Pass Road', '1004', '1000', '3|3001|1', 6, 100, 120, 150, 10, 12, 15, '0,0', 1, 2, 3, '', '', '', '', '', '', '', '');
 -- battle (issue 9)
 INSERT INTO sg_skill VALUES(101, 'Slash', 'Strikes one enemy.', 1, 'fx_0', 'a1', 'a5', '0', '0', 1, '0', '', '1', '1', '', 'heffect_1', '');
+INSERT INTO sg_skill VALUES(102, 'Green Dragon Cleave', 'Cleaves the enemy front row.', 2, 'fx_0', 'a1', 'a5', '0', '0', 1, '0', '', '1', '1', '', 'heffect_1', '');
 INSERT INTO sg_fx_time VALUES('heffect_1', '0.5', '0');
 INSERT INTO sg_fx_time VALUES('fx_jiaxue', '0.8', '0');
 INSERT INTO sg_code VALUES(10029, 'Clear this stage once or reach VIP 3 to skip the fight.');
