@@ -85,7 +85,7 @@ public class HeroTests
 	[Fact]
 	public void J35_AdvanceShowsNextStepAndSends()
 	{
-		using var h = Generals(x => x.Patch("area/11-4", "\"update\":{", "\"update\":{\"forwardlimit\":\"5\","));
+		using var h = Generals(); // the default 11-4 carries forwardlimit
 		h.Do("click " + Row + "1/LvUpBtn");
 		string s = h.WaitFor("V_GeneralsAdvanced");
 		Assert.Contains("ForwardLevel[1] \"+1\"", s);
