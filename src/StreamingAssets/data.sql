@@ -126,8 +126,8 @@ INSERT INTO sg_hero_forward VALUES(2, '10', '', 2000, '');
 INSERT INTO sg_hero_forward VALUES(3, '20', '', 3000, '');
 INSERT INTO sg_hero_forward VALUES(4, '30', '', 4000, '');
 INSERT INTO sg_hero_forward VALUES(5, '40', '', 5000, '');
-INSERT INTO sg_item VALUES(2001, 'Iron Sword', 'A plain iron sword.', 1, 1, 2, 2, 2, 'item_2001', 'item_2001', 0, 0, 0, 0, 0, 3, 3, '', '', '', 100, 10, '');
-INSERT INTO sg_item VALUES(2002, 'Leather Armour', 'Light leather armour.', 1, 2, 2, 2, 2, 'item_2002', 'item_2002', 0, 0, 0, 0, 0, 3, 3, '', '', '', 100, 10, '');
+INSERT INTO sg_item VALUES(2001, 'Iron Sword', 'A plain iron sword.', 1, 1, 2, 2, 2, 'item_2001', 'item_2001', 0, 0, 0, 0, 0, 3, 3, '9|20|200', '', '', 100, 10, '');
+INSERT INTO sg_item VALUES(2002, 'Leather Armour', 'Light leather armour.', 1, 2, 2, 2, 2, 'item_2002', 'item_2002', 0, 0, 0, 0, 0, 3, 3, '4|15|150', '', '', 100, 10, '');
 INSERT INTO sg_item VALUES(3001, 'Stamina Pill', 'Restores stamina.', 3, 0, 1, 1, 1, 'item_3001', 'item_3001', 0, 0, 0, 0, 0, 0, 0, '', '', '', 100, 10, '');
 INSERT INTO sg_item VALUES(501301, 'Tiger Mask', 'A treasure mask.', 11, 1, 3, 3, 3, 'item_501301', 'item_501301', 0, 0, 0, 0, 0, 4, 0, '', '', '', 100, 10, '');
 INSERT INTO sg_item VALUES(501302, 'Wolf Mask', 'A treasure mask.', 11, 1, 3, 3, 3, 'item_501302', 'item_501302', 0, 0, 0, 0, 0, 4, 0, '', '', '', 100, 10, '');
@@ -150,6 +150,7 @@ INSERT INTO sg_point VALUES(1003, 1, 3, 'Rebel Leader', '1001', '1000', '3|3001|
 INSERT INTO sg_point VALUES(2001, 2, 1, 'Pass Road', '1004', '1000', '3|3001|1', 6, 100, 120, 150, 10, 12, 15, '0,0', 1, 2, 3, '', '', '', '', '', '', '', '');
 -- battle (issue 9)
 INSERT INTO sg_skill VALUES(101, 'Slash', 'Strikes one enemy.', 1, 'fx_0', 'a1', 'a5', '0', '0', 1, '0', '', '1', '1', '', 'heffect_1', '');
+INSERT INTO sg_skill VALUES(102, 'Green Dragon Cleave', 'Cleaves the enemy front row.', 2, 'fx_0', 'a1', 'a5', '0', '0', 1, '0', '', '1', '1', '', 'heffect_1', '');
 INSERT INTO sg_fx_time VALUES('heffect_1', '0.5', '0');
 INSERT INTO sg_fx_time VALUES('fx_jiaxue', '0.8', '0');
 INSERT INTO sg_code VALUES(10029, 'Clear this stage once or reach VIP 3 to skip the fight.');
