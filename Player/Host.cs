@@ -100,11 +100,16 @@ public static class Host
 				}
 				GameObject target = At(path);
 				if (target == null) return "no object " + path;
-				if (cmd == "drag") return Drag(target, path, text);
-				if (cmd != "type")
+				// NGUI's UICamera reaches only objects whose collider is on
+				if (cmd != "type" && target.GetComponents<Collider>().Any(c => !c.enabled)) return "collider disabled " + path;
+				if (cmd == "drag")
 				{
-					// NGUI's UICamera reaches only objects whose collider is on
-					if (target.GetComponents<Collider>().Any(c => !c.enabled)) return "collider disabled " + path;
+					GameObject to = At(text);
+					if (to == null) return "no object " + text;
+					Drag(target, to);
+				}
+				else if (cmd != "type")
+				{
 					UICamera.currentTouch = new UICamera.MouseOrTouch();
 					if (cmd == "click") target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 					else target.SendMessage("OnPress", cmd == "press", SendMessageOptions.DontRequireReceiver);
@@ -127,11 +132,8 @@ public static class Host
 
 	// As NGUI's camera does when a touch moves off the pressed object and is lifted over another: press, drag
 	// start, drag, drag end (the item drops on the hovered object), drop on that object, release.
-	static string Drag(GameObject from, string fromPath, string toPath)
+	static void Drag(GameObject from, GameObject to)
 	{
-		GameObject to = At(toPath);
-		if (to == null) return "no object " + toPath;
-		if (from.GetComponents<Collider>().Any(c => !c.enabled)) return "collider disabled " + fromPath;
 		UICamera.currentTouch = new UICamera.MouseOrTouch { totalDelta = new Vector2(100f, 0f), clickNotification = UICamera.ClickNotification.None };
 		from.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 		from.SendMessage("OnDragStart", SendMessageOptions.DontRequireReceiver);
@@ -142,9 +144,6 @@ public static class Host
 		from.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 		UICamera.currentTouch = null;
 		UICamera.hoveredObject = null;
-		Engine.DestroyDue();
-		Engine.Run(CommandFrames);
-		return "";
 	}
 
 	// PATH: '/'-separated names of active objects under the UI root; name#N is the N-th active child so named.

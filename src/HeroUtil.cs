@@ -39,7 +39,7 @@ public static class HeroUtil
 	{
 		string _Text = string.Empty;
 		foreach (string[] _Row in _Rows) {
-			float _Value = _Level < 0 ? int.Parse(_Row[2]) * 0.01f : int.Parse(_Row[1]) + (_Row.Length > 2 ? int.Parse(_Row[2]) * 0.01f * _Level : 0f);
+			float _Value = _Level < 0 ? int.Parse(_Row[2]) * 0.01f : rowValue(_Row, _Level);
 			if (_Wash != null) {
 				foreach (string[] _W in _Wash) {
 					if (_W[0] == _Row[0]) {
@@ -51,6 +51,12 @@ public static class HeroUtil
 			_Text += _Color + getBounsNameByType(int.Parse(_Row[0])) + ":+" + _Shown + "\n";
 		}
 		return _Text.TrimEnd('\n');
+	}
+
+	// An abilitydata row's value at strength level _Level: base + grow * 0.01 * level.
+	private static float rowValue(string[] _Row, int _Level)
+	{
+		return int.Parse(_Row[1]) + (_Row.Length > 2 ? int.Parse(_Row[2]) * 0.01f * _Level : 0f);
 	}
 
 	private static string[][] ability(Goods _Good)
@@ -131,7 +137,7 @@ public static class HeroUtil
 	}
 
 	// The bonus of _Type that the bag goods named by [item, goods id] rows give at their strength
-	// level (base + grow * 0.01 * level, as bounsText counts it) with their wash values.
+	// level (rowValue, as bounsText counts it) with their wash values.
 	private static float goodsAdds(JSONNode _Data, int _Type)
 	{
 		float _Sum = 0f;
@@ -142,7 +148,7 @@ public static class HeroUtil
 			}
 			foreach (string[] _Row in ability(_Good)) {
 				if (_Row[0] == _Type.ToString()) {
-					_Sum += int.Parse(_Row[1]) + (_Row.Length > 2 ? int.Parse(_Row[2]) * 0.01f * _Good.getStrengthlevel() : 0f);
+					_Sum += rowValue(_Row, _Good.getStrengthlevel());
 				}
 			}
 			_Sum += rowsSum(StringUtil.str2Array(_Good.getWashdata()), _Type, 1);

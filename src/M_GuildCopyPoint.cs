@@ -95,14 +95,6 @@ public class M_GuildCopyPoint : ModelBase
 		return row.gameObject;
 	}
 
-	void sendCode(string code, JSONNode data)
-	{
-		JSONNode jn = new JSONClass();
-		jn["code"] = code;
-		jn["data"] = data;
-		_root.NetProxyInc.send_to_socket_php(jn, true);
-	}
-
 	/// <summary>
 	/// No line names the team creating code; 43-3 is one that no other line uses.
 	/// </summary>

@@ -41,14 +41,6 @@ public class M_GuildMember : ModelBase
 		sendCode(tab == 1 ? "36-10" : "36-11", new JSONClass());
 	}
 
-	void sendCode(string code, JSONNode data)
-	{
-		JSONNode jn = new JSONClass();
-		jn["code"] = code;
-		jn["data"] = data;
-		_root.NetProxyInc.send_to_socket_php(jn, true);
-	}
-
 	public void on_tab_click(EventData e)
 	{
 		setTab(int.Parse(e.Name));

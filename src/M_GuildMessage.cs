@@ -20,14 +20,6 @@ public class M_GuildMessage : ModelBase
 		sendCode("36-16", new JSONClass());
 	}
 
-	void sendCode(string code, JSONNode data)
-	{
-		JSONNode jn = new JSONClass();
-		jn["code"] = code;
-		jn["data"] = data;
-		_root.NetProxyInc.send_to_socket_php(jn, true);
-	}
-
 	/// <summary>
 	/// No line names the posting code; 36-17 is one that no other line uses.
 	/// </summary>

@@ -13,4 +13,15 @@ public class ModelBase : MonoBehaviour {
 	public ModelBase ()
 	{
 	}
+
+	/// <summary>
+	/// Sends a request with its code and data to the area server, showing the loading mark.
+	/// </summary>
+	protected void sendCode(string code, SimpleJSON.JSONNode data)
+	{
+		SimpleJSON.JSONNode jn = new SimpleJSON.JSONClass();
+		jn["code"] = code;
+		jn["data"] = data;
+		_root.NetProxyInc.send_to_socket_php(jn, true);
+	}
 }

@@ -159,7 +159,10 @@ namespace UnityEngine
 						if (g.Find(t) != null) continue;
 						var c = (Component)Activator.CreateInstance(t);
 						foreach (FieldInfo sf in Fields(t))
-							if (typeof(Component).IsAssignableFrom(sf.FieldType) && sf.FieldType != typeof(Transform) && g.Find(sf.FieldType) != null) sf.SetValue(c, g.Find(sf.FieldType));
+						{
+							Component own = typeof(Component).IsAssignableFrom(sf.FieldType) && sf.FieldType != typeof(Transform) ? g.Find(sf.FieldType) : null;
+							if (own != null) sf.SetValue(c, own);
+						}
 						Fill(c, g, 0);
 						g.Attach(c);
 					}
