@@ -17,8 +17,6 @@ public class M_CampBattle : ModelBase {
 		Viewer.SpriteJoinerBtn.onClick.Add(new EventDelegate(this, "on_JoinerBtn_click", new EventData(this, null)));
 		Viewer.RocketJoinerBtn.onClick.Add(new EventDelegate(this, "on_JoinerBtn_click", new EventData(this, null)));
 		Viewer.JoinerCloseBtn.onClick.Add(new EventDelegate(this, "on_JoinerCloseBtn_click", new EventData(this, null)));
-		Viewer.RewardIntroView.SetActive(false);
-		Viewer.JoinerBattleView.SetActive(false);
 	}
 
 	/// <summary>

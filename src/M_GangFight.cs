@@ -17,9 +17,6 @@ public class M_GangFight : ModelBase {
 		Viewer.FAQPanelQuitBtn.onClick.Add(new EventDelegate(this, "on_FAQPanelQuitBtn_click", new EventData(this, null)));
 		Viewer.BattleInfoBtn.onClick.Add(new EventDelegate(this, "on_BattleInfoBtn_click", new EventData(this, null)));
 		Viewer.BICloseBtn.onClick.Add(new EventDelegate(this, "on_BICloseBtn_click", new EventData(this, null)));
-		GameObject[] panels = { Viewer.ReadyPanel, Viewer.RevivePanel, Viewer.FAQPanel, Viewer.OverPanel, Viewer.RewardPanel, Viewer.QuitPanel, Viewer.SelectEnemyPanel, Viewer.BattleInfoPanel };
-		foreach (GameObject panel in panels)
-			panel.SetActive(false);
 		JSONNode userInfo = _root.UserInfo;
 		Viewer.Copper.text = StringUtil.copperTranslate(userInfo["copper"].Value);
 		Viewer.Gold.text = userInfo["gold"];

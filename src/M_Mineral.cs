@@ -19,9 +19,6 @@ public class M_Mineral : ModelBase {
 		Viewer.journalBtn.onClick.Add(new EventDelegate(this, "on_journalBtn_click", new EventData(this, null)));
 		Viewer.closeJournal.onClick.Add(new EventDelegate(this, "on_closeJournal_click", new EventData(this, null)));
 		Viewer.closeBtn.onClick.Add(new EventDelegate(this, "on_closeBtn_click", new EventData(this, null)));
-		GameObject[] panels = { Viewer.explain, Viewer.journal, Viewer.DragonInfor, Viewer.grabWin, Viewer.promot };
-		foreach (GameObject panel in panels)
-			panel.SetActive(false);
 		JSONNode userInfo = _root.UserInfo;
 		Viewer.fighting.text = userInfo["strength"];
 		Viewer.gold.text = userInfo["gold"];

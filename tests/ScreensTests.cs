@@ -110,6 +110,7 @@ public class ScreensTests
 		Assert.NotNull(h.WaitForRequest("area 46-1"));
 		Assert.Contains("Gold \"345\"", s);
 		Assert.DoesNotContain("V_GuildMain", s);
+		Assert.DoesNotContain("  FAQPanel\n", s);
 		Assert.Contains("V_GuildMain", Open(h, "GangFightBtn", "V_GangFight/CloseBtn"));
 	}
 
@@ -118,7 +119,9 @@ public class ScreensTests
 	{
 		using var h = Harness.Home(x => x.Role("strength", "4321"));
 		Open(h, "V_Activity", "V_GameMenu/ActivityBtn");
-		Assert.Contains("fighting \"4321\"", Open(h, "V_Mineral", "V_Activity/MineBtn"));
+		string s = Open(h, "V_Mineral", "V_Activity/MineBtn");
+		Assert.Contains("fighting \"4321\"", s);
+		Assert.DoesNotContain("  journal\n", s);
 		Assert.DoesNotContain("V_Mineral\n", Open(h, "V_MineralMail", "V_Mineral/MailBtn"));
 		Open(h, "V_Mineral\n", "V_MineralMail/closeBtn");
 		Assert.DoesNotContain("V_Mineral\n", Open(h, "CampBattleBtn", "V_Mineral/backBtn"));
