@@ -90,7 +90,7 @@ public static class Host
 				if (!float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out s)) return "bad wait: " + arg;
 				Engine.Run(s);
 				return "";
-			case "click": case "press": case "release": case "type": case "drag":
+			case "click": case "press": case "release": case "tap": case "type": case "drag":
 				string path = arg, text = null;
 				if (cmd == "type" || cmd == "drag")
 				{
@@ -111,7 +111,16 @@ public static class Host
 				else if (cmd != "type")
 				{
 					UICamera.currentTouch = new UICamera.MouseOrTouch();
-					if (cmd == "click") target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+					// A quick touch: pressed for one frame, then released and clicked, as NGUI's camera sends it.
+					if (cmd == "tap")
+					{
+						target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+						UICamera.currentTouch = null;
+						Engine.Step();
+						UICamera.currentTouch = new UICamera.MouseOrTouch();
+						target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+					}
+					if (cmd == "click" || cmd == "tap") target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 					else target.SendMessage("OnPress", cmd == "press", SendMessageOptions.DontRequireReceiver);
 					UICamera.currentTouch = null;
 				}

@@ -1,4 +1,4 @@
-// The Player: boots the game headless and reads commands (show, click, press, release, type, wait, quit) from stdin.
+// The Player: boots the game headless and reads commands (show, click, press, release, tap, type, drag, wait, quit) from stdin.
 using System;
 using System.IO;
 

@@ -159,7 +159,8 @@ public static class HeroUtil
 	// _Current false takes the sg_hero row that heroevolution names for the forward level (the
 	// stage reached by an advance) instead of the loaded one. Training (herogrowdata), destiny,
 	// equipment and treasures add; the awakening level's sg_fate abilitydata adds hundredths of a
-	// percent (heroAdvanceSuccess shows them / 100 + "%"). sg_profit holds no bonus for the lineup.
+	// percent (heroAdvanceSuccess shows them / 100 + "%"); a table hero (no user record) is not awakened,
+	// though getFateLevel gives it "1". sg_profit holds no bonus for the lineup.
 	private static int caculate(Hero _Hero, int _Type, bool _Current)
 	{
 		JSONNode _Row = _Hero.SampleData;
@@ -170,7 +171,7 @@ public static class HeroUtil
 		float _Value = levelStat(_Row, _Type, _Hero.getStrengthlevel(), _Hero.getForwardlevel());
 		_Value += rowsSum(_Hero.getHeroGrowData(), _Type, 1) + getDestinyAdds(_Hero.getDestinydata(), _Type);
 		_Value += goodsAdds(_Hero.getEquipdata(), _Type) + goodsAdds(_Hero.getTreasuredata(), _Type);
-		JSONNode _Fate = root().getData("sg_fate", _Hero.getFateLevel());
+		JSONNode _Fate = _Hero.BackData == null ? null : root().getData("sg_fate", _Hero.getFateLevel());
 		if (_Fate != null) {
 			_Value *= 1f + rowsSum(StringUtil.str2Array(_Fate["abilitydata"].Value), _Type, 1) / 10000f;
 		}

@@ -179,12 +179,26 @@ public class GuildTests
 		});
 		string screen = Open(h, "36-19", "ItemName \"Tonic\"", "V_GuildMain/ModuleBtns[2]");
 		Assert.Contains("CostDevote \"12\"", screen);
+		Assert.DoesNotContain("DiscountPic", screen); // rebate 0, contribution only, needlevel reached
+		Assert.DoesNotContain("GoldCostObj", screen);
+		Assert.DoesNotContain("NeedLevel", screen);
 		Assert.Contains("CurContribute \"50\"", screen);
 		h.Do("click V_GuildShop/Grid/1/BuyBtn");
 		Sent(h, "36-20", "\"id\":\"15\"");
 		screen = h.WaitFor("CurContribute \"35\"");
 		Assert.Contains("Can buy 3 more", screen);
 		Assert.Contains("RewardPop(Clone)", screen);
+	}
+
+	[Fact]
+	public void J81_DiscountTabShowsTheOldAndNewPrice()
+	{
+		using var h = Hall();
+		Open(h, "36-19", "ItemName \"Awakening Pill\"", "V_GuildMain/ModuleBtns[2]");
+		string screen = Open(h, null, "CurrentCost \"40\"", "V_GuildShop/TabBtns[1]");
+		Sent(h, "36-19", "\"type\":\"2\"");
+		Assert.Contains("OriginalCost \"50\"", screen); // 40 at rebate 8
+		Assert.Contains("DiscountPic [d8]", screen);
 	}
 
 	[Fact]

@@ -124,7 +124,9 @@ public class HeroTests
 		h.WaitFor("V_HeroInfo");
 		h.Do("click V_HeroInfo/TrainBtn");
 		h.WaitFor("V_HeroPeiYang");
-		Assert.Contains("CurrentValues[0] \"0/800000\"", h.Show());
+		string s = h.Show();
+		Assert.Contains("CurrentValues[0] \"0/800000\"", s);
+		Assert.Contains("CurrentValues[1] \"0/9000\"", s); // 120 x Guan Yu's base defence 75, not awakened
 		h.Do("click V_HeroPeiYang/SelectOptions[0]");
 		h.Do("click V_HeroPeiYang/TrainBtn");
 		Assert.Contains("\"user_hero_id\":\"2\",\"mode\":\"1\",\"count\":\"1\"", h.WaitForRequest("area 18-22"));
@@ -135,7 +137,7 @@ public class HeroTests
 		// The kept attribute's effect plays, then the success tip shows.
 		Assert.Contains("LiquidEffictObj[3]", h.Show());
 		h.Do("wait 1.5");
-		string s = h.Show();
+		s = h.Show();
 		Assert.Contains("SystemTips(Clone)", s);
 		Assert.DoesNotContain("LiquidEffictObj", s);
 	}
@@ -151,6 +153,8 @@ public class HeroTests
 		string s = h.WaitFor("Village Gate");
 		Assert.Contains("DropDesc \"[Yellow Turban Revolt - Village Gate]\"", s);
 		Assert.Contains("DropName \"Secret Shop\"", s);
+		Assert.Contains("GoToObj", s); // the stage is passed: no locked mark on any row
+		Assert.DoesNotContain("UnOpenObj", s);
 	}
 
 	[Fact]

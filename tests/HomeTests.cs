@@ -92,13 +92,26 @@ public class HomeTests
 	[Fact]
 	public void J12_ActivityMenuShowsModesAndRedDots()
 	{
-		using var h = Harness.Home(x => x.Patch("area/11-4", "\"update\":{", "\"update\":{\"arena\":\"1\",\"tower\":\"0\","));
+		using var h = Harness.Home(x => x.Patch("area/11-4", "\"update\":{", "\"update\":{\"arena\":\"1\",\"tower\":\"0\",\"flying\":\"1\","));
 		string s = Open(h, "V_GameMenu/ActivityBtn", "V_Activity");
 		Assert.Contains("FightValue \"1200\"", s);
 		Assert.Contains("  ArenaRed\n", s);
+		Assert.Contains("  MineRed\n", s);
 		Assert.DoesNotContain("BloodyPalaceRed", s);
 		h.Do("click V_Activity/LeiTaiPKBtn");
 		Assert.NotNull(h.WaitForRequest("area 34-1"));
+	}
+
+	[Fact]
+	public void J12_LockedModesDotStaysOff()
+	{
+		using var h = Harness.Home(x => {
+			x.Role("level", "19");
+			x.Patch("area/11-4", "\"update\":{", "\"update\":{\"arena\":\"1\",\"flying\":\"1\",");
+		});
+		string s = Open(h, "V_GameMenu/ActivityBtn", "V_Activity");
+		Assert.Contains("  ArenaRed\n", s);
+		Assert.DoesNotContain("MineRed", s); // mines open at level 20
 	}
 
 	[Fact]
@@ -253,6 +266,22 @@ public class HomeTests
 		Assert.Contains("CollectMax \"2\"", s);
 		Assert.Contains("StarTypeName \"[ED8C0C]5-Star\"", s);
 		Assert.Contains("Name \"[F63ECE]Sun Shangxiang\"", Open(h, "V_Atlas/TypeBtns[1]", "Sun Shangxiang"));
+	}
+
+	[Fact]
+	public void J25_TapOpensTheHeroAndHoldShowsBonds()
+	{
+		using var h = Harness.Home();
+		string card = "V_Atlas/HeroTable/ItemList(Clone)/Grid/Item(Clone)";
+		Assert.DoesNotContain("FocusBg", Open(h, "V_MainScene/AtlasBtn", "Liu Bei"));
+		h.Do("tap " + card + "/IconBtn");
+		string s = h.WaitFor("V_HeroInfo");
+		Assert.Contains("HeroName \"[ED8C0C]Liu Bei\"", s);
+		Assert.Contains("Physicaldefense \"60\"", s);
+		Assert.DoesNotContain("V_HeroInfo", Open(h, "V_HeroInfo/CloseBtn", "V_Atlas"));
+		h.Do("press " + card + "#1/IconBtn"); // Guan Yu: bonds with Liu Bei and Zhang Fei
+		h.Do("wait 1.2");
+		Assert.Equal(3, h.Show().Split("FocusBg").Length - 1);
 	}
 
 	[Fact]

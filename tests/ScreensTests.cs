@@ -56,9 +56,28 @@ public class ScreensTests
 		string s = Open(h, "Lu Bu", "V_Activity/CrossServerFightBtn");
 		Assert.NotNull(h.WaitForRequest("area 47-1"));
 		Assert.Contains("PlayersLevel[2] \"Power 9200\"", s);
+		Assert.Contains("  zhuwei[3]", s); // the round of 16 is open for bets; nothing else is played yet
+		Assert.DoesNotContain("zhuwei[4]", s);
+		Assert.DoesNotContain("SeeFightDetails", s);
+		Assert.DoesNotContain("PlayersWin", s);
 		Assert.Contains("V_Activity", Open(h, "CampBattleBtn", "V_CrossServerFight/ReturnBtn"));
 		Open(h, "Lu Bu", "V_GameMenu/HomeBtn", "V_MainScene/CrossWarBtn");
 		Assert.True(h.WaitUntil(() => h.Received.Count(r => r.StartsWith("area 47-1")) == 2));
+	}
+
+	[Fact]
+	public void J73_FinalRoundShowsTheGroupWinner()
+	{
+		using var h = Harness.Home(x => {
+			x.Patch("area/47-1", "\"Player5\"", "\"Ma Chao\"");
+			x.Edit("area/47-1", c => { c["matchinfo"]["status"] = "final01"; c["matchinfo"]["final04user"][0] = "30005"; });
+		});
+		Open(h, "V_Activity", "V_GameMenu/ActivityBtn");
+		string s = Open(h, "PlayersName[10] \"Ma Chao\"", "V_Activity/CrossServerFightBtn");
+		Assert.Contains("  PlayersWin[9]\n", s); // 30005 beat 30001 in the group final
+		Assert.DoesNotContain("PlayersWin[8]", s);
+		Assert.Contains("  SeeFightDetails[6]\n", s);
+		Assert.DoesNotContain("zhuwei", s);
 	}
 
 	[Fact]
@@ -136,6 +155,14 @@ public class ScreensTests
 		Assert.NotNull(h.WaitForRequest("area 34-1"));
 		h.Do("wait 1");
 		Assert.Contains("V_GameMenu", Open(h, "CampBattleBtn", "V_Activity/FightingBtn"));
+	}
+
+	[Fact]
+	public void J71_ClosedChampionshipSaysSo()
+	{
+		using var h = Harness.Home(x => x.Patch("area/11-1", "\"championship\":true", "\"championship\":false"));
+		Open(h, "V_Activity", "V_GameMenu/ActivityBtn");
+		Assert.Contains("\"This feature is not open yet.\"", Open(h, "SystemTips(Clone)", "V_Activity/LeiTaiPKBtn"));
 	}
 
 	[Fact]

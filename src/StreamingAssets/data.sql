@@ -250,7 +250,7 @@ INSERT INTO sg_code VALUES(10434, 'None yet');
 INSERT INTO sg_code VALUES(10243, 'Only the leader and vice leaders can manage the guild.');
 INSERT INTO sg_code VALUES(10244, 'You have left the guild.');
 INSERT INTO sg_code VALUES(10246, 'The guild can be disbanded only when the leader is its last member.');
-INSERT INTO sg_code VALUES(10536, 'Guild skills are not open yet.');
+INSERT INTO sg_code VALUES(10536, 'This feature is not open yet.');
 INSERT INTO sg_code VALUES(11008, 'Possible drops');
 INSERT INTO sg_code VALUES(11112, '{0} upgraded.');
 INSERT INTO sg_code VALUES(11113, '{0} learned.');

@@ -185,9 +185,7 @@ namespace UnityEngine
 				{
 					// {"on": "Field"}: the component on the object of that other field (a button's own collider).
 					Remove(f.GetValue(owner));
-					object other = owner.GetType().GetField(on.GetString()).GetValue(owner);
-					GameObject og = other is GameObject ? (GameObject)other : ((Component)other).gameObject;
-					f.SetValue(owner, og.GetComponent(ft));
+					f.SetValue(owner, On(owner, on, ft));
 					continue;
 				}
 				if (ft.IsArray && (v.ValueKind == JsonValueKind.Array || v.ValueKind == JsonValueKind.Object))
@@ -200,6 +198,8 @@ namespace UnityEngine
 					for (int i = 0; i < n; i++)
 					{
 						JsonElement ev = v.ValueKind == JsonValueKind.Array ? v[i] : default(JsonElement);
+						// An element {"on": "Field"} is that other field's object (an array of the view's named dots).
+						if (ev.ValueKind == JsonValueKind.Object && ev.TryGetProperty("on", out on)) { a.SetValue(On(owner, on, et), i); continue; }
 						string name = ev.ValueKind == JsonValueKind.Object && ev.TryGetProperty("Name", out JsonElement nm) ? nm.GetString() : p.Name + "[" + i + "]";
 						object e = IsObject(et) || IsPlain(et) ? Make(et, host, name, 0) : Convert(ev, et);
 						if (ev.ValueKind == JsonValueKind.Object) Apply(e is Transform ? ((Transform)e).gameObject : e, host, ev);
@@ -220,6 +220,12 @@ namespace UnityEngine
 				else if (v.ValueKind == JsonValueKind.Object) { object cur = f.GetValue(owner); if (cur != null) Apply(cur, cur is Component ? ((Component)cur).gameObject : host, v); }
 				else f.SetValue(owner, Convert(v, ft));
 			}
+		}
+		static object On(object owner, JsonElement field, Type t)
+		{
+			object other = owner.GetType().GetField(field.GetString()).GetValue(owner);
+			GameObject og = other is GameObject ? (GameObject)other : ((Component)other).gameObject;
+			return t == typeof(GameObject) ? og : (object)og.GetComponent(t);
 		}
 		// The object so named right under the host (the prefab root, or the nested object whose values these are), made empty when missing.
 		static Transform Block(GameObject host, string name)
