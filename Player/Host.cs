@@ -115,13 +115,10 @@ public static class Host
 					if (cmd == "tap")
 					{
 						target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
-						UICamera.currentTouch = null;
 						Engine.Step();
-						UICamera.currentTouch = new UICamera.MouseOrTouch();
-						target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 					}
+					if (cmd != "click") target.SendMessage("OnPress", cmd == "press", SendMessageOptions.DontRequireReceiver);
 					if (cmd == "click" || cmd == "tap") target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-					else target.SendMessage("OnPress", cmd == "press", SendMessageOptions.DontRequireReceiver);
 					UICamera.currentTouch = null;
 				}
 				else
