@@ -63,7 +63,9 @@ public class C_Squad : ControlBase {
 	{
 		if(ViewerGameObj != null){
 			ViewerGameObj.SetActive(true);
-			Modeler.Show();
+			if(Modeler != null){
+				Modeler.Show();
+			}
 		}
 	}
 	
