@@ -47,7 +47,7 @@ public class DuplicateEliteRankItem : MonoBehaviour {
 		Level.text = userinfo["level"].Value;
 		FightValue.text = userinfo["strength"].Value;
 
-		// The shown progress name comes from a random elite copy record, not from
+		// The shown progress name comes from the elite copy record of
 		// max_elitecopy_id.
 		Progress.text = getEliteCopyNameBgId(jsonData["max_elitecopy_id"].Value);					
 		Time.text = StringUtil.getFormatTimeCN3(jsonData["passtime"].AsInt);
@@ -55,10 +55,8 @@ public class DuplicateEliteRankItem : MonoBehaviour {
 
 	private string getEliteCopyNameBgId(string id)
 	{
-		// Random.Range with ints excludes the upper bound, so the picked record id is in 200001 to
-		// 200016.
-		int picindex = UnityEngine.Random.Range(1, 17) + 200000;
-		return _root.getData("sg_elitecopy",picindex + "")["name"].Value;
+		// The record is looked up by the given elite copy id.
+		return _root.getData("sg_elitecopy",id)["name"].Value;
 	}
 
 

@@ -150,6 +150,7 @@ public class BattleTests
 		string rank = h.WaitFor("Cao Cao");
 		Assert.Contains("CurrentRank \"2\"", rank);
 		Assert.Contains("CurrentPorgress \"Elite Yellow Turbans\"", rank);
+		Assert.Contains("Progress \"Elite Stage 5\"", rank); // Cao Cao's max_elitecopy_id 200005
 		h.Do("click V_DuplicateElite_Rank/CloseBtn");
 		h.Do("click V_DuplicateElite/ShopBtn");
 		string shop = h.WaitFor("V_DuplicateElite_Shop");
