@@ -40,6 +40,7 @@ public class DuplicateEliteShopItem : MonoBehaviour {
 	private int currentLevel;
 
 	C_CommonIcon commonIcon;
+	private Color m_chgeBtnColor;
 
 	void Awake()
 	{
@@ -50,6 +51,7 @@ public class DuplicateEliteShopItem : MonoBehaviour {
 	{
 		ChgeBtn.onClick.Add(new EventDelegate(this,"on_ChgeBtn_click",new EventData(this,(string)null)));
 		_root = SceneConfig.instance ()._root;
+		m_chgeBtnColor = ChgeBtn.GetComponent<UISprite> ().color;
 	}
 
 	public void setInfo(EliteShopGood goodData, int index, int currentStars)
@@ -128,6 +130,9 @@ public class DuplicateEliteShopItem : MonoBehaviour {
 		if (remainCount == 0) {
 			ChgeBtn.GetComponent<UISprite> ().color = Color.blue;
 			ChgeBtn.collider.enabled = false;
+		} else {
+			ChgeBtn.GetComponent<UISprite> ().color = m_chgeBtnColor;
+			ChgeBtn.collider.enabled = true;
 		}
 	}
 	
