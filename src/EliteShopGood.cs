@@ -102,9 +102,8 @@ public class EliteShopGood
 	public int getCombineneeds()
 	{
 		int combineneed = -1;
-		// Any type other than 4 reads good, which is null for types that were not loaded in the
-		// constructor.
-		if(itemType != 4)
+		// Only type 3 reads good, since the other types do not load it in the constructor.
+		if(itemType == 3)
 		{
 			combineneed = good.getCombineneeds();
 		}
@@ -118,7 +117,7 @@ public class EliteShopGood
 	public int getType()
 	{
 		int type = 0;
-		if(itemType == 3 || itemType == 1)
+		if(itemType == 3)
 		{
 			type = good.getType();
 		} 
