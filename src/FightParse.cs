@@ -33,8 +33,8 @@ public class FightParseState_show : FightParseStateBase
 			if( NowCode.Equals("28-5") || NowCode.Equals("39-5") )
 			{
 				// PvP result windows are kept in MVCManagerInc under a fixed name and reused. They
-				// are built and fed BattleData only on first use; after that they are just shown
-				// again, so their content is not reloaded.
+				// are built on first use; on later uses the same window is given the new mode and
+				// BattleData and shown again.
 				M_PvpWin model_input = ( _parent._root.MVCManagerInc.get_model("C_PvpWin") ) as M_PvpWin;
 				if(model_input == null){
 					C_PvpWin C_PvpWinClass = new C_PvpWin();
@@ -46,6 +46,8 @@ public class FightParseState_show : FightParseStateBase
 					M_PvpWinClass.getFileContent(_parent._parent.BattleData);
 					model_input = C_PvpWinClass.Modeler;
 				}else{
+					model_input.setArenaShow();
+					model_input.getFileContent(_parent._parent.BattleData);
 					model_input.Controler.show();
 				}
 			}
@@ -61,6 +63,8 @@ public class FightParseState_show : FightParseStateBase
 					M_PvpWinClass.getFileContent(_parent._parent.BattleData);
 					model_input = C_PvpWinClass.Modeler;
 				}else{
+					model_input.setRobShow();
+					model_input.getFileContent(_parent._parent.BattleData);
 					model_input.Controler.show();
 				}
 			}
