@@ -117,14 +117,24 @@ public class GrayColor : MonoBehaviour
 				
 			}
 		}
-		// Resetting restores buttons, labels and sprites only. Colliders and event triggers
-		// switched off above stay off.
+		// Resetting restores buttons, event triggers, their colliders, labels and sprites.
 		if (_buttonEnabled) {
 			if (ButtonList != null) {
 				for (int i=0; i<ButtonList.Length; i++) {
 					UIButton b = ButtonList [i];
 					b.enabled = _buttonEnabled;
 					b.isEnabled = true;
+					if (b.GetComponent<BoxCollider> () != null) {
+						b.GetComponent<BoxCollider> ().enabled = _buttonEnabled;
+					}
+				}
+			}
+			
+			if (MVCBtnList != null ) {
+				for (int i=0; i<MVCBtnList.Length; i++) {
+					MVCEventTrigger b = MVCBtnList [i];
+					b.enabled = _buttonEnabled;
+					b.GetComponent<BoxCollider> ().enabled = _buttonEnabled;
 				}
 			}
 			
