@@ -104,7 +104,7 @@ public class GuildJunwu : MonoBehaviour {
                     //罢免副军团长
                     sendCodeJunwu("unseat");
                 }
-                else if (signal == 2)
+                else if (signal == 2 || signal == 4)
                 {
                     //私聊
                     sendCodeChat();
@@ -372,6 +372,10 @@ public class GuildJunwu : MonoBehaviour {
                 // 副军团长
                 listValue = arr3;
                 signal = 7;
+            }
+            else
+            {
+                num = 0;
             }
         }
         // Buttons at or beyond num are left untouched here, so they keep whatever state the prefab
