@@ -65,7 +65,7 @@ public class GuildShopItem : MonoBehaviour
             int discount = _data["rebate"].AsInt;
             int cost = int.Parse(_data["consume_item_id"].Value.Split('|')[2]);
             CurrentCost.text = cost.ToString();
-            OriginalCost.text = (cost / discount * 10).ToString();
+            OriginalCost.text = (discount > 0 ? cost * 10 / discount : cost).ToString();
             RemainNum.text = string.Format(_root.getLanguageByCode(3694), _data["remainnums"].Value);
         }
         else
