@@ -119,14 +119,14 @@ public class HeroIconUtil {
 	
 
 	/// <summary>
-	/// This writes the values chosen for the gender back into the shared fashion node. A later call
-	/// would then split strings that are already split.
+	/// This writes the values chosen for the gender into a copy of the shared fashion node, so the
+	/// shared node keeps its unsplit strings.
 	/// </summary>
 	private static  SimpleJSON.JSONNode splitFashionDataByGoods(Goods goods, int gender, MainCore _root)
 	{
 		if(goods != null){
 			string itemid = goods.getItemId().ToString();
-			SimpleJSON.JSONNode fashionInfo = _root.BagDataInc.getFashionInfoById(itemid);
+			SimpleJSON.JSONNode fashionInfo = SimpleJSON.JSONNode.Parse(_root.BagDataInc.getFashionInfoById(itemid).ToString());
 			
 			// 3 stands for the user's own character, so the gender is read from UserInfo.
 			if(gender == 3 ){
