@@ -31,12 +31,15 @@ public class HeroIncomingItem : MonoBehaviour
 	private MainCore _root;
 	private JSONNode m_heroData;
 	private int m_remainCount;
+	private bool m_inited;
 
 	/// <summary>
-	/// Called on every setInfo, so reusing one row would add the click handlers again.
+	/// Called on every setInfo; the click handlers are added only on the first call.
 	/// </summary>
 	private void init()
 	{
+		if (m_inited) return;
+		m_inited = true;
 		OneCardBtn.onClick.Add(new EventDelegate(this, "on_OneCardBtn_click", new EventData(this)));
 		TenCardBtn.onClick.Add(new EventDelegate(this, "on_TenCardBtn_click", new EventData(this)));
 
@@ -126,7 +129,7 @@ public class HeroIncomingItem : MonoBehaviour
 		TipPanel script = tipPanelTrsf.GetComponent<TipPanel>();
 		script.init(
 			_root.getLanguageByCode(10059),
-			string.Format(_root.getLanguageByCode(11036), "[D89B0F]" + 2800 + "[-]",
+			string.Format(_root.getLanguageByCode(11036), "[D89B0F]" + TenCardCost.text + "[-]",
 			"[ff00ff]" + _root.getLanguageByCode(11037) + "[-]")
 			);
 		script.confirm = send_to_Php_38_26;

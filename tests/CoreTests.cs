@@ -76,7 +76,7 @@ public class CoreTests
 		ShopTests.Hub(h, "27");
 		h.WaitFor("HeroIncomingItem(Clone)");
 		h.Do("click V_HeroIncoming/ScrollView/Grid/HeroIncomingItem(Clone)#1/TenCardBtn");
-		Assert.Contains("[D89B0F]2800[-]", h.WaitFor("TipPanelTrsf(Clone)"));
+		Assert.Contains("[D89B0F]1800[-]", h.WaitFor("TipPanelTrsf(Clone)"));
 		h.Do("click TipPanelTrsf(Clone)/ConfirmBtn");
 		Assert.Contains("\"type\":\"2\",\"count\":\"10\",\"index\":\"1\"", h.WaitForRequest("area 38-26 {\"code\":\"38-26\",\"data\":{"));
 		Assert.DoesNotContain("TipPanelTrsf(Clone)", h.Show());
