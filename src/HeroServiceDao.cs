@@ -661,7 +661,7 @@ public class HeroServiceDao
 
 
 					for (int j = 0; j < k; j++) {
-						for (int i = 0; i < 4; i++) {
+						for (int i = 0; i < 4 && i < sltList.Length; i++) {
 							if (int.Parse (sltList [i]) == equipList [j] [0].AsInt) {
 								hadNum++;
 								had [i] = 1;
@@ -670,7 +670,7 @@ public class HeroServiceDao
 						}
 					}					
 				} else {
-					for (int i = 0; i < 4; i++) {
+					for (int i = 0; i < 4 && i < sltList.Length; i++) {
 						if (sltList [i] == equip.getItemId ().ToString ()) {
 
 							hadNum++;
