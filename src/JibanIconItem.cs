@@ -58,7 +58,7 @@ public class JibanIconItem: MonoBehaviour
 	{
 		// Hero details open only when the slot is not locked; mode 4 is for another player's
 		// squad, mode 5 for one's own.
-		if(!JiesuoObj.activeSelf)
+		if(!JiesuoObj.activeSelf && null != heroinfo)
 		{
 			C_HeroInfo HeroInfoControl = new C_HeroInfo();
 			_root.MVCManagerInc.add_control("C_HeroInfo", HeroInfoControl);
@@ -91,6 +91,7 @@ public class JibanIconItem: MonoBehaviour
 			JiesuoObj.SetActive(false);
 		}
 		else{
+			heroinfo = null;
 			HeroName.text = string.Empty;
 			HeroIcon.spriteName="--";
 			IconBg.spriteName = HeroUtil.getIconBgByStar(0);
