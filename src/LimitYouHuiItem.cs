@@ -70,9 +70,9 @@ public class LimitYouHuiItem : MonoBehaviour {
             this.DiscountPic.gameObject.SetActive(true);
             this.DiscountPic.spriteName = StringUtil.getDiscountPicByCount(num1);
         }
-        // The "original price" shown is the current price times the scaled discount, e.g. 50 × 8 =
-        // 400.
-        this.OriginalPrice.text = (num * num1).ToString();
+        // The "original price" shown is the current price divided by the scaled discount, e.g.
+        // 50 × 10 / 8 = 62; with no discount it is the current price.
+        this.OriginalPrice.text = (num1 > 0 ? num * 10 / num1 : num).ToString();
         this.refreshButtonState(this.m_jsonData["status"].Value);
     }
 
