@@ -70,9 +70,8 @@ public class M_ActivityCopyInfo : ModelBase
 
 	private void addChallengeCount()
 	{
-		// Reads the count from the JSON given at setInfo, not m_remainNums, so later setRemainNum
-		// updates are not seen here.
-		int remain = m_jsonData["remainnums"].AsInt;
+		// Reads the count from m_remainNums, so later setRemainNum updates are seen here.
+		int remain = m_remainNums;
 		if(remain > 0)
 		{
 			SceneConfig.instance().show_systemTips(_root.getLanguageByCode(10112));
