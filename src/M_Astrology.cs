@@ -561,7 +561,11 @@ public class M_Astrology : ModelBase
 		window.Modeler.setInfo (data);
 		Php_22_1(e);
 
-		((_root.MVCManagerInc.get_model ("C_AstrologyRewordPopup")) as M_AstrologyRewordPopup).setInfo (m_contentData);
+		M_AstrologyRewordPopup rewordPopup = _root.MVCManagerInc.get_model ("C_AstrologyRewordPopup") as M_AstrologyRewordPopup;
+		if (rewordPopup != null)
+		{
+			rewordPopup.setInfo (m_contentData);
+		}
 
 	}
 	public void Php_22_5(EventData e)
