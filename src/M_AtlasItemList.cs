@@ -18,7 +18,7 @@ public class M_AtlasItemList : ModelBase
 	}
 
 	/// <summary>
-	/// Assumes itemInfo has at least one entry; the row title comes from the first hero's colour.
+	/// The row title comes from the first hero's colour when itemInfo is not empty.
 	/// The color parameter is not used.
 	/// </summary>
 	public void setInfo(List<ItemInfo> itemInfo, int color, int count, int maxCount)
@@ -27,7 +27,10 @@ public class M_AtlasItemList : ModelBase
 		setItemList (itemInfo);
 		Viewer.CollectCount.text = count + "/";
 		Viewer.CollectMax.text = maxCount + "";
-		Viewer.StarTypeName.text = _root.getTextColorByStars(itemInfo[0].color) + StringUtil.getCardNameByStar(itemInfo[0].color);
+		if (itemInfo.Count > 0)
+		{
+			Viewer.StarTypeName.text = _root.getTextColorByStars(itemInfo[0].color) + StringUtil.getCardNameByStar(itemInfo[0].color);
+		}
 	}
 
 	/// <summary>
@@ -41,6 +44,7 @@ public class M_AtlasItemList : ModelBase
 		}
 		else 
 		{
+			Viewer.gameObject.SetActive (true);
 			// Five icons per line: 1 to 5 heroes give height 190, 6 to 10 give 310, 11 give 430.
 			int number = (itemNum - 1) / 5;
 			Viewer.Bg.height = 190 + number*120;
@@ -75,8 +79,8 @@ public class M_AtlasItemList : ModelBase
 		{
 			foreach(AtlasItem item in atlasItemList)
 			{
-				// Only the AtlasItem component is removed here, not its GameObject.
-				Destroy(item);
+				// The whole cell GameObject is removed here.
+				Destroy(item.gameObject);
 			}
 			atlasItemList.Clear ();
 		}
