@@ -283,8 +283,8 @@ public class M_Battle : ModelBase
 			if(CardList[card_index].CardType == "own")
 			{
 				// keep_ids is a comma-separated list that needs a trailing comma: for "3,12," card
-				// 3 matches "3," and is kept. A search for "2," would also match inside "12,".
-				if(keep_ids.IndexOf(CardList[card_index].Id + ",")==-1){
+				// 3 matches ",3," in ",3,12," and is kept. A search for ",2," does not match there.
+				if(("," + keep_ids).IndexOf("," + CardList[card_index].Id + ",")==-1){
 					CardList[card_index].Controler.Destroy();
 					CardList.RemoveAt(card_index);
 					clear_own(keep_ids);//递归调用
