@@ -790,6 +790,11 @@ public class M_BattleProxy : ModelBase
         EventCenter.instance().remove(this, "Php_32_2");
         EventCenter.instance().asyn_add(this, "Php_32_2_error");
 	}
+	public void Php_29_2_error(EventData e)
+	{
+        EventCenter.instance().remove(this, "Php_29_2");
+        EventCenter.instance().remove(this, "Php_29_2_error");
+	}
 
 	//进攻抢占队伍
 	public virtual void get_data_29_9(){
@@ -886,6 +891,11 @@ public class M_BattleProxy : ModelBase
 		// Record fights pass no secondary id to the battle model.
 		_Battle.set_data(SelectPointData["code"], null);
 		_Battle.data_in (e);
+	}
+	public void Php_39_5_error(EventData e)
+	{
+        EventCenter.instance().remove(this, "Php_39_5");
+        EventCenter.instance().remove(this, "Php_39_5_error");
 	}
 
 	/// <summary>
