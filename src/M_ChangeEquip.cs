@@ -59,12 +59,13 @@ public class M_ChangeEquip : ModelBase
 		Transform equipGrid = Viewer.Grid.transform;
 
 		// Existing item views are filled again and new ones are made only past the old count;
-		// spare views beyond itemNum keep their old content.
+		// spare views beyond itemNum are hidden.
 		for(int i=0; i<itemNum1; i++)
 		{
 			if(i < itemListC)
 			{
 				item = itemList[i];
+				item.Viewer.gameObject.SetActive(true);
 				item.Modeler.SetInfo(datalist[i], false, 2);
 			}
 			else
@@ -81,6 +82,11 @@ public class M_ChangeEquip : ModelBase
 
 				itemList.Add(item);
 			}
+		}
+		
+		for(int i=itemNum1; i<itemListC; i++)
+		{
+			itemList[i].Viewer.gameObject.SetActive(false);
 		}
 		
 		Viewer.Grid.repositionNow = true;
