@@ -30,6 +30,8 @@ public class M_Chat : ModelBase{
 
 	string nameColor;
 
+	List<Transform> feedItems = new List<Transform>();
+
 	public M_Chat (){
 	}
 
@@ -171,6 +173,9 @@ public class M_Chat : ModelBase{
 		clearControlList ();
 		
 		SimpleJSON.JSONArray _list = chatList[currentTab];
+		if(_list == null){
+			return;
+		}
 		
 		int _num = _list.Count;
 		
@@ -354,6 +359,10 @@ public class M_Chat : ModelBase{
 	/// item列表	多个
 	/// </summary>
 	void setFeedItems(SimpleJSON.JSONArray feedlist){
+		for(int i=0; i<feedItems.Count; i++){
+			UnityEngine.Object.Destroy(feedItems[i].gameObject);
+		}
+		feedItems.Clear();
 		int listLen = feedlist.Count;
 		
 		string writeby = _root.UserInfo["nickname"];//玩家写信的用户名
@@ -386,6 +395,7 @@ public class M_Chat : ModelBase{
 	/// <param name="content">内容 </param>
 	int createFeedItem(Transform parentMc,  int _offset_y, string title, string content){
 		Transform _item = Instantiate(Viewer.FeedItem) as Transform;
+		feedItems.Add(_item);
 		_item.parent = parentMc;
 		_item.localPosition = new Vector3(0, _offset_y, 0);
 		_item.localScale = Vector3.one;
