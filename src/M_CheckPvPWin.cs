@@ -97,6 +97,10 @@ public class M_CheckPvPWin : ModelBase
 	
 	public void Php_18_20_error(EventData e)
 	{
+		if (!viewOtherSquadListen) 
+		{ return; }
+		viewOtherSquadListen = false;
+		onViewOtherSquadClose();
 	}
     
 	/// <summary>
