@@ -252,6 +252,12 @@ public class M_CopyPoint : ModelBase
 		currentPointIndex = index;
 	}
 
+	public void setMultiFight(int remainSeconds, int fights)
+	{
+		multifightremainseconds = remainSeconds;
+		multifights = fights;
+	}
+
 	public void setBoxRewarData( JSONNode  boxStarData)
 	{
 		m_boxStarData = boxStarData;
@@ -411,8 +417,8 @@ public class M_CopyPoint : ModelBase
 		JSONNode  content = data["content"];
 		_root.RefreshPurse(content["purse"],false);
 		setUserInfo();
-		int mfs =  content["multifightremainseconds"].AsInt;
-		int mf =  content["multifights"].AsInt;
+		multifightremainseconds =  content["multifightremainseconds"].AsInt;
+		multifights =  content["multifights"].AsInt;
 	}
 
 	// 重置战斗次数
@@ -480,9 +486,8 @@ public class M_CopyPoint : ModelBase
 		{
 			closePointDiff();
 			JSONNode data = ( e.Data as JSONNode )["content"];
-			// This local hides the field of the same name, so the stored sweep cooldown is not
-			// changed by this reply.
-			int	multifightremainseconds =  data["multifightremainseconds"].AsInt;
+			// The stored sweep cooldown is updated from this reply.
+			multifightremainseconds =  data["multifightremainseconds"].AsInt;
 			JSONArray multirewarddata = data["multirewarddata"] as JSONArray;
 			C_FightSettlement   mC_FightSettlement = new C_FightSettlement();
 			_root.MVCManagerInc.add_control( "C_FightSettlement", mC_FightSettlement );
@@ -547,8 +552,8 @@ public class M_CopyPoint : ModelBase
 						SceneConfig.instance().show_systemTips(tipsStr);
 					}
 					copyName.Release();
-					// Each such insert adds one more delegate to the button; nothing here removes
-					// the earlier ones.
+					// Each such insert replaces the earlier delegate on the button.
+					Viewer.NextChapterBtn.onClick.Clear ();
 					Viewer.NextChapterBtn.onClick.Add (new EventDelegate (this, "on_NextChapterBtn_click", new EventData( this, null, mPoints[i] )));
 					Viewer.NextChapterBtn.gameObject.SetActive(true);
 					return;

@@ -143,6 +143,7 @@ public class M_Duplicate : ModelBase
         temp.setPointInfo(node["pointlist"] as JSONArray);
         temp.setCopyInfo(normalCopyListData[currentCopyIndex]);
         temp.setCurrentIndex(currentCopyIndex);
+        temp.setMultiFight(seconds, surplus);
         temp.setBoxRewarData(node["boxstarlist"]);
         // The story check runs only for the entry at list index 1.
         if (currentCopyIndex == 1)
