@@ -143,7 +143,7 @@ public class M_CreatRole : ModelBase
 	{
 		int num = 0;
 		// Gender 0 scrolls the panel to x = 0 and gender 1 to x = -640.
-		if(oldgender==0)
+		if(newgender==0)
 		num= 0;
 		else
 		num= -640;
