@@ -160,7 +160,7 @@ public class M_Duplicate : ModelBase
     /// </summary>
     void Update()
     {
-        if (selectTab == 1 && Viewer != null)
+        if (selectTab == 1 && Viewer != null && copyList.Count > 1 && copyList[1] is C_NormalCopy)
         {
            uiPanel = Viewer.Scrollview.GetComponent<UIPanel>();
            if (uiPanel.clipOffset.y <= 0)
@@ -334,7 +334,10 @@ public class M_Duplicate : ModelBase
                 SQLiteQuery _Qr = new SQLiteQuery(_root.ConnDBInc.DB, querySelect);
                 setNormalCopyData(_Qr, int.Parse(tempId));
 
-                StartCoroutine(normalCopyInit());
+                if (!bLoadding && selectTab == 1)
+                {
+                    StartCoroutine(normalCopyInit());
+                }
             }
         }
         // Only when something changed, an open detail panel gets the entry at currentCopyIndex.
@@ -665,6 +668,8 @@ public class M_Duplicate : ModelBase
                 if (SceneConfig.instance().checkSystemOpen(SystemType.EliteCopy,true))
                 {
                     Controler.showView("V_DuplicateElite");
+                    selectTab = 0;
+                    cleanControls();
 
                     setUserInfo();
 
@@ -681,6 +686,7 @@ public class M_Duplicate : ModelBase
                 break;
             case 1: // 显示普通副本界面
                 Controler.showView("V_Duplicate");
+                selectTab = 1;
 
                 StartCoroutine(normalCopyInit());
                 break;
@@ -694,6 +700,7 @@ public class M_Duplicate : ModelBase
                 if (SceneConfig.instance().checkSystemOpen(SystemType.ActivityCopy, true))
                 {
                     Controler.showView("V_DuplicateActivity");
+                    selectTab = 2;
 
                     setUserInfo();
 
