@@ -195,6 +195,7 @@ public class M_DuplicateElite_Shop : ModelBase {
 				{
 					tempArenaExchange = m_rewardList[i];
 					if (i < currentCount) {
+						tempArenaExchange.Viewer.gameObject.SetActive(true);
 						tempArenaExchange.Modeler.setEliteRewardListInfo(m_currentList[i] as JSONNode, i);
 					} else {
 						tempArenaExchange.Viewer.gameObject.SetActive(false);
@@ -204,6 +205,7 @@ public class M_DuplicateElite_Shop : ModelBase {
 				{
 					tempItem = m_shopList[i];
 					if (i < currentCount) {
+						tempItem.gameObject.SetActive(true);
 						tempItem.setInfo(m_currentList[i] as EliteShopGood, i, eliteCopyStars);
 					} else {
 						tempItem.gameObject.SetActive(false);
@@ -380,13 +382,15 @@ public class M_DuplicateElite_Shop : ModelBase {
 		showGetRewardData(rewardData);
 		initUserInfo();
 		
-		// The bought good is replaced at the same slot with the server's updated info, so m_index
-		// must still match the clicked row's position in the current tab.
-		m_allList[topBtnIndex].RemoveAt(m_index);
+		// The bought good is replaced at its slot in the tab list with the server's updated info;
+		// m_index is the clicked row's position in the displayed list.
+		int tempIndex = m_allList[topBtnIndex].IndexOf(m_currentList[m_index]);
+		m_allList[topBtnIndex].RemoveAt(tempIndex);
 		
 		EliteShopGood tempObj = new EliteShopGood(tempInfo);
 		
-		m_allList[topBtnIndex].Insert(m_index, tempObj);
+		m_allList[topBtnIndex].Insert(tempIndex, tempObj);
+		m_currentList[m_index] = tempObj;
 		
 		// Only the row with the same item id is refreshed; the rest of the grid is not rebuilt.
 		foreach (DuplicateEliteShopItem node in m_shopList)
