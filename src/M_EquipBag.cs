@@ -154,10 +154,14 @@ public class M_EquipBag : ModelBase
 		
 		i = 0;
 		
-		// Query rows are written to copyData by position, not matched by copy_id. Row i, in
-		// weigh-descending order, fills entry i. A missing database row leaves the last entries
-		// without these fields.
+		// Query rows are matched to copyData entries by copy_id. An entry whose id has no
+		// database row is left without these fields.
 		while (query.Step()) {
+			int rowId = query.GetInteger("id");
+			for (i = 0; i < c; i ++) {
+				if (copyData[i]["copy_id"].AsInt == rowId) break;
+			}
+			if (i >= c) continue;
 			copyData[i]["name"] = query.GetString("name");
 			copyData[i]["boxstars"] = query.GetString("boxstars");
 			copyData[i]["box1"] = query.GetString("box1");
@@ -169,7 +173,6 @@ public class M_EquipBag : ModelBase
 			copyData[i]["maxStars"] = query.GetInteger("stars").ToString();
 			copyData[i]["openCond"] = string.Empty;
 			copyData[i]["enterstory"].AsInt = query.GetInteger("enterstory");
-			i ++;
 		}
 		query.Release();
 
