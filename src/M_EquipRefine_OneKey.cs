@@ -175,6 +175,7 @@ public class M_EquipRefine_OneKey : ModelBase
 			return;
 		}
 
+		int oldNeedLv = m_needLv;
 		m_needLv += needLv;
 		if(m_needLv < 1)
 		{
@@ -187,10 +188,11 @@ public class M_EquipRefine_OneKey : ModelBase
 			m_needLv = m_maxLv - m_curRefineLv;
 		}
 
-		// If stones do not cover the new amount, m_needLv keeps it but the costs shown stay at the
-		// old amount.
+		// If stones do not cover the new amount, m_needLv goes back to the old amount, matching the
+		// costs shown.
 		if(!checkIsEnougth(m_needLv))
 		{
+			m_needLv = oldNeedLv;
 			StringUtil.showSystemTip(11104);
 			return;
 		}
