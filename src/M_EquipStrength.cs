@@ -74,6 +74,7 @@ public class M_EquipStrength : ModelBase
 
         EventCenter.instance().asyn_add(this, "Php_13_4");
         EventCenter.instance().asyn_add(this, "Php_13_15");
+        EventCenter.instance().asyn_add(this, "Php_13_15_error");
 
         m_talenItemList = new List<EquipTalentItem>();
     }
@@ -398,6 +399,7 @@ public class M_EquipStrength : ModelBase
 
         EventCenter.instance().remove(this, "Php_13_4");
         EventCenter.instance().remove(this, "Php_13_15");
+        EventCenter.instance().remove(this, "Php_13_15_error");
 
         cleanControls();
     }
@@ -451,6 +453,11 @@ public class M_EquipStrength : ModelBase
     }
 
     #region 装备洗练
+    public void Php_13_15_error(EventData e)
+    {
+        isSendingPhp = false;
+    }
+
     public void Php_13_15(EventData e)
     {
         JSONNode _tempNode = (e.Data as JSONNode)["content"];
@@ -644,7 +651,7 @@ public class M_EquipStrength : ModelBase
     private void on_OneKeyRefineBtn_click()
     {
         int expAdd;
-        int needExp = m_maxExp;
+        int needExp = m_maxExp - goodinfo.getForwardExp();
         bool boo = false;
         // Spends stones in slot order and checks whether everything owned can cover the exp still
         // needed for the next level. Example: needing 600 with 3 stones of 100 and 2 of 200 gives

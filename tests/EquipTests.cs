@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Xunit;
 
 /// <summary>Issue 10: equipment bag, detail, strengthen and refine, drop sources.</summary>
@@ -58,6 +59,21 @@ public class EquipTests
 		h.Do("release V_EquipStrength/WashBtns[0]");
 		Assert.Contains("\"user_item_id\":\"1\",\"mode\":\"0\",\"item_id\":\"60021\"", h.WaitForRequest("area 13-15"));
 		Assert.Contains("RefineStones[0] \"4\"", h.WaitFor("RefineStones[0] \"4\""));
+	}
+
+	[Fact]
+	public void J45_AFailedRefineLetsTheNextTapSend()
+	{
+		using var h = Bag(x => { Stones(x); x.Reply("area/13-15", "{\"code\":10001}"); });
+		h.Do("click " + Item + "/Btns[0]");
+		h.WaitFor("V_EquipStrength");
+		h.Do("click V_EquipStrength/TabBtns[1]");
+		h.WaitFor("Panels[1]");
+		h.Do("tap V_EquipStrength/WashBtns[0]");
+		h.WaitForRequest("area 13-15");
+		h.WaitFor("SystemTips(Clone)");
+		h.Do("tap V_EquipStrength/WashBtns[0]");
+		Assert.True(h.WaitUntil(() => h.Received.Count(r => r.StartsWith("area 13-15")) == 2, 3));
 	}
 
 	[Fact]
