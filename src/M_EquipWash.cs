@@ -270,8 +270,8 @@ public class M_EquipWash : ModelBase
 
 		string[][] usearrdata;
 		bool isBuckled = false;
-		// A null wash-data string takes this branch too, since null is not equal to string.Empty.
-		if (string.Empty != good.getWashdata())		//创建了洗练数据
+		// A null or empty wash-data string falls through to the ability data.
+		if (!string.IsNullOrEmpty(good.getWashdata()))		//创建了洗练数据
 		{
 			usearrdata = StringUtil.str2Array(good.getWashdata());
 			isBuckled = true;
