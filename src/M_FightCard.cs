@@ -216,6 +216,7 @@ public class M_FightCard : ModelBase
         }
         Viewer.PowerPicMc.active = false;
         Viewer.PowerWordMc.active = false;
+        Viewer.PowerNum.gameObject.SetActive(false);
     }
 
     public virtual void layer_up()
