@@ -35,8 +35,8 @@ public class M_FightElitePanel : M_FightFx
     public virtual void create_revive()
     {
         ReviveList = new List<V_Revive>();
-        // Checks own slots 0 to 5 and adds a revive button only over heroes whose health is below
-        // zero.
+        // Checks own slots 0 to 5 and adds a revive button only over heroes whose health is zero
+        // or below.
         for (var i = 0; i < 6; i++)
         {
             if (is_card_live(i) == "die")
@@ -61,8 +61,8 @@ public class M_FightElitePanel : M_FightFx
         {
             return "no card";
         }
-        // Health of exactly zero counts as "live" here.
-        if (data["health"].AsInt < 0)
+        // Health of exactly zero counts as "die" here.
+        if (data["health"].AsInt <= 0)
         {
             return "die";
         }
