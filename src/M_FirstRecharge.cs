@@ -221,9 +221,9 @@ public class M_FirstRecharge : ModelBase
                     Viewer.HeroIconTrsfs[i].gameObject.SetActive(true);
                 }
                 
-                // Slots from the hero count up to jsonArray.Count are hidden. The bound is the
-                // list length, not the slot array length.
-                len = jsonArray.Count;
+                // Slots from the hero count up to the slot array length are hidden. The bound is
+                // the slot array length, not the list length.
+                len = Viewer.HeroIconTrsfs.Length;
                 for (; i < len; i ++) {
                     Viewer.HeroIconTrsfs[i].gameObject.SetActive (false);
                 }
