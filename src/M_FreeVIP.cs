@@ -18,6 +18,7 @@ public class M_FreeVIP : ModelBase
 	
 	public void Destroy()
 	{
+		EventCenter.instance().remove(this, "Php_11_10");
 	}
 
 	public void initView()
@@ -63,7 +64,7 @@ public class M_FreeVIP : ModelBase
 
 	private void send_to_Php_11_10()
 	{
-		// The listener is registered only on the first click, and Destroy doesn't remove it.
+		// The listener is registered here and removed in Destroy.
 		EventCenter.instance().asyn_add(this, "Php_11_10");
 		JSONNode json = new JSONClass();
 		json["code"] = "11-10";
