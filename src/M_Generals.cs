@@ -544,6 +544,7 @@ public class M_Generals:ModelBase
 		{
 				if(index<soulList.Count){
 					templateSoulItem=soulList[index];
+					templateSoulItem.Viewer.gameObject.SetActive(true);
 				}else{
 					templateTrsf = Instantiate (Viewer.SoulItem as Transform) as Transform;
 					templateTrsf.parent = parent;
