@@ -172,6 +172,7 @@ public class M_GeneralsAdvanced : ModelBase
 		Viewer.MDef[1].text = HeroUtil.getHeroBaseMdef(t,currentLv,nextLevel,isLead).ToString();
 		
 		//进阶材料
+		// t shares heroInfo's back data, so this takes back the +1 given to the preview above.
 		heroInfo.setForwardlevel(heroInfo.getForwardlevel()-1);
 		string[][] arr2=StringUtil.str2Array(heroInfo.getForwardstep());
 		string indexStr = arr2[heroInfo.getForwardlevel()][1];
@@ -210,20 +211,24 @@ public class M_GeneralsAdvanced : ModelBase
 					else
 					{
 						_g =_b[0];
-						// With several stacks the count is the number of stacks, not the sum of
-						// their counts; a single stack shows its own count in white when it is
-						// enough.
+						// With several stacks the count is the sum of their counts; a single
+						// stack shows its own count in white when it is enough.
 						if(1<size)
 						{
-							if(size<num)
+							int total=0;
+							foreach(Goods _s in _b)
 							{
-								Viewer.ItemNums[j].text ="[ff0000]"+size+"/"+num;
+								total+=_s.getCount();
+							}
+							if(total<num)
+							{
+								Viewer.ItemNums[j].text ="[ff0000]"+total+"/"+num;
 							}
 							else
 							{
-								Viewer.ItemNums[j].text ="[00ff00]"+size+"/"+num;
+								Viewer.ItemNums[j].text ="[00ff00]"+total+"/"+num;
 							}
-							needNums.Add(size);
+							needNums.Add(total);
 						}
 						else
 						{
