@@ -253,17 +253,23 @@ public class M_GoodPointDrop : ModelBase
 
     /// <summary>
     /// If several entries share the copy id, the last match wins. No match leaves pointClickIndex
-    /// at its previous value.
+    /// at its previous value and sends no request.
     /// </summary>
     public void point_click(int copyId, int pointId)
     {
+        int matchIndex = -1;
      	for (int i = 0; i < copyData.Count; i++)
         {
             if (copyData[i]["copy_id"].AsInt == copyId)
             {
-                pointClickIndex = i;
+                matchIndex = i;
             }
         }
+        if (matchIndex < 0)
+        {
+            return;
+        }
+        pointClickIndex = matchIndex;
 
         // Kept until the 17-11 reply arrives so the stage screen can focus this point.
         jumpPointId = pointId;
