@@ -252,7 +252,7 @@ public class M_GuildMain : ModelBase
 		
 		// Float division keeps fractions: 150 of 300 needed gives 0.5 * 252 = 126 pixels. Values
 		// past the requirement are held to the full 252 below.
-		int newWidth = Mathf.RoundToInt((float)newScore / needScore * ExpTotalWidth);
+		int newWidth = needScore > 0 ? Mathf.RoundToInt((float)newScore / needScore * ExpTotalWidth) : ExpTotalWidth;
 		if(newWidth >= ExpTotalWidth)
 		{
 			newWidth = ExpTotalWidth;
