@@ -260,10 +260,13 @@ public class M_HeroPointDrop : ModelBase {
 			"SELECT * FROM sg_copy WHERE id IN(" + copyIdStr + ") ORDER BY weigh desc";
 		SQLiteQuery query = new SQLiteQuery(_root.ConnDBInc.DB, sql);
 		i = 0;
-		// Rows are written by position: the i-th row in weigh-descending order goes into
-		// copyData[i]. The copies therefore end up described in weigh order, whatever order the
-		// server used.
+		// Each row is written into the copyData entry whose copy_id matches the row's id, so
+		// the server's order is kept.
 		while (query.Step()){
+			i = check_open(query.GetInteger("id").ToString());
+			if(i < 0){
+				continue;
+			}
 			copyData[i]["name"] = query.GetString("name");
 			copyData[i]["boxstars"] = query.GetString("boxstars");
 			copyData[i]["box1"] = query.GetString("box1");
@@ -278,8 +281,6 @@ public class M_HeroPointDrop : ModelBase {
 			copyData[i]["openCond"] = string.Empty;
 			
 			copyData[i]["enterstory"].AsInt = query.GetInteger("enterstory");
-			
-			i++;
 		}
 		query.Release();
 		
