@@ -77,7 +77,12 @@ public class M_LimitBanJia : ModelBase {
 
 	private void setCoolTime() {
 		CancelInvoke ("finishRemainTime");
-		InvokeRepeating ("finishRemainTime", 0, 1); 
+		// Shows remainseconds now and ticks once a second after that; with nothing left, no
+		// timer runs.
+		Viewer.ActivityRemainTime.text = StringUtil.getFormatTimeCN1 (remainTime);
+		if (remainTime > 0) {
+			InvokeRepeating ("finishRemainTime", 1, 1); 
+		}
 	}
 	
 	private void finishRemainTime () {
