@@ -163,8 +163,9 @@ public class M_LimitHero : ModelBase
         Viewer.GetFiveStarts.text = getFiveStartNum;
         
         string rewardStr = (string)jsonContent["rewarddata"];
-        // Heroes are appended to heroInfosList on every reply and never cleared, so the list grows
-        // with each refresh and carousel indexes still wrap over the whole list.
+        // heroInfosList is rebuilt from each reply, so it holds only the current reward heroes and
+        // carousel indexes wrap over that list.
+        heroInfosList.Clear();
         addTexturNames(rewardStr);//获取纹理名称
 
         //tag为2或3时显示抽卡结果
@@ -258,6 +259,7 @@ public class M_LimitHero : ModelBase
 
         Viewer.StartTime.text =str_dtStart+"~\n"+str_dtEnd;
     }
+    private bool isEndRequested = false;
     //倒计时回调
     private void remainCountTime()
     {
@@ -268,7 +270,8 @@ public class M_LimitHero : ModelBase
 
             CancelInvoke("remainCountTime");
             //派发计时结束消息，重新请求tag
-            if (freeState == "false") {
+            if (freeState == "false" && !isEndRequested) {
+                isEndRequested = true;
                 JSONNode jsonMsg = new JSONClass();
                 jsonMsg["code"] = "38-9";
                 jsonMsg["data"]["type"] = "4";
@@ -278,6 +281,7 @@ public class M_LimitHero : ModelBase
         else
         {
             isEnableInvoke =true;
+            isEndRequested = false;
             DateTime time;
             // Adding the seconds to DateTime.MinValue turns them into days, hours, minutes and
             // seconds. DayOfYear-1 is the day count, which wraps after 365 days. Example: 90061
