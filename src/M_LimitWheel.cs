@@ -93,6 +93,9 @@ public class M_LimitWheel : ModelBase {
     }
 
     public void on_StartBtn_Click(EventData e) {
+        if (this.tmpPos.Count == 0) {
+            return;
+        }
         // Checks the gold cost locally before sending anything, so an unaffordable spin only opens
         // the recharge guide.
         if (this.cost > this._root.UserInfo["gold"].AsInt) {
