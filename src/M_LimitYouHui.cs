@@ -437,6 +437,8 @@ public class M_LimitYouHui : ModelBase {
         JSONNode item = e.Data as JSONNode;
         this.setUserInfo();
         this.m_contentData["status"] = item["content"]["status"];
-        this.rechargeProPanel();
+        if (this.m_contentData["saledata"].Value != "null") {
+            this.rechargeProPanel();
+        }
     }
 }
