@@ -80,9 +80,13 @@ public class M_LimitZheKou : ModelBase {
     void setCoolTime()
     {
         CancelInvoke("finishRemainTime");
-        // Ticks once a second starting now, so the first tick already shows remainseconds minus
-        // one.
-        InvokeRepeating("finishRemainTime", 0.0f, 1.0f);
+        // Shows remainseconds now and ticks once a second after that; with nothing left, no
+        // timer runs.
+        Viewer.ActivityRemainTime.text = StringUtil.getFormatTimeCN1(remainTime);
+        if (remainTime > 0)
+        {
+            InvokeRepeating("finishRemainTime", 1.0f, 1.0f);
+        }
     }
 
     void finishRemainTime()
@@ -110,10 +114,14 @@ public class M_LimitZheKou : ModelBase {
     void initScrollView(JSONArray tempList) {
         int length = tempList.Count;
         int len = m_itemList.Count;
+        for (int i = len - 1; i >= length; i--) {
+            GameObject.Destroy(m_itemList[i].gameObject);
+            m_itemList.RemoveAt(i);
+        }
         for (int i = 0; i < length; i++) {
             LimitDiscountItem item;
-            // Existing rows are reused by position. Rows beyond the new list length are left as
-            // they are and are not hidden.
+            // Existing rows are reused by position. Rows beyond the new list length are removed
+            // above.
             if (i < len)
             {
                 item = m_itemList[i];
