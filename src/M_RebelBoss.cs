@@ -129,6 +129,7 @@ public class M_RebelBoss : ModelBase {
 		// reads when it opens.
 		escapeRemainTime = m_bossList[index].remainescapeseconds;
 		if(m_bossList[index].remainHp <= 0) {
+			CancelInvoke ("finishRemainTime");
 			setBossDeathTip();
 		}else {
 			setEscapeTime();
