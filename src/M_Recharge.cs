@@ -212,6 +212,15 @@ public class M_Recharge : ModelBase
 			string[] strArrays = info["rewarddata"].Value.Split(new char[] { ',' });
 			int length = (int)strArrays.Length;
 			Transform grid = this.Viewer.Grid.transform;
+			for (int j = grid.childCount - 1; j >= 0; j--)
+			{
+				Transform oldIcon = grid.GetChild(j);
+				if (oldIcon.name.StartsWith("icon"))
+				{
+					oldIcon.parent = null;
+					UnityEngine.Object.Destroy(oldIcon.gameObject);
+				}
+			}
 			for (int i = 0; i < length; i++)
 			{
 				string str = strArrays[i];
@@ -268,13 +277,21 @@ public class M_Recharge : ModelBase
 		Transform parentMc = this.Viewer.TableGrid.transform;
 		for (int i = 0; i < len; i++)
 		{
-			Transform tempMc = UnityEngine.Object.Instantiate(this.Viewer.RechargeItem) as Transform;
-			tempMc.parent = parentMc;
-			tempMc.localScale = Vector3.one;
-			tempMc.localPosition = Vector3.zero;
-			C_RechargeItem rechargeItemControl = new C_RechargeItem();
-			rechargeItemControl.Build(tempMc.gameObject, base.transform);
-			this.rechargeList.Add(rechargeItemControl);
+			C_RechargeItem rechargeItemControl;
+			if (i < cacheLen)
+			{
+				rechargeItemControl = this.rechargeList[i];
+			}
+			else
+			{
+				Transform tempMc = UnityEngine.Object.Instantiate(this.Viewer.RechargeItem) as Transform;
+				tempMc.parent = parentMc;
+				tempMc.localScale = Vector3.one;
+				tempMc.localPosition = Vector3.zero;
+				rechargeItemControl = new C_RechargeItem();
+				rechargeItemControl.Build(tempMc.gameObject, base.transform);
+				this.rechargeList.Add(rechargeItemControl);
+			}
 			if (i < 2)
 			{
 				rechargeItemControl.Modeler.setInfo(this.monthData[i], i, 0);
@@ -289,7 +306,7 @@ public class M_Recharge : ModelBase
 		{
 			this.rechargeList[len].Destroy();
 			this.rechargeList.RemoveAt(len);
-			len++;
+			cacheLen--;
 		}
 		// Waiting a frame lets the new rows be laid out before the table and scroll view are
 		// repositioned.
