@@ -335,7 +335,8 @@ public class M_Refine : ModelBase {
 			}
 		}
 
-		int delCnt = selectIndexList.Count;
+		// Reset handles only the first selection, so only that entry is moved.
+		int delCnt = Math.Min(1, selectIndexList.Count);
 		int tempIndex;
 		if (selectCurrentTab == 0) {
 			List<Hero> heroList = dataList[currentTab, selectCurrentTab][0] as List<Hero>;
