@@ -35,6 +35,8 @@ public class M_RewardCenter : ModelBase
 	{	
 		destroyItemList();
 		EventCenter.instance().remove(this, "Php_21_1");
+		EventCenter.instance().remove(this, "Php_21_7");
+		EventCenter.instance().remove(this, "Php_21_8");
 	}
 
 	private void sendPhp()
