@@ -89,7 +89,7 @@ public class M_SelectGoodPanel : ModelBase {
 	{
 		foreach(SelectGoodPanelItem item in m_itemList)
 		{
-			GameObject.Destroy(item);
+			GameObject.Destroy(item.gameObject);
 		}
 		m_itemList.Clear();
 	}
