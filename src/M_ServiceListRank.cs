@@ -29,6 +29,7 @@ public class M_ServiceListRank : ModelBase
 	
 	public void Destroy(){
 		EventCenter.instance().remove(this, "Php_38_30");
+		cleanList();
 	}
 	
 	private void GetRewardItem()
