@@ -398,7 +398,7 @@ public void on_card_click(EventData e)
 
 		Viewer.GodCardObj.SetActive(true);
 		
-		int thirdfreeseconds = cardDatas[2]["freeremainseconds"].AsInt;
+		int thirdfreeseconds = thirdFreeseconds;
 		int cardprice = cardDatas[2]["gold"].AsInt;
 
 		Viewer.OneGodPrice.text = cardprice.ToString();
@@ -425,9 +425,9 @@ public void on_card_click(EventData e)
 
 		Viewer.TotalGold.text = _root.UserInfo["gold"].Value;
 		
-		// Only exactly 0 seconds counts as free. Otherwise a summon token is used if one is owned,
+		// 0 seconds or less counts as free. Otherwise a summon token is used if one is owned,
 		// and gold only when no token is owned.
-		if (thirdfreeseconds == 0)
+		if (thirdfreeseconds <= 0)
 		{
 			Viewer.GodFreeObj.SetActive(true);
 			Viewer.RecruitObj.SetActive(false);
