@@ -57,7 +57,7 @@ public class M_ShopGift : ModelBase
 		}
 		// Reward icons are built once; later setInfo calls keep the first list even if rewarddata
 		// changes.
-		if(!hasInitIcon){
+		if(!hasInitIcon && rewarddata != null){
 			setGiftList(rewarddata);
 			hasInitIcon = true;
 		}
