@@ -42,9 +42,9 @@ public class M_ShopProp : ModelBase
 		}
 
 		int maxbuynums = info["maxbuynums"].AsInt;
-		// A maxbuynums of 0 hides the limit tip, yet remainNum is then negative or zero and
-		// on_click refuses every buy.
-		remainNum = maxbuynums - buynums;
+		// A maxbuynums of 0 means no limit: the limit tip is hidden and remainNum is left
+		// unbounded, so on_click allows every buy.
+		remainNum = maxbuynums == 0 ? int.MaxValue : maxbuynums - buynums;
 		if(maxbuynums == 0){
 			Viewer.MaxNumTip.text = string.Empty;
 		}else{
