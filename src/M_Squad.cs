@@ -739,7 +739,10 @@ public class M_Squad : ModelBase
 			heroChanged(selectHeroIndex);
             initJibanIcon();
 
-            checkNewJiBanProperty(m_hero);
+            if (m_hero != null)
+            {
+                checkNewJiBanProperty(m_hero);
+            }
 		}	
 	}
 
@@ -965,6 +968,10 @@ public class M_Squad : ModelBase
         }
 
         //可以上阵的改成白框
+        for (int i = 0; i < 6; i++)
+        {
+            HeroIdArr[i] = -1;
+        }
         List<Hero> list = _root.heroService.getAllLineUpHeros();
         int pos = 0;
         for (int i = 0, j = list.Count; i < j; i++)
