@@ -354,9 +354,9 @@ public V_SystemNotice Viewer;
 		}
 		// Runs once per second. Every 30 seconds with an empty queue, a random local tip is shown
 		// at queue 0, the lowest priority. The counter only resets when a tip is shown, so once 30
-		// passes with a non-empty queue, it keeps counting past 30.
+		// passes with a non-empty queue, the tip is shown on the first later tick with an empty queue.
 		fixedcount++;
-		if(fixedcount==30&&NoticeArr.Count<1)
+		if(fixedcount>=30&&NoticeArr.Count<1)
 		{
 			fixedcount=0;
 			JSONNode node=new JSONClass();
