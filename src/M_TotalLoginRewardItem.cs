@@ -85,6 +85,7 @@ public class M_TotalLoginRewardItem : ModelBase {
 		}
 
 		Viewer.Grid.Reposition ();
+		if (parentTrsf == Viewer.GiftGrid.transform) Viewer.GiftGrid.Reposition ();
 		Viewer.Scroll.ResetPosition();
 	}
 	
