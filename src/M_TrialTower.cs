@@ -33,7 +33,7 @@ public class M_TrialTower : ModelBase {
 	private bool ismoneyRest;
 	/// <summary>
 	/// Set by each Php_33_x handler just before it calls initData, so the switch there knows which
-	/// action the reply answers. Php_33_7 and Php_33_11 don't set it, so they reuse the previous
+	/// action the reply answers. Php_33_11 doesn't set it, so it reuses the previous
 	/// value.
 	/// </summary>
 	private int tag;
@@ -593,6 +593,7 @@ public class M_TrialTower : ModelBase {
 	/// </summary>
 	/// <param name="e"></param>
 	public void Php_33_7(EventData e) {
+		tag = 7;
 		initData(e);
 		Viewer.MysteryLayerPanel.gameObject.SetActive(false);
 		//销毁神秘层 防止返回时出现的bug
