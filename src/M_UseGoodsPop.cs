@@ -59,9 +59,8 @@ public class M_UseGoodsPop : ModelBase
 		if (info.getType() == 8 && info.getConsume_id() > 0)
 		{
 			List<Goods> goodsByItemId = this._root.BagDataInc.getGoodsByItemId(info.getConsume_id());
-			// This assumes at least one stack of the consume item exists; an empty list throws an
-			// exception here.
-			int count = goodsByItemId[0].getCount();
+			// With no stack of the consume item owned, its count is taken as 0.
+			int count = (goodsByItemId.Count > 0) ? goodsByItemId[0].getCount() : 0;
 			this.maxusenums = ((count <= this.maxusenums) ? count : this.maxusenums);
 		}
 		this.maxusenums = ((this.maxusenums <= 50) ? this.maxusenums : 50);
@@ -70,7 +69,7 @@ public class M_UseGoodsPop : ModelBase
 	public void setMaxUseNums(int maxUseNums, int maxCanUseNumsPer, int type)
 	{
 		this.type = type;
-		maxCanUseNumsPer = maxUseNums;
+		this.maxusenums = ((maxUseNums <= this.maxusenums) ? maxUseNums : this.maxusenums);
 		this.Viewer.PropNums.text = string.Format("{0}{1}{2}", this._root.getLanguageByCode(10070), this.maxusenums, this._root.getLanguageByCode(10069));
 		if (type == 1)
 		{
