@@ -234,7 +234,7 @@ public class M_UserInfo : ModelBase
         else
         {
             if (IsInvoking("fighttokenRemainTime"))
-                CancelInvoke();
+                CancelInvoke("fighttokenRemainTime");
         }
     }
 
