@@ -135,7 +135,7 @@ public class M_VIP : ModelBase {
 	
 	private void setProgressInfo(int newScore,float needScore)
 	{
-		if(newScore == 0 && (int)needScore == 0)
+		if((newScore == 0 && (int)needScore == 0) || needScore == 0)
 		{
 			Viewer.ProgressPic.width = ProgressWidth;
 		}
