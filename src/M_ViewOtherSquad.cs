@@ -412,6 +412,10 @@ public class M_ViewOtherSquad : ModelBase
         }
         initHeroBg(hero.getColor());
         int _star = hero.getStars();
+        for (int i = 0; i < 5; i++)
+        {
+            Viewer.stars[i].SetActive(i < _star);
+        }
         // Every slot is cleared and switched to view-other mode before the hero's items are
         // placed, so nothing from the previous hero remains.
         foreach (EquipInfo equip in Viewer.Equips)
