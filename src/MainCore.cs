@@ -278,7 +278,8 @@ public class MainCore : MonoBehaviour {
 	public void ShowLevelUpPanel(JSONNode purse,int comingTyep, bool isHideLevelUp = false)
 	{
 		int level = purse["level"].AsInt;
-		if (level != lastLevel && !isHideLevelUp)
+		bool levelChanged = level != lastLevel;
+		if (levelChanged && !isHideLevelUp)
 		{
 			UserInfo["maxexp"] = M_PeopleInfo.getLevelData (2, level + 1).ToString ();
 			C_LevelUp _C_LevelUp = new C_LevelUp();
@@ -291,8 +292,9 @@ public class MainCore : MonoBehaviour {
 			heroService.RoleLevelUp(level);
 		}
 
-		if(level != lastLevel)
+		if(levelChanged)
 		{
+			lastLevel = level;
 			SentUsInfoToAn();
 		}
 	}
@@ -515,6 +517,6 @@ public class MainCore : MonoBehaviour {
 		jsonMsg["Level"] = UserInfo["level"];
 		jsonMsg["AreaName"] = Config["AreaName"];
 		jsonMsg["NewRole"] = TGameSDK.isNewRole ? "1" : "0";
-		return jsonMsg;
+		return jsonMsg.ToString();
 	}
 }
