@@ -630,7 +630,10 @@ public class M_MonthSignItem : ModelBase
                 atlas = (type == 7) ? 1 : 0;
             }
         }
-        iconBorder = HeroUtil.getIconBgByStar(int.Parse(stars));
+        if (stars != null)
+        {
+            iconBorder = HeroUtil.getIconBgByStar(int.Parse(stars));
+        }
     }
 
     /// <summary>
