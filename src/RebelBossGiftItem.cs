@@ -129,19 +129,24 @@ public class RebelBossGiftItem : MonoBehaviour {
 		
 		Desc.text = StringUtil.formatString(11100, m_completeProgress);
 		
-		// Unlike setInfo, each branch here only turns one object on. A reused row can therefore
-		// keep objects from its earlier state still active.
+		// As in setInfo, each known status sets both status objects and the button.
 		string status = jsonData["status"].Value;
 		if(status == "inprogress")
 		{
 			TaskStatus[0].SetActive(true);
+			TaskStatus[1].SetActive(false);
+			GainRewardBtn.gameObject.SetActive(false);
 		}else if(status == "completed")
 		{
+			TaskStatus[0].SetActive(false);
+			TaskStatus[1].SetActive(false);
 			GainRewardBtn.gameObject.SetActive(true);
 		}
 		else if(status == "finished")
 		{
+			TaskStatus[0].SetActive(false);
 			TaskStatus[1].SetActive(true);
+			GainRewardBtn.gameObject.SetActive(false);
 		}
 	}
 	
