@@ -204,9 +204,10 @@ public class RebelBossShopItem : MonoBehaviour {
 			}
 			
 			List<Goods> templist = _root.BagDataInc.getGoodsByItemId (60018);
-			// Compares the number of bag entries for item 60018, not their counts, and skips the
-			// check when none are held.
-			if (m_cost2 > 0 && templist.Count > 0 && templist.Count < m_cost2) {
+			// Sums the held amount of item 60018 across its bag entries.
+			int _held = 0;
+			foreach (Goods _g in templist) _held += _g.getCount ();
+			if (m_cost2 > 0 && _held < m_cost2) {
 				SceneConfig.instance().show_systemTips(_root.getLanguageByCode(11059));
 				return;
 			}
