@@ -21,15 +21,21 @@ public class RewardCenterItem : MonoBehaviour
 	/// Filled in init with this mail's content and day text, for the detail panel.
 	/// </summary>
 	private JSONNode _json = new JSONClass();
+	private Color _receiveBtnColor;
+	private string _receiveBtnText;
 	private void Awake()
 	{
 		_root = SceneConfig.ins._root;
+		_receiveBtnColor = RecieveBtn.transform.GetComponent<UISprite>().color;
+		_receiveBtnText = RecieveBtn.transform.Find("btn1text").GetComponent<UILabel>().text;
 	}
 
 	public void init(JSONNode json)
 	{
 		_json = json;
-		// Handlers are added on each init, and M_RewardCenter calls init when it reuses a row.
+		// Handlers are reset on each init, and M_RewardCenter calls init when it reuses a row.
+		RecieveBtn.onClick.Clear();
+		CheckBtn.onClick.Clear();
 		RecieveBtn.onClick.Add(new EventDelegate(this, "on_receive_click"));
 		CheckBtn.onClick.Add(new EventDelegate(this, "on_check_click"));
 
@@ -76,6 +82,13 @@ public class RewardCenterItem : MonoBehaviour
 
 	private void setItemList(string rewardsData)
 	{
+		for (int i = Grid.transform.childCount - 1; i >= 0; i--)
+		{
+			Transform child = Grid.transform.GetChild(i);
+			if (child == Item) continue;
+			child.parent = null;
+			Destroy(child.gameObject);
+		}
 		if(rewardsData == null)
 		return;
 
@@ -96,8 +109,8 @@ public class RewardCenterItem : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Only status "1" changes the button: it disables the collider and relabels it. Any other
-	/// value leaves it as it is.
+	/// Status "1" disables the collider and relabels the button. Any other value restores the
+	/// button's initial state.
 	/// </summary>
 	public void setReceiveBtnStatus(string status)
 	{
@@ -106,6 +119,12 @@ public class RewardCenterItem : MonoBehaviour
 			RecieveBtn.transform.GetComponent<BoxCollider>().enabled = false;
 			RecieveBtn.transform.GetComponent<UISprite>().color = Color.blue;
 			RecieveBtn.transform.Find("btn1text").GetComponent<UILabel>().text = _root.getLanguageByCode(10202);
+		}
+		else
+		{
+			RecieveBtn.transform.GetComponent<BoxCollider>().enabled = true;
+			RecieveBtn.transform.GetComponent<UISprite>().color = _receiveBtnColor;
+			RecieveBtn.transform.Find("btn1text").GetComponent<UILabel>().text = _receiveBtnText;
 		}
 	}
 
