@@ -25,6 +25,7 @@ public class SeventDaysItem_HalfPrice : MonoBehaviour
     /// </summary>
     private Open7DaysStore m_StoreData;     //每一项数据
     private string iconName;
+    private bool m_BtnBound;
     private MainCore _root = SceneConfig.instance()._root;
 
     /// <summary>
@@ -32,7 +33,10 @@ public class SeventDaysItem_HalfPrice : MonoBehaviour
     /// </summary>
     private void init()
     {
-        // init runs on each setInfo, so reusing the item binds the buy handler again.
+        // init runs on each setInfo; the buy handler is bound only the first time.
+        if (m_BtnBound)
+            return;
+        m_BtnBound = true;
         BuyBtn.onClick.Add(new EventDelegate(this, "on_BuyBtn_click", new EventData(this, null)));
     }
 
