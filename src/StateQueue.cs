@@ -38,8 +38,8 @@ public class StateQueue <T>: MonoBehaviour{
 
 	//判断队列是否满
 	public bool isFull(){
-		if(front != -1){
-			return false;
+		if(front == -1){
+			return rear == MAX_SIZE - 2;
 		}else{
 			return (rear +1)%MAX_SIZE == front;
 		}
