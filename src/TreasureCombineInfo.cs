@@ -46,8 +46,8 @@ public class TreasureCombineInfo
 	}
 
 	/// <summary>
-	/// Returns a copy of the list in its original order; removals are made on the input list, not
-	/// on the copy.
+	/// Returns a copy of the list in its original order; removals are made on the copy, not
+	/// on the input list.
 	/// </summary>
 	private List<JSONNode> RemoveRepeater(List<JSONNode> list)
 	{
@@ -58,7 +58,7 @@ public class TreasureCombineInfo
 		for(int i = 0; i < newlist.Count; i++) {
 			for(int j = i + 1; j < newlist.Count; j++)
 			if(newlist[j]["id"] == newlist[i]["id"]) {	
-				list.RemoveAt(j);
+				newlist.RemoveAt(j);
 				i = 0;
 				j = 0;
 			}
