@@ -26,10 +26,8 @@ public class M_CheckPvPLost : ModelBase
         Viewer.FightReport.onClick.Add(new EventDelegate(this, "on_click", new EventData(this, "FightReport")));
         Viewer.FightReplay.onClick.Add(new EventDelegate(this, "on_click", new EventData(this, "FightReplay")));
         Viewer.Comfirm.onClick.Add(new EventDelegate(this, "on_click", new EventData(this, "Comfirm")));
-        // These names use a hyphen, while the handler methods and the Destroy removal use
-        // "Php_18_20".
-        EventCenter.instance().asyn_add(this, "Php_18-20");
-        EventCenter.instance().asyn_add(this, "Php_18-20_error");
+        EventCenter.instance().asyn_add(this, "Php_18_20");
+        EventCenter.instance().asyn_add(this, "Php_18_20_error");
         
     }
 
@@ -144,7 +142,10 @@ public class M_CheckPvPLost : ModelBase
 
     public void Php_18_20_error(EventData e)
     {
-        
+        if (!viewOtherSquadListen)
+        { return; }
+        viewOtherSquadListen = false;
+        onViewOtherSquadClose();
     }
 
     public void Destroy()
