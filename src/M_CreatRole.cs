@@ -136,7 +136,7 @@ public class M_CreatRole : ModelBase
 		// Range(0, n) with integers excludes n, so every index is valid; an empty array would make
 		// the lookup fail.
 		int randomNum = UnityEngine.Random.Range(0,dataLength);
-		return datas[(int)randomNum];
+		return datas[randomNum];
 	}
 	
 	private void moveAnima(int oldgender,int newgender,bool scroll)

@@ -31,7 +31,7 @@ public class M_GiftPreview : ModelBase
 		this.m_giftInfo = giftInfo;
 		this.Viewer.VipLevel.text = giftInfo["needvip"].Value;
 		string[] strArrays = rewarddata.Split(new char[] { ',' });
-		int length = (int)strArrays.Length;
+		int length = strArrays.Length;
 		for (int i = 0; i < length; i++)
 		{
 			this.setRewardItem(strArrays[i].Split(new char[] { '|' }));

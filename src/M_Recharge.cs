@@ -210,7 +210,7 @@ public class M_Recharge : ModelBase
 		else if (info["status"].AsBool)
 		{
 			string[] strArrays = info["rewarddata"].Value.Split(new char[] { ',' });
-			int length = (int)strArrays.Length;
+			int length = strArrays.Length;
 			Transform grid = this.Viewer.Grid.transform;
 			for (int j = grid.childCount - 1; j >= 0; j--)
 			{
@@ -257,7 +257,7 @@ public class M_Recharge : ModelBase
 	/// </summary>
 	private void setProgressInfo(int newScore, float needScore)
 	{
-		int num = Mathf.RoundToInt((float)newScore / (float)needScore * (float)this.ProgressWidth);
+		int num = Mathf.RoundToInt((float)newScore / needScore * this.ProgressWidth);
 		if (num >= this.ProgressWidth)
 		{
 			num = this.ProgressWidth;

@@ -398,7 +398,6 @@ public void on_card_click(EventData e)
 
 		Viewer.GodCardObj.SetActive(true);
 		
-		int thirdfreeseconds = thirdFreeseconds;
 		int cardprice = cardDatas[2]["gold"].AsInt;
 
 		Viewer.OneGodPrice.text = cardprice.ToString();
@@ -427,7 +426,7 @@ public void on_card_click(EventData e)
 		
 		// 0 seconds or less counts as free. Otherwise a summon token is used if one is owned,
 		// and gold only when no token is owned.
-		if (thirdfreeseconds <= 0)
+		if (thirdFreeseconds <= 0)
 		{
 			Viewer.GodFreeObj.SetActive(true);
 			Viewer.RecruitObj.SetActive(false);

@@ -144,7 +144,7 @@ public class M_VIP : ModelBase {
 		{
 			// For example, 500 of 1000 golds gives 0.5 × 346 = 173 px. Values over the target
 			// clamp to 346.
-			int store = Mathf.RoundToInt((float)newScore/(float)needScore * ProgressWidth);
+			int store = Mathf.RoundToInt((float)newScore/needScore * ProgressWidth);
 			if(store >= ProgressWidth)
 			{
 				store = ProgressWidth;
