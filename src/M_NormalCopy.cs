@@ -91,7 +91,7 @@ public class M_NormalCopy : ModelBase
     {
         float sm = Mathf.Sqrt((selfPos.x - nextPos.x) * (selfPos.x - nextPos.x) + (selfPos.y - nextPos.y) * (selfPos.y - nextPos.y));
         float am = Mathf.Abs((selfPos.y - nextPos.y));
-        return Mathf.Asin(am / sm) * 57.29578f;
+        return Mathf.Asin(am / sm) * Mathf.Rad2Deg;
     }
 
     /// <summary>
