@@ -70,28 +70,28 @@ public class GuildShopItem : MonoBehaviour
         }
         else
         {
-            string ccc = _data["worth"].Value;
-        string ddd = _data["consume_item_id"].Value;
+            string worth = _data["worth"].Value;
+        string consumeItem = _data["consume_item_id"].Value;
         // worth is the contribution price and the consume field is the gold price. Either, both or
         // neither may be shown. When neither is set, no cost appears.
-        if (ccc != "0" && ddd != string.Empty)
+        if (worth != "0" && consumeItem != string.Empty)
         {
             DevoteCostObj.SetActive(true);
             GoldCostObj.gameObject.SetActive(true);
-            CostDevote.text = ccc;
-            CostGold.text = ddd.Split('|')[2];
+            CostDevote.text = worth;
+            CostGold.text = consumeItem.Split('|')[2];
         }
-        else if (ccc != "0" && ddd == string.Empty)
+        else if (worth != "0" && consumeItem == string.Empty)
         {
             DevoteCostObj.SetActive(true);
-            CostDevote.text = ccc;
+            CostDevote.text = worth;
         }
-        else if (ccc == "0" && ddd != string.Empty)
+        else if (worth == "0" && consumeItem != string.Empty)
         {
             GoldCostObj.gameObject.SetActive(true);
             // When only gold is charged, the gold cost moves to fill the contribution slot.
             GoldCostObj.localPosition = new Vector3(-19, -17, 0);
-            CostGold.text = ddd.Split('|')[2];
+            CostGold.text = consumeItem.Split('|')[2];
         }
         }
 

@@ -155,13 +155,13 @@ public class HeroIconUtil {
 	/// Strings without "," or "|" throw.
 	/// </summary>
 	private static string splitFashionJson(string oldStr ,int gender){
-		int asd;
+		int entryIndex;
 		if(gender == 0){
-			asd = 1;
+			entryIndex = 1;
 		}else{
-			asd = 0;
+			entryIndex = 0;
 		}
-		string input = oldStr.Split(",".ToCharArray())[asd];
+		string input = oldStr.Split(",".ToCharArray())[entryIndex];
 		string result = input.Split("|".ToCharArray())[1];
 		return result;
 	}

@@ -849,8 +849,8 @@ public class M_CopyPoint : ModelBase
 
 	private void clearRewardlist()
 	{
-		int cc = rewardlist.Count;
-		for (int i = 0; i < cc; i++) {
+		int count = rewardlist.Count;
+		for (int i = 0; i < count; i++) {
 			rewardlist[i].Destroy();
 		}
 		rewardlist.Clear();
