@@ -3,7 +3,7 @@ using System.IO;
 using Microsoft.Data.Sqlite;
 using Xunit;
 
-/// <summary>Issues 5 and 7: the data download and the core rules (event bus, shared helpers) through the jobs.</summary>
+/// <summary>The data download and the core rules (event bus, shared helpers) through the jobs.</summary>
 public class CoreTests
 {
 	/// <summary>The built data.db with sg_code 10025 (the prefix of every unknown code's text) changed.</summary>

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using Xunit;
 
-/// <summary>Issue 10: equipment bag, detail, strengthen and refine, drop sources.</summary>
+/// <summary>Equipment bag, detail, strengthen and refine, drop sources.</summary>
 public class EquipTests
 {
 	const string Item = "V_EquipBag/SVC/Grids[0]/EquipItem(Clone)";

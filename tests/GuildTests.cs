@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>Issue 12: the guild screens (J74–J85), opened from Home's guild button.</summary>
+/// <summary>The guild screens (J74–J85), opened from Home's guild button.</summary>
 public class GuildTests
 {
 	static Harness Hall(System.Action<Harness> replies = null)

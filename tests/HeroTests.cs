@@ -1,7 +1,7 @@
 using System;
 using Xunit;
 
-/// <summary>Issue 10: destiny, refine choose (hero rows), hero and prop selling (selectable rows), props bag.</summary>
+/// <summary>Destiny, refine choose (hero rows), hero and prop selling (selectable rows), props bag.</summary>
 public class HeroTests
 {
 	/// <summary>Adds Zhang Fei off the lineup, so refine and sell have a hero to list.</summary>

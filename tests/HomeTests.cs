@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-/// <summary>Issue 8: Home and its shell, settings, rankings, chat, friends and the shared popups, opened from Home.</summary>
+/// <summary>Home and its shell, settings, rankings, chat, friends and the shared popups, opened from Home.</summary>
 public class HomeTests
 {
 	[Fact]

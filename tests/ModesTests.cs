@@ -2,7 +2,7 @@ using System.Linq;
 using System.Text.Json.Nodes;
 using Xunit;
 
-/// <summary>Issue 13: arena and PvP modes, trial tower, astrology and bosses, opened from Home.</summary>
+/// <summary>Arena and PvP modes, trial tower, astrology and bosses, opened from Home.</summary>
 public class ModesTests
 {
 	/// <summary>Clicks each path in turn and waits until the server got a request starting with sent.</summary>

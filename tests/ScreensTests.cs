@@ -2,7 +2,7 @@ using System.Linq;
 using System.Text.Json.Nodes;
 using Xunit;
 
-/// <summary>Issue 19: MVC entries that keep what their screens reach, and the screens they open or leave out.</summary>
+/// <summary>MVC entries that keep what their screens reach, and the screens they open or leave out.</summary>
 public class ScreensTests
 {
 	/// <summary>Clicks each path in turn and returns the screen once it shows the text.</summary>

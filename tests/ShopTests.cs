@@ -3,7 +3,7 @@ using System.Linq;
 using System.Text.Json.Nodes;
 using Xunit;
 
-/// <summary>Issue 14: shops, recharge and VIP, welfare, limited-time events, tasks and mail, opened from Home.</summary>
+/// <summary>Shops, recharge and VIP, welfare, limited-time events, tasks and mail, opened from Home.</summary>
 public class ShopTests
 {
 	static readonly string[] HubIds = { "1", "2", "3", "4", "5", "6", "7", "8", "9", "10", "12", "13", "15", "16", "17", "18", "21", "22", "24", "25", "26", "27", "28", "31", "32", "33" };

@@ -1,7 +1,7 @@
 using System;
 using Xunit;
 
-/// <summary>Issue 10: squad, its slots and bonds, lineup order, another player's squad, souls, hunter soul and pets.</summary>
+/// <summary>Squad, its slots and bonds, lineup order, another player's squad, souls, hunter soul and pets.</summary>
 public class SquadTests
 {
 	const string Icon = "V_Squad/IconGroup/IconCopyObj(Clone)#";

@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-/// <summary>Issues 11 and 21: the treasure hub (J50: combine, truce), raid list (J51) and detail (J52), opened from Home.</summary>
+/// <summary>The treasure hub (J50: combine, truce), raid list (J51) and detail (J52), opened from Home.</summary>
 public class TreasureTests
 {
 	static string Item(string id, string itemId, string type, string count) =>
