@@ -121,43 +121,43 @@ public class M_LimitWheel : ModelBase {
     /// </summary>
     private void send_server(RequestType mType, int count = 1) {
         this.nowType = mType;
-        JSONNode jSONNode = new JSONClass();
-        jSONNode["data"] = new JSONClass();
-        jSONNode["code"] = "38-25";
-        jSONNode["data"]["type"].AsInt = (int)this.nowType;
-        jSONNode["data"]["count"].AsInt = count;
-        this._root.NetProxyInc.send_to_socket_php(jSONNode, true);
+        JSONNode request = new JSONClass();
+        request["data"] = new JSONClass();
+        request["code"] = "38-25";
+        request["data"]["type"].AsInt = (int)this.nowType;
+        request["data"]["count"].AsInt = count;
+        this._root.NetProxyInc.send_to_socket_php(request, true);
     }
 
     public void Php_38_25(EventData e) {
-        JSONNode jSONNode = (e.Data as JSONNode)["content"];
+        JSONNode content = (e.Data as JSONNode)["content"];
         // The times come back as Unix seconds. The current time is measured from the epoch
         // converted to local time, so the remaining time is real seconds left, whatever the time
         // zone.
-        long num = jSONNode["starttime"].AsInt;
-        long num1 = jSONNode["endtime"].AsInt;
+        long startTime = content["starttime"].AsInt;
+        long endTime = content["endtime"].AsInt;
         DateTime now = DateTime.Now;
-        long num2 = (long)(now - (new DateTime(1970, 1, 1, 0, 0, 0, 0)).ToLocalTime()).TotalSeconds;
-        this.remainsTime = (int)(num1 - num2);
+        long nowSeconds = (long)(now - (new DateTime(1970, 1, 1, 0, 0, 0, 0)).ToLocalTime()).TotalSeconds;
+        this.remainsTime = (int)(endTime - nowSeconds);
         // The IsInvoking check stops a second countdown from starting when a spin reply arrives
         // while the first countdown is still running.
         if (this.remainsTime > 0 && !base.IsInvoking("remainCountTime")) {
             base.InvokeRepeating("remainCountTime", 0f, 1f);
         }
-        this.setActivityTime(num, num1);
-        this.cost = jSONNode["cost"].AsInt;
+        this.setActivityTime(startTime, endTime);
+        this.cost = content["cost"].AsInt;
         this.Viewer.costKC.text = this.cost.ToString();
         if (this.nowType == RequestType.init) {
-            this.initItemList(jSONNode["rewarddata"] as JSONArray);
+            this.initItemList(content["rewarddata"] as JSONArray);
             return;
         }
-        this.rewardsData = jSONNode["rewards"];
-        this._root.RefreshPurse(jSONNode["purse"], false);
+        this.rewardsData = content["rewards"];
+        this._root.RefreshPurse(content["purse"], false);
         // The spin state is reset and runState is set last, so Update only starts animating once
         // resultNum is in place.
         this.speed = 3;
         this.maxSpeed = 10;
-        this.resultNum = jSONNode["index"].AsInt;
+        this.resultNum = content["index"].AsInt;
         this.runState = 1;
     }
 
@@ -187,8 +187,7 @@ public class M_LimitWheel : ModelBase {
 
     private string getRewardName(string _reward) {
         JSONNode rewardInfo = StringUtil.getRewardInfo(this._root, _reward);
-        string str = this._root.getTextColorByStars(rewardInfo["color"].AsInt) + rewardInfo["name"].Value;
-        return str;
+        return this._root.getTextColorByStars(rewardInfo["color"].AsInt) + rewardInfo["name"].Value;
     }
 
     private void Update() {
@@ -228,10 +227,9 @@ public class M_LimitWheel : ModelBase {
     private void setActivityTime(long _startTime, long _endTime) {
         // The dates are built from the raw epoch seconds without converting to local time, so the
         // shown days are UTC days.
-        DateTime dateTime = (new DateTime(1970, 1, 1, 0, 0, 0, 0)).AddSeconds((double)_startTime);
-        DateTime dateTime1 = (new DateTime(1970, 1, 1, 0, 0, 0, 0)).AddSeconds((double)_endTime);
-        string languageByCode = string.Concat(new object[] { dateTime.Date.Year, this._root.getLanguageByCode(10252), dateTime.Date.Month, this._root.getLanguageByCode(10253), dateTime.Date.Day, this._root.getLanguageByCode(10254), "——", dateTime1.Date.Year, this._root.getLanguageByCode(10252), dateTime1.Date.Month, this._root.getLanguageByCode(10253), dateTime1.Date.Day, this._root.getLanguageByCode(10254) });
-        this.Viewer.ActivityPeriod.text = languageByCode;
+        DateTime startDate = (new DateTime(1970, 1, 1, 0, 0, 0, 0)).AddSeconds((double)_startTime);
+        DateTime endDate = (new DateTime(1970, 1, 1, 0, 0, 0, 0)).AddSeconds((double)_endTime);
+        this.Viewer.ActivityPeriod.text = string.Concat(new object[] { startDate.Date.Year, this._root.getLanguageByCode(10252), startDate.Date.Month, this._root.getLanguageByCode(10253), startDate.Date.Day, this._root.getLanguageByCode(10254), "——", endDate.Date.Year, this._root.getLanguageByCode(10252), endDate.Date.Month, this._root.getLanguageByCode(10253), endDate.Date.Day, this._root.getLanguageByCode(10254) });
     }
 
     private void remainCountTime() {
@@ -257,32 +255,32 @@ public class M_LimitWheel : ModelBase {
     /// left column going upward. With the default 105 spacing, i = 10 lands at (0, -130).
     /// </summary>
     private void initItemList(JSONArray dataList) {
-        int num;
-        int num1;
+        int posX;
+        int posY;
         Transform rewardParent = this.Viewer.rewardParent;
         for (int i = 0; i < dataList.Count; i++) {
             if (i >= 5) {
-                num = 0;
+                posX = 0;
                 if (i < 5 || i > 7) {
-                    num = (i <= 7 || i > 12 ? this.x : this.x + (12 - i) * this.xOffset);
+                    posX = (i <= 7 || i > 12 ? this.x : this.x + (12 - i) * this.xOffset);
                 }
                 else {
-                    num = this.x + this.xOffset * 4;
+                    posX = this.x + this.xOffset * 4;
                 }
             }
             else {
-                num = this.x + i * this.xOffset;
+                posX = this.x + i * this.xOffset;
             }
             if (i < 5) {
-                num1 = this.y;
+                posY = this.y;
             }
             else {
-                num1 = (i >= 5 && i <= 7 ? this.y - (i - 4) * this.yOffset : (i <= 7 || i > 12 ? this.y - (16 - i) * this.yOffset : this.y - 4 * this.yOffset));
+                posY = (i >= 5 && i <= 7 ? this.y - (i - 4) * this.yOffset : (i <= 7 || i > 12 ? this.y - (16 - i) * this.yOffset : this.y - 4 * this.yOffset));
             }
             Transform transforms = UnityEngine.Object.Instantiate(this.Viewer.item) as Transform;
             transforms.name = i.ToString();
             transforms.parent = rewardParent;
-            transforms.localPosition = new Vector3((float)num, (float)num1, 0f);
+            transforms.localPosition = new Vector3((float)posX, (float)posY, 0f);
             // The positions are stored in the same order as the ring, which is the order the
             // highlight follows.
             this.tmpPos.Add(transforms.localPosition);
