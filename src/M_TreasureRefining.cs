@@ -53,20 +53,20 @@ public class M_TreasureRefining : ModelBase
 			SceneConfig.instance().show_systemTips(this._root.getLanguageByCode(1351));
 			return;
 		}
-		JSONNode jSONNode = new JSONClass();
-		jSONNode["code"] = "13-11";
-		jSONNode["data"] = new JSONClass();
-		jSONNode["data"]["user_item_id"] = this.goodInfo.getBackId();
-		this._root.NetProxyInc.send_to_socket_php(jSONNode, true);
+		JSONNode request = new JSONClass();
+		request["code"] = "13-11";
+		request["data"] = new JSONClass();
+		request["data"]["user_item_id"] = this.goodInfo.getBackId();
+		this._root.NetProxyInc.send_to_socket_php(request, true);
 	}
 	private void Php_13_11(EventData _v)
 	{
 		int asInt = (_v.Data as JSONNode)["code"].AsInt;
 		if (asInt == 0)
 		{
-			JSONNode jSONNode = (_v.Data as JSONNode)["content"];
-			this._root.BagDataInc.analyseArrayDatas(jSONNode["itemlist"].AsArray, false);
-			this._root.RefreshPurse(jSONNode["purse"], false);
+			JSONNode content = (_v.Data as JSONNode)["content"];
+			this._root.BagDataInc.analyseArrayDatas(content["itemlist"].AsArray, false);
+			this._root.RefreshPurse(content["purse"], false);
 			// The item is looked up again by id after the bag update, because the old Goods object
 			// still holds the level from before refining.
 			this.setInfo(this._root.BagDataInc.getGoodsById(this.goodInfo.getId()), this.markTag);
@@ -78,10 +78,10 @@ public class M_TreasureRefining : ModelBase
 	{
 		this.goodInfo = good;
 		this.markTag = _markTag;
-		JSONNode jSONNode = this._root.BagDataInc.HasRefine(good);
+		JSONNode refineData = this._root.BagDataInc.HasRefine(good);
 		// HasRefine returns null for items with no refine data; the screen shows a tip and closes
 		// itself straight away.
-		if (null == jSONNode)
+		if (null == refineData)
 		{
 			SceneConfig.instance().show_systemTips(this._root.getLanguageByCode(10066));
 			this.on_return_click();
@@ -102,15 +102,14 @@ public class M_TreasureRefining : ModelBase
 			this.Viewer.NextName2.text = this._root.getTextColorByStars(color) + good.getName();
 			this.Viewer.NextQuality.text = good.getQuality().ToString();
 			this.Viewer.NextRefineLv.text = "+" + (forwardlevel + 1);
-			string text = (string)jSONNode["refinecopper"];
-			string[][] array = StringUtil.str2Array(text);
-			int forwardlevel2 = good.getForwardlevel();
+			string refineCopper = (string)refineData["refinecopper"];
+			string[][] copperRows = StringUtil.str2Array(refineCopper);
 			// Stone i lights up on the current side when i < level; the next side lights up to one
 			// stone more. For example, level 3 lights current stones 0-2 and next stones 0-3.
 			this.Viewer.NextRefineStones[0].color = Color.white;
 			for (int i = 0; i < 10; i++)
 			{
-				if (i < forwardlevel2)
+				if (i < forwardlevel)
 				{
 					this.Viewer.CurRefineStones[i].color = Color.white;
 					if (i < 9)
@@ -119,23 +118,23 @@ public class M_TreasureRefining : ModelBase
 					}
 				}
 			}
-			string text2 = (string)jSONNode["refineabilitydata"];
-			if (string.Empty != text2)
+			string abilityData = (string)refineData["refineabilitydata"];
+			if (string.Empty != abilityData)
 			{
-				string[][] array2 = StringUtil.str2Array(text2);
-				string text3 = string.Empty;
-				string text4 = string.Empty;
-				for (int j = 0; j < array2.Length; j++)
+				string[][] abilityRows = StringUtil.str2Array(abilityData);
+				string curBouns = string.Empty;
+				string nextBouns = string.Empty;
+				for (int j = 0; j < abilityRows.Length; j++)
 				{
 					// Values are hundredths, cut off by integer division: a value of 250 at level
 					// 3 shows 7%, not 7.5%.
-					text3 += string.Format("{0}:    {1}%\n", HeroUtil.getBounsNameByType(int.Parse(array2[j][0])), int.Parse(array2[j][1]) * forwardlevel2 / 100);
-					text4 += string.Format("{0}:    {1}%\n", HeroUtil.getBounsNameByType(int.Parse(array2[j][0])), int.Parse(array2[j][1]) * (forwardlevel2 + 1) / 100);
+					curBouns += string.Format("{0}:    {1}%\n", HeroUtil.getBounsNameByType(int.Parse(abilityRows[j][0])), int.Parse(abilityRows[j][1]) * forwardlevel / 100);
+					nextBouns += string.Format("{0}:    {1}%\n", HeroUtil.getBounsNameByType(int.Parse(abilityRows[j][0])), int.Parse(abilityRows[j][1]) * (forwardlevel + 1) / 100);
 				}
-				this.Viewer.CurBouns.text = text3;
-				this.Viewer.NextBouns.text = text4;
+				this.Viewer.CurBouns.text = curBouns;
+				this.Viewer.NextBouns.text = nextBouns;
 			}
-			if (10 <= forwardlevel2)
+			if (10 <= forwardlevel)
 			{
 				this.Viewer.NextLevelIcon.SetActive(false);
 				this.Viewer.ConsumeGoods.SetActive(false);
@@ -145,52 +144,52 @@ public class M_TreasureRefining : ModelBase
 			}
 			else
 			{
-				string text5 = (string)jSONNode["refineconsume"];
-				string[][] array3 = StringUtil.str2Array(text5);
+				string consumeData = (string)refineData["refineconsume"];
+				string[][] consumeRows = StringUtil.str2Array(consumeData);
 				this.consumeGoodList = new List<Goods>();
 				for (int k = 0; k < 2; k++)
 				{
-					int num = 0;
+					int ownedCount = 0;
 					// refineconsume holds two rows per level; rows level*2 and level*2+1 are the
 					// two materials for the next step.
-					int num2 = forwardlevel2 * 2 + k;
-					List<Goods> goodsByItemId = this._root.BagDataInc.getGoodsByItemId(int.Parse(array3[num2][1]), true);
-					num = goodsByItemId.Count;
+					int row = forwardlevel * 2 + k;
+					List<Goods> goodsByItemId = this._root.BagDataInc.getGoodsByItemId(int.Parse(consumeRows[row][1]), true);
+					ownedCount = goodsByItemId.Count;
 					// An unused copy of the same item (no hero, not strengthened or refined) is
 					// the treasure itself, so it is left out of the count of available material.
-					if (good.getHeroId() == 0 && good.getStrengthlevel() == 0 && good.getForwardlevel() == 0 && int.Parse(array3[num2][1]) == good.getItemId())
+					if (good.getHeroId() == 0 && good.getStrengthlevel() == 0 && good.getForwardlevel() == 0 && int.Parse(consumeRows[row][1]) == good.getItemId())
 					{
-						num--;
+						ownedCount--;
 					}
-					int num3 = int.Parse(array3[num2][2]);
+					int needCount = int.Parse(consumeRows[row][2]);
 					Goods goods = new Goods();
-					if (num <= 0)
+					if (ownedCount <= 0)
 					{
-						goods = this._root.BagDataInc.LoadSampleById(array3[num2][1]);
-						this.Viewer.RefineNeedNums[k].text = "[ff0000]" + 0 + "/" + num3;
+						goods = this._root.BagDataInc.LoadSampleById(consumeRows[row][1]);
+						this.Viewer.RefineNeedNums[k].text = "[ff0000]" + 0 + "/" + needCount;
 					}
 					else
 					{
 						goods = goodsByItemId[0];
-						int num4;
+						int haveCount;
 						// Stackable materials count by stack size; others count one bag entry
 						// each.
 						if (goods.getCombineneeds() > 1)
 						{
-							num4 = goods.getCount();
+							haveCount = goods.getCount();
 						}
 						else
 						{
-							num4 = num;
+							haveCount = ownedCount;
 						}
-						this.consumeGoodCount[k] = num4;
-						if (num4 < num3)
+						this.consumeGoodCount[k] = haveCount;
+						if (haveCount < needCount)
 						{
-							this.Viewer.RefineNeedNums[k].text = "[ff0000]" + num4 + "/" + num3;
+							this.Viewer.RefineNeedNums[k].text = "[ff0000]" + haveCount + "/" + needCount;
 						}
 						else
 						{
-							this.Viewer.RefineNeedNums[k].text = "[ffffff]" + num4 + "/" + num3;
+							this.Viewer.RefineNeedNums[k].text = "[ffffff]" + haveCount + "/" + needCount;
 						}
 					}
 					this.Viewer.ConsumeGoodIcons[k].spriteName = goods.getSmallIcon();
@@ -199,7 +198,7 @@ public class M_TreasureRefining : ModelBase
 					this.consumeGoodList.Add(goods);
 				}
 				// The copper cost row is picked by the current refine level.
-				this.Viewer.RefineCost.text = array[good.getForwardlevel()][1];
+				this.Viewer.RefineCost.text = copperRows[good.getForwardlevel()][1];
 			}
 		}
 	}
