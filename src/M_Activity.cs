@@ -57,54 +57,44 @@ public class M_Activity : ModelBase
 		JSONNode redModeulesInfo = this._root.RedModeulesInfo;
 		if (redModeulesInfo["arena"] != null)
 		{
-			bool flag = redModeulesInfo["arena"].AsInt > 0;
-			this.Viewer.ArenaRed.SetActive(flag);
+			this.Viewer.ArenaRed.SetActive(redModeulesInfo["arena"].AsInt > 0);
 		}
 		if (redModeulesInfo["assault"] != null)
 		{
-			bool flag2 = redModeulesInfo["assault"].AsInt > 0;
-			this.Viewer.FightingRed.SetActive(flag2);
+			this.Viewer.FightingRed.SetActive(redModeulesInfo["assault"].AsInt > 0);
 		}
 		if (redModeulesInfo["tower"] != null)
 		{
-			bool flag3 = redModeulesInfo["tower"].AsInt > 0;
-			this.Viewer.BloodyPalaceRed.SetActive(flag3);
+			this.Viewer.BloodyPalaceRed.SetActive(redModeulesInfo["tower"].AsInt > 0);
 		}
 		// The mining button's dot is driven by the "flying" key, not "minearea".
 		if (redModeulesInfo["flying"] != null)
 		{
-			bool flag4 = redModeulesInfo["flying"].AsInt > 0;
-			this.Viewer.MineRed.SetActive(flag4);
+			this.Viewer.MineRed.SetActive(redModeulesInfo["flying"].AsInt > 0);
 		}
 		if (redModeulesInfo["championship"] != null)
 		{
-			bool flag5 = redModeulesInfo["championship"].AsInt > 0;
-			this.Viewer.LeiTaiPKRed.SetActive(flag5);
+			this.Viewer.LeiTaiPKRed.SetActive(redModeulesInfo["championship"].AsInt > 0);
 		}
 		if (redModeulesInfo["bossfight"] != null)
 		{
-			bool flag6 = redModeulesInfo["bossfight"].AsInt > 0;
-			this.Viewer.AttackOnMonsterRed.SetActive(flag6);
+			this.Viewer.AttackOnMonsterRed.SetActive(redModeulesInfo["bossfight"].AsInt > 0);
 		}
 		if (redModeulesInfo["elitecopy"] != null)
 		{
-			bool flag7 = redModeulesInfo["elitecopy"].AsInt > 0;
-			this.Viewer.EliteCopyRed.SetActive(flag7);
+			this.Viewer.EliteCopyRed.SetActive(redModeulesInfo["elitecopy"].AsInt > 0);
 		}
 		if (redModeulesInfo["activitycopy"] != null)
 		{
-			bool flag8 = redModeulesInfo["activitycopy"].AsInt > 0;
-			this.Viewer.ActivityCopyRed.SetActive(flag8);
+			this.Viewer.ActivityCopyRed.SetActive(redModeulesInfo["activitycopy"].AsInt > 0);
 		}
 		if (redModeulesInfo["campfight"] != null)
 		{
-			bool flag9 = redModeulesInfo["campfight"].AsInt > 0;
-			this.Viewer.CampBattleRed.SetActive(flag9);
+			this.Viewer.CampBattleRed.SetActive(redModeulesInfo["campfight"].AsInt > 0);
 		}
 		if (redModeulesInfo["invade"] != null)
 		{
-			bool flag10 = redModeulesInfo["invade"].AsInt > 0;
-			this.Viewer.RebelBossRed.SetActive(flag10);
+			this.Viewer.RebelBossRed.SetActive(redModeulesInfo["invade"].AsInt > 0);
 		}
 		// The treasure dot comes from combinable treasures, not from the server's module counts.
 		this.TreasureRedTip();
@@ -373,10 +363,8 @@ public class M_Activity : ModelBase
 	/// </summary>
 	public void Php_34_1(EventData e)
 	{
-		JSONNode jsonnode = (e.Data as JSONNode)["content"]["championshipinfo"];
-		string text = jsonnode["status"];
-		string text2 = text;
-		switch (text2)
+		string status = (e.Data as JSONNode)["content"]["championshipinfo"]["status"];
+		switch (status)
 		{
 		case "final02":
 		case "final01":
