@@ -102,7 +102,7 @@ public class M_TreasureStrength : ModelBase
 		List<Goods> list = HeroUtil.goodsListSort(this._root.BagDataInc.getStrengthAddedTreasure(this.goodInfo.getBackId(), true), 1);
 		if (null != list)
 		{
-			for (int num = list.Count, i = 0; i < num; i++)
+			for (int len = list.Count, i = 0; i < len; i++)
 			{
 				if (i < 5)
 				{
@@ -129,11 +129,11 @@ public class M_TreasureStrength : ModelBase
 		// The level before the request is saved so SuccessAnimation can tell how many levels were
 		// gained.
 		this.latestLevel = this.goodInfo.getStrengthlevel();
-		JSONNode jSONNode = new JSONClass();
-		jSONNode["code"] = "13-10";
-		jSONNode["data"] = new JSONClass();
-		jSONNode["data"]["user_item_id"] = this.goodInfo.getBackId();
-		JSONArray jSONArray = new JSONArray();
+		JSONNode request = new JSONClass();
+		request["code"] = "13-10";
+		request["data"] = new JSONClass();
+		request["data"]["user_item_id"] = this.goodInfo.getBackId();
+		JSONArray itemIds = new JSONArray();
 		int count = this.autoIds.Count;
 		if (count == 0)
 		{
@@ -142,25 +142,25 @@ public class M_TreasureStrength : ModelBase
 		}
 		for (int i = 0; i < count; i++)
 		{
-			jSONArray[i] = this.autoIds[i];
+			itemIds[i] = this.autoIds[i];
 		}
 		// The count is stored before the selection is cleared, because the card animation needs to
 		// know how many cards were fed.
 		this.cardNum = count;
 		this.autoIds.Clear();
 		this.refreshSelectTreasures();
-		jSONNode["data"]["user_item_ids"] = jSONArray;
-		this._root.NetProxyInc.send_to_socket_php(jSONNode, true);
+		request["data"]["user_item_ids"] = itemIds;
+		this._root.NetProxyInc.send_to_socket_php(request, true);
 	}
 	public void Php_13_10(EventData _v)
 	{
-		int asInt = (_v.Data as JSONNode)["code"].AsInt;
-		if (asInt == 0)
+		int code = (_v.Data as JSONNode)["code"].AsInt;
+		if (code == 0)
 		{
-			JSONNode jSONNode = (_v.Data as JSONNode)["content"];
-			this._root.BagDataInc.analyseArrayDatas(jSONNode["itemlist"].AsArray, false);
-			this._root.heroService.updateHeroList(jSONNode);
-			this._root.RefreshPurse(jSONNode["purse"], false);
+			JSONNode content = (_v.Data as JSONNode)["content"];
+			this._root.BagDataInc.analyseArrayDatas(content["itemlist"].AsArray, false);
+			this._root.heroService.updateHeroList(content);
+			this._root.RefreshPurse(content["purse"], false);
 			this.autoIds.Clear();
 			this.refreshSelectTreasures();
 			// The goods is fetched again after the bag update so the new level and exp are read.
@@ -184,7 +184,6 @@ public class M_TreasureStrength : ModelBase
 		this.Viewer.Icon.spriteName = this.goodInfo.getSmallIcon();
 		int color = good.getColor();
 		this.Viewer.IconBg.spriteName = HeroUtil.getIconBgByStar(color);
-		int num = this.Viewer.Stars.Length;
 		this.Viewer.Name.text = this._root.getTextColorByStars(color) + good.getName();
 		this.Viewer.Quality.text = good.getQuality().ToString();
 		this.Viewer.StrengthLv.text = "+" + good.getStrengthlevel();
@@ -203,27 +202,26 @@ public class M_TreasureStrength : ModelBase
 		JSONNode data = this._root.getData("sg_levelup", this.goodInfo.getLevelupId());
 		if (null != data)
 		{
-			int asInt = data["lv" + (this.goodInfo.getStrengthlevel() + 1).ToString()].AsInt;
+			int needExp = data["lv" + (this.goodInfo.getStrengthlevel() + 1).ToString()].AsInt;
 			int strengthexp = this.goodInfo.getStrengthexp();
 			// The exp bar is 165 px wide at full. For example, exp 50 plus 40 pending against a
 			// need of 200 gives 74 px; a preview that goes past full is clamped to 165.
-			int num = (strengthexp + _cost) * 165 / asInt;
-			if (165 < num)
+			int width = (strengthexp + _cost) * 165 / needExp;
+			if (165 < width)
 			{
 				this.Viewer.NextExpBar.width = 165;
 			}
 			else
 			{
-				this.Viewer.NextExpBar.width = num;
+				this.Viewer.NextExpBar.width = width;
 			}
-			this.Viewer.CurExpBar.width = strengthexp * 165 / asInt;
+			this.Viewer.CurExpBar.width = strengthexp * 165 / needExp;
 		}
 	}
 	private void refreshSelectTreasures()
 	{
 		int count = this.autoIds.Count;
-		int num = 0;
-		int num2 = 0;
+		int exp = 0;
 		for (int i = 0; i < 5; i++)
 		{
 			if (i < count)
@@ -234,17 +232,16 @@ public class M_TreasureStrength : ModelBase
 				this.Viewer.GoodsIconBg[i].spriteName = HeroUtil.getEquipIconBgSprite(goodsById.getColor());
 				// Each fed treasure gives its sell exp plus its strengthen exp; the copper cost is
 				// 15 per point of exp.
-				num += goodsById.getSellexp() + goodsById.getStrengthexps();
-				num2 += goodsById.getSellexp() + goodsById.getStrengthexps();
+				exp += goodsById.getSellexp() + goodsById.getStrengthexps();
 			}
 			else
 			{
 				this.Viewer.AddGoodsIcons[i].gameObject.SetActive(false);
 			}
 		}
-		this.Viewer.CostCoin.text = (num * 15).ToString();
-		this.Viewer.GetExp.text = num2.ToString();
-		this.refreshStrengthBar(num2);
+		this.Viewer.CostCoin.text = (exp * 15).ToString();
+		this.Viewer.GetExp.text = exp.ToString();
+		this.refreshStrengthBar(exp);
 	}
 	private void StrengthSuccessAnimation()
 	{
