@@ -83,13 +83,13 @@ public class M_Recharge : ModelBase
 		this.setVipInfo();
 		this.setFirstRecharge(item["activitylist"]["firstrecharge"]);
 		
-		bool flag = false;
+		bool hasFirstRecharge = false;
 		if (item["activitylist"]["firstrecharge"]["status"].AsBool)
 		{
-			flag = true;
+			hasFirstRecharge = true;
 		}
 		
-		base.StartCoroutine(this.initRechargeList(flag));
+		base.StartCoroutine(this.initRechargeList(hasFirstRecharge));
 	}
 	
 	/// <summary>
@@ -114,8 +114,8 @@ public class M_Recharge : ModelBase
 	public void orderForm(int num, string productId)
 	{
 		SceneConfig.instance().show_loading(true);
-		string str = string.Concat(new string[] { (string)_root.Config["MainServerURL"], "order/create?code=", _root.NetDataPackInc.main_order_request(num, productId) });
-		base.StartCoroutine(this.postOrder(str));
+		string url = string.Concat(new string[] { (string)_root.Config["MainServerURL"], "order/create?code=", _root.NetDataPackInc.main_order_request(num, productId) });
+		base.StartCoroutine(this.postOrder(url));
 	}
 	
 	/// <summary>
@@ -124,16 +124,16 @@ public class M_Recharge : ModelBase
 	/// </summary>
 	public IEnumerator postOrder(string _url)
 	{
-		WWW wWW = new WWW(_url);
-		yield return wWW;
-		if (string.IsNullOrEmpty(wWW.error))
+		WWW www = new WWW(_url);
+		yield return www;
+		if (string.IsNullOrEmpty(www.error))
 		{
-			JSONNode jSONNode = JSONNode.Parse(wWW.text);
-			string value = jSONNode["code"].Value;
-			if (value == "0")
+			JSONNode reply = JSONNode.Parse(www.text);
+			string code = reply["code"].Value;
+			if (code == "0")
 			{
-				JSONNode item = jSONNode["content"];
-				TGameSDK.buyTGameSDK(item.ToString());
+				JSONNode content = reply["content"];
+				TGameSDK.buyTGameSDK(content.ToString());
 			}
 			else
 			{
@@ -167,9 +167,9 @@ public class M_Recharge : ModelBase
 	/// </summary>
 	private void setVipInfo()
 	{
-		int num = _root.UserInfo["vip"].AsInt;
-		this.Viewer.CurrentVipLevel.spriteName = StringUtil.getVipBigSpriteNameByVipLevel2(num);
-		if (num == 14)
+		int vip = _root.UserInfo["vip"].AsInt;
+		this.Viewer.CurrentVipLevel.spriteName = StringUtil.getVipBigSpriteNameByVipLevel2(vip);
+		if (vip == 14)
 		{
 			this.Viewer.ProgressLabel.text = "MAX";
 			this.Viewer.RechargeTip1.gameObject.SetActive(false);
@@ -181,21 +181,20 @@ public class M_Recharge : ModelBase
 		{
 			// The threshold comes from the next level's row; if no row exists, the labels keep
 			// their previous text.
-			string str = string.Concat("SELECT golds FROM sg_vip WHERE id = ", num + 1);
-			SQLiteQuery sQLiteQuery = new SQLiteQuery(_root.ConnDBInc.DB, str);
-			if (sQLiteQuery.Step())
+			string sql = string.Concat("SELECT golds FROM sg_vip WHERE id = ", vip + 1);
+			SQLiteQuery query = new SQLiteQuery(_root.ConnDBInc.DB, sql);
+			if (query.Step())
 			{
-				float asFloat = _root.UserInfo["golds"].AsFloat;
-				int integer = sQLiteQuery.GetInteger("golds");
-				this.Viewer.ProgressLabel.text = string.Concat(asFloat, "/", integer);
-				this.setProgressInfo((int)asFloat, (float)integer);
-				int num1 = num + 1;
-				this.Viewer.NextVipLevel.spriteName = StringUtil.getVipBigSpriteNameByVipLevel2(num1);
-				string str1 = _root.getLanguageByCode(11070);
+				float golds = _root.UserInfo["golds"].AsFloat;
+				int needGolds = query.GetInteger("golds");
+				this.Viewer.ProgressLabel.text = string.Concat(golds, "/", needGolds);
+				this.setProgressInfo((int)golds, needGolds);
+				this.Viewer.NextVipLevel.spriteName = StringUtil.getVipBigSpriteNameByVipLevel2(vip + 1);
+				string tip = _root.getLanguageByCode(11070);
 				// Remaining amount is floored, e.g. 1200 needed with 850.5 held shows 349.
-				this.Viewer.RechargeTip1.text = str1.Replace("$X$", Mathf.FloorToInt((float)integer - asFloat).ToString());
+				this.Viewer.RechargeTip1.text = tip.Replace("$X$", Mathf.FloorToInt(needGolds - golds).ToString());
 			}
-			sQLiteQuery.Release();
+			query.Release();
 		}
 	}
 	
@@ -209,8 +208,8 @@ public class M_Recharge : ModelBase
 		}
 		else if (info["status"].AsBool)
 		{
-			string[] strArrays = info["rewarddata"].Value.Split(new char[] { ',' });
-			int length = strArrays.Length;
+			string[] rewards = info["rewarddata"].Value.Split(new char[] { ',' });
+			int length = rewards.Length;
 			Transform grid = this.Viewer.Grid.transform;
 			for (int j = grid.childCount - 1; j >= 0; j--)
 			{
@@ -223,7 +222,7 @@ public class M_Recharge : ModelBase
 			}
 			for (int i = 0; i < length; i++)
 			{
-				string str = strArrays[i];
+				string reward = rewards[i];
 				Transform transforms = UnityEngine.Object.Instantiate(this.Viewer.IconItem) as Transform;
 				transforms.name = string.Concat("icon", i);
 				transforms.parent = grid;
@@ -233,14 +232,14 @@ public class M_Recharge : ModelBase
 				cCommonIcon.Build(transforms.gameObject, base.transform);
 				// The entry "1|1|0" is drawn specially, with its label filled from info["factor"]
 				// instead of the reward data.
-				if (!str.Equals("1|1|0"))
+				if (!reward.Equals("1|1|0"))
 				{
-					cCommonIcon.Modeler.setRewardInfo(str);
+					cCommonIcon.Modeler.setRewardInfo(reward);
 				}
 				else
 				{
-					string str1 = _root.getLanguageByCode(10457);
-					cCommonIcon.Modeler.setUIInfo(1, 6, "jinbi_xiao", "props_6", 5, str1.Replace("$X$", info["factor"].Value), string.Empty, null);
+					string factorText = _root.getLanguageByCode(10457);
+					cCommonIcon.Modeler.setUIInfo(1, 6, "jinbi_xiao", "props_6", 5, factorText.Replace("$X$", info["factor"].Value), string.Empty, null);
 				}
 			}
 			this.Viewer.Grid.Reposition();
@@ -257,13 +256,13 @@ public class M_Recharge : ModelBase
 	/// </summary>
 	private void setProgressInfo(int newScore, float needScore)
 	{
-		int num = Mathf.RoundToInt((float)newScore / needScore * this.ProgressWidth);
-		if (num >= this.ProgressWidth)
+		int width = Mathf.RoundToInt((float)newScore / needScore * this.ProgressWidth);
+		if (width >= this.ProgressWidth)
 		{
-			num = this.ProgressWidth;
+			width = this.ProgressWidth;
 		}
-		this.Viewer.ProgressPic.GetComponent<ProgressPicChgeAnima>().setInfo(this.oldWidth, num, true);
-		this.oldWidth = num;
+		this.Viewer.ProgressPic.GetComponent<ProgressPicChgeAnima>().setInfo(this.oldWidth, width, true);
+		this.oldWidth = width;
 	}
 	
 	/// <summary>
