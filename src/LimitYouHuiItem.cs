@@ -53,26 +53,25 @@ public class LimitYouHuiItem : MonoBehaviour {
         this.commonIcon.Modeler.setIconBg2();
         // needres is split on '|'. Field 1 is the currency type and field 2 the price, so it needs
         // at least three fields or the indexing throws.
-        string[] strArrays = this.m_jsonData["needres"].Value.Split(new char[] { '|' });
-        int num = int.Parse(strArrays[2]);
-        string str = strArrays[1];
-        string pirceIcon = StringUtil.getRescourceIcon(str);
-        this.PirceIcon.spriteName = pirceIcon;
-        this.OriIcon.spriteName = pirceIcon;
-        this.CurrentPrice.text = strArrays[2];
+        string[] needres = this.m_jsonData["needres"].Value.Split(new char[] { '|' });
+        int price = int.Parse(needres[2]);
+        string priceIcon = StringUtil.getRescourceIcon(needres[1]);
+        this.PirceIcon.spriteName = priceIcon;
+        this.OriIcon.spriteName = priceIcon;
+        this.CurrentPrice.text = needres[2];
         // The discount is scaled by 10 and truncated: 0.8 becomes 8. Zero or less hides the
         // discount badge.
-        int num1 = (int)(this.m_jsonData["discount"].AsFloat * 10f);
-        if (num1 <= 0) {
+        int discount = (int)(this.m_jsonData["discount"].AsFloat * 10f);
+        if (discount <= 0) {
             this.DiscountPic.gameObject.SetActive(false);
         }
         else {
             this.DiscountPic.gameObject.SetActive(true);
-            this.DiscountPic.spriteName = StringUtil.getDiscountPicByCount(num1);
+            this.DiscountPic.spriteName = StringUtil.getDiscountPicByCount(discount);
         }
         // The "original price" shown is the current price divided by the scaled discount, e.g.
         // 50 × 10 / 8 = 62; with no discount it is the current price.
-        this.OriginalPrice.text = (num1 > 0 ? num * 10 / num1 : num).ToString();
+        this.OriginalPrice.text = (discount > 0 ? price * 10 / discount : price).ToString();
         this.refreshButtonState(this.m_jsonData["status"].Value);
     }
 

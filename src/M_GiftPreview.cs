@@ -30,11 +30,11 @@ public class M_GiftPreview : ModelBase
 	{
 		this.m_giftInfo = giftInfo;
 		this.Viewer.VipLevel.text = giftInfo["needvip"].Value;
-		string[] strArrays = rewarddata.Split(new char[] { ',' });
-		int length = strArrays.Length;
+		string[] rewards = rewarddata.Split(new char[] { ',' });
+		int length = rewards.Length;
 		for (int i = 0; i < length; i++)
 		{
-			this.setRewardItem(strArrays[i].Split(new char[] { '|' }));
+			this.setRewardItem(rewards[i].Split(new char[] { '|' }));
 		}
 		this.Viewer.ScrollView.ResetPosition();
 	}
@@ -50,10 +50,10 @@ public class M_GiftPreview : ModelBase
 			JSONNode itemInfoById = _root.BagDataInc.getItemInfoById(rewardinfo[1]);
 			if (itemInfoById != null)
 			{
-				int num = itemInfoById["stars"].AsInt;
-				int num1 = itemInfoById["color"].AsInt;
+				int stars = itemInfoById["stars"].AsInt;
+				int color = itemInfoById["color"].AsInt;
 				C_PropItemTips c_PropItemTip = this.creatItem();
-				c_PropItemTip.Modeler.setGiftInfo(3, num1, num, itemInfoById["name"], itemInfoById["icon1"], itemInfoById["intro"], rewardinfo[2], itemInfoById["type"].AsInt, itemInfoById["suit_id"].AsInt > 0);
+				c_PropItemTip.Modeler.setGiftInfo(3, color, stars, itemInfoById["name"], itemInfoById["icon1"], itemInfoById["intro"], rewardinfo[2], itemInfoById["type"].AsInt, itemInfoById["suit_id"].AsInt > 0);
 			}
 		}
 		else if (rewardinfo[0] != "1")

@@ -181,9 +181,9 @@ public class M_LimitYouHui : ModelBase {
     private void initView() {
         this.setUserInfo();
         this.remainTime = this.m_contentData["remainseconds"].AsInt;
-        int asInt = this.m_contentData["score"].AsInt;
+        int score = this.m_contentData["score"].AsInt;
         this.Viewer.LimitProgressTxt.text = this.m_contentData["maxscore"].Value;
-        this.setProgressAndScore(asInt);
+        this.setProgressAndScore(score);
         this.setDiscountItemList(this.m_contentData["proplist"] as JSONArray);
         // A missing sale is sent as the text "null", not as a JSON null.
         if (this.m_contentData["saledata"].Value == "null") {
@@ -234,19 +234,19 @@ public class M_LimitYouHui : ModelBase {
     }
 
     private void on_TabBtns_click(EventData e) {
-        int num = int.Parse(e.Name);
+        int tabIndex = int.Parse(e.Name);
         // Clicking the tab that is already open does nothing, so tab 0 is taken to be open at
         // start.
-        if (this.m_tabIndex == num) {
+        if (this.m_tabIndex == tabIndex) {
             return;
         }
-        this.m_tabIndex = num;
+        this.m_tabIndex = tabIndex;
         GameObject[] middlePanels = this.Viewer.MiddlePanels;
         foreach (GameObject gameObject in middlePanels) {
             gameObject.SetActive(false);
         }
         this.Viewer.MiddlePanels[this.m_tabIndex].SetActive(true);
-        if (num != 1) {
+        if (tabIndex != 1) {
             this.Viewer.RechargePriBtn.gameObject.SetActive(true);
             return;
         }
@@ -370,9 +370,9 @@ public class M_LimitYouHui : ModelBase {
     private void rechargeProPanel() {
         JSONNode item = this.m_contentData["saledata"];
         this.Viewer.RechargePrivilege.text = item["needres"].Value + this._root.getLanguageByCode(10015);
-        string[] strArrays = item["reward"].Value.Split(new char[] { '|' });
+        string[] rewardFields = item["reward"].Value.Split(new char[] { '|' });
         // reward is split on '|', and field 2 is shown as the returned gold.
-        this.Viewer.ReturnGold.text = strArrays[2];
+        this.Viewer.ReturnGold.text = rewardFields[2];
         if (this.m_contentData["status"].Value != "completed") {
             this.Viewer.GoToRechargeBtn.gameObject.SetActive(true);
             this.Viewer.GetRewardBtn.gameObject.SetActive(false);

@@ -134,13 +134,13 @@ public class M_Task_New : ModelBase {
 	private void initTaskBox(JSONArray jsonData){
 		string t_dailyscore_id;
 		JSONNode t_dailyscore;
-		string str0 = _root.getLanguageByCode(10349);
+		string scoreText = _root.getLanguageByCode(10349);
 		// boxRewardCount is only increased here, so callers reset it before a second pass;
 		// otherwise claimable boxes are counted twice.
 		for(int k = 0; k < jsonData.Count; k++){
 			t_dailyscore_id = jsonData[k]["dailyscore_id"].Value;
 			t_dailyscore = _root.getData("sg_dailyscore", t_dailyscore_id);
-			Viewer.TaskBoxNeedScore[k].text = t_dailyscore["score"].Value + str0;
+			Viewer.TaskBoxNeedScore[k].text = t_dailyscore["score"].Value + scoreText;
 			boxRewardData[k] = t_dailyscore["dailyscorerewards"].Value;
 			//初始化每个宝箱的状态
 			setTaskBoxStatus(k, jsonData[k]["status"].Value);
