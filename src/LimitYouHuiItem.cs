@@ -87,10 +87,10 @@ public class LimitYouHuiItem : MonoBehaviour {
     }
 
     private void send_to_Php_23_2() {
-        JSONClass jSONClass = new JSONClass();
-        jSONClass["code"] = "23-2";
-        jSONClass["data"]["id"] = this.m_id;
-        SceneConfig.instance()._root.NetProxyInc.send_to_socket_php(jSONClass, true);
+        JSONClass request = new JSONClass();
+        request["code"] = "23-2";
+        request["data"]["id"] = this.m_id;
+        SceneConfig.instance()._root.NetProxyInc.send_to_socket_php(request, true);
         (SceneConfig.instance()._root.MVCManagerInc.get_model("C_LimitYouHui") as M_LimitYouHui).setItemIndex(this.m_itemIndex);
     }
 

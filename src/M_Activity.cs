@@ -114,14 +114,14 @@ public class M_Activity : ModelBase
 		// Grey tint applied to the pictures of modes whose needlevel is above the player's level.
 		Color color = new Color(0.3843137f, 0.3843137f, 0.3843137f, 1f);
 		int[] activityIds = SceneConfig.instance().activityIds;
-		int asInt = this._root.UserInfo["level"].AsInt;
+		int level = this._root.UserInfo["level"].AsInt;
 		// AllActivityPics and AllActivityRedDot are indexed in the same order as activityIds, so
 		// all three must match in length and order.
 		for (int i = 0; i < activityIds.Length; i++)
 		{
 			int key = activityIds[i];
 			JSONNode data = this._root.getData("sg_switch", key + string.Empty);
-			if (data["needlevel"].AsInt > asInt)
+			if (data["needlevel"].AsInt > level)
 			{
 				this.Viewer.AllActivityPics[i].color = color;
 				this.Viewer.AllActivityRedDot[i].SetActive(false);
@@ -315,16 +315,16 @@ public class M_Activity : ModelBase
 	/// </summary>
 	public void Php_41_1(EventData e)
 	{
-		int asInt = (e.Data as JSONNode)["code"].AsInt;
-		if (asInt == 4101)
+		int code = (e.Data as JSONNode)["code"].AsInt;
+		if (code == 4101)
 		{
 			SceneConfig.instance().show_systemTips(this._root.getLanguageByCode(4101));
 		}
-		else if (asInt == 1017)
+		else if (code == 1017)
 		{
 			SceneConfig.instance().show_systemTips(this._root.getLanguageByCode(1017));
 		}
-		else if (asInt == 0)
+		else if (code == 0)
 		{
 			this._root.MVCManagerInc.add_control_json(this._root.MVCConfig["CampBattle"]);
 			this.Viewer.CampBattleRed.SetActive(false);

@@ -52,9 +52,9 @@ public class M_AdviceGroupItem : ModelBase
 				transform.localScale = Vector3.one;
 				C_CommonIcon c_CommonIcon = new C_CommonIcon();
 				c_CommonIcon.Build(transform.gameObject, base.transform);
-				int asInt = oneData["stars"].AsInt;
-				string equipIconBgSprite = HeroUtil.getEquipIconBgSprite(asInt);
-				c_CommonIcon.Modeler.setUIInfo(4, oneData["color"].AsInt, oneData["headpic"], equipIconBgSprite, asInt, oneData["name"], string.Empty, oneData);
+				int stars = oneData["stars"].AsInt;
+				string equipIconBgSprite = HeroUtil.getEquipIconBgSprite(stars);
+				c_CommonIcon.Modeler.setUIInfo(4, oneData["color"].AsInt, oneData["headpic"], equipIconBgSprite, stars, oneData["name"], string.Empty, oneData);
 			}
 			// Released whether or not a row was found.
 			sqliteQuery.Release();

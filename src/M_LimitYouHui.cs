@@ -405,20 +405,20 @@ public class M_LimitYouHui : ModelBase {
     /// </summary>
     private void send_to_Php_23_1() {
         EventCenter.instance().asyn_add(this, "Php_23_1");
-        JSONClass jSONClass = new JSONClass();
-        jSONClass["code"] = "23-1";
-        jSONClass["data"] = string.Empty;
-        this._root.NetProxyInc.send_to_socket_php(jSONClass, true);
+        JSONClass request = new JSONClass();
+        request["code"] = "23-1";
+        request["data"] = string.Empty;
+        this._root.NetProxyInc.send_to_socket_php(request, true);
     }
 
     private void send_to_Php_23_3() {
         EventCenter.instance().asyn_add(this, "Php_23_3");
-        JSONClass jSONClass = new JSONClass();
-        jSONClass["code"] = "23-3";
+        JSONClass request = new JSONClass();
+        request["code"] = "23-3";
         // Reads the id of the current sale, so this needs saledata to be an object and not the
         // "null" text.
-        jSONClass["data"]["id"] = this.m_contentData["saledata"]["id"].Value;
-        this._root.NetProxyInc.send_to_socket_php(jSONClass, true);
+        request["data"]["id"] = this.m_contentData["saledata"]["id"].Value;
+        this._root.NetProxyInc.send_to_socket_php(request, true);
     }
 
     public void setItemIndex(int index) {

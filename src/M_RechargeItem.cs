@@ -34,23 +34,23 @@ public class M_RechargeItem : ModelBase
 				this.Viewer.Desc.text = info[2].Value;
 			}
 			this.Viewer.BtnText.text = info[5].Value;
-			string value = info[7].Value;
-			float asFloat = info[8].AsFloat;
+			string bonusType = info[7].Value;
+			float bonus = info[8].AsFloat;
 			// "F" and "S" show their bonus panels with the amount; "N" shows only the third panel;
 			// other values show none.
-			if (value == "F")
+			if (bonusType == "F")
 			{
 				this.Viewer.RechargeObjects[0].SetActive(true);
-				this.Viewer.RechargeFirstDebates[0].text = asFloat.ToString();
-				this.Viewer.RechargeFirstDebates[1].text = asFloat.ToString();
+				this.Viewer.RechargeFirstDebates[0].text = bonus.ToString();
+				this.Viewer.RechargeFirstDebates[1].text = bonus.ToString();
 			}
-			else if (value == "S")
+			else if (bonusType == "S")
 			{
 				this.Viewer.RechargeObjects[1].SetActive(true);
-				this.Viewer.RechargeAgainDebates[0].text = asFloat.ToString();
-				this.Viewer.RechargeAgainDebates[1].text = asFloat.ToString();
+				this.Viewer.RechargeAgainDebates[0].text = bonus.ToString();
+				this.Viewer.RechargeAgainDebates[1].text = bonus.ToString();
 			}
-			else if (value == "N")
+			else if (bonusType == "N")
 			{
 				this.Viewer.RechargeObjects[2].SetActive(true);
 			}

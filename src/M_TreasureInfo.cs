@@ -84,19 +84,18 @@ public class M_TreasureInfo : ModelBase
 		{
 			int forwardlevel = this.m_good.getForwardlevel();
 			JSONNode data = this._root.getData("sg_treasure", this.m_good.getItemId().ToString());
-			int num = 0;
+			int maxLevel = 0;
 			// A missing maxrefinelevel shows as 0, so the label reads "level / 0".
 			if (data["maxrefinelevel"] != string.Empty)
 			{
-				num = data["maxrefinelevel"].AsInt;
+				maxLevel = data["maxrefinelevel"].AsInt;
 			}
-			this.Viewer.RefineLevel.text = forwardlevel.ToString() + " / " + num.ToString();
-			string text = data["refineabilitydata"];
-			string languageByCode = this._root.getLanguageByCode(11088);
-			if (string.Empty != text)
+			this.Viewer.RefineLevel.text = forwardlevel.ToString() + " / " + maxLevel.ToString();
+			string abilityData = data["refineabilitydata"];
+			if (string.Empty != abilityData)
 			{
-				string[][] array = StringUtil.str2Array(text);
-				this.Viewer.RefineAttr.text = this.getRefineAttr(array, forwardlevel);
+				string[][] abilityRows = StringUtil.str2Array(abilityData);
+				this.Viewer.RefineAttr.text = this.getRefineAttr(abilityRows, forwardlevel);
 			}
 			else
 			{
@@ -119,24 +118,24 @@ public class M_TreasureInfo : ModelBase
 	/// </summary>
 	private string getRefineAttr(string[][] attrStr, int level)
 	{
-		string text = string.Empty;
-		string text2 = "{0}:+{1}[-]\n";
-		float num = 0f;
+		string attrText = string.Empty;
+		string lineFormat = "{0}:+{1}[-]\n";
+		float percent = 0f;
 		for (int i = 0; i < attrStr.Length; i++)
 		{
 			string arg;
 			if (HeroUtil.isPercentAttr(attrStr[i][0]))
 			{
-				num = (float)int.Parse(attrStr[i][1]) * 0.01f;
-				arg = num * (float)level + "%";
+				percent = (float)int.Parse(attrStr[i][1]) * 0.01f;
+				arg = percent * (float)level + "%";
 			}
 			else
 			{
 				arg = (int.Parse(attrStr[i][1]) * level).ToString();
 			}
-			text += string.Format(text2, HeroUtil.getBounsNameByType(int.Parse(attrStr[i][0])), arg);
+			attrText += string.Format(lineFormat, HeroUtil.getBounsNameByType(int.Parse(attrStr[i][0])), arg);
 		}
-		return text;
+		return attrText;
 	}
 	private void initAddView()
 	{

@@ -61,8 +61,8 @@ public class M_TreasureRefining : ModelBase
 	}
 	private void Php_13_11(EventData _v)
 	{
-		int asInt = (_v.Data as JSONNode)["code"].AsInt;
-		if (asInt == 0)
+		int code = (_v.Data as JSONNode)["code"].AsInt;
+		if (code == 0)
 		{
 			JSONNode content = (_v.Data as JSONNode)["content"];
 			this._root.BagDataInc.analyseArrayDatas(content["itemlist"].AsArray, false);

@@ -417,10 +417,10 @@ public class TurnSwitchUtil
 		}
 		if (SceneConfig.instance().checkSystemOpen(ModelLevel.Alliance, true))
 		{
-			int asInt = this._root.UserInfo["team_id"].AsInt;
+			int teamId = this._root.UserInfo["team_id"].AsInt;
 			// A team_id above 0 means the player is in a guild; 0 or a negative value opens the
 			// create screen instead.
-			if (0 < asInt)
+			if (0 < teamId)
 			{
 				this._root.MVCManagerInc.add_control_json(this._root.MVCConfig["Guild"]);
 			}
