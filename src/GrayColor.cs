@@ -60,28 +60,29 @@ public class GrayColor : MonoBehaviour
 	
 	private void setColor (Color _spriteColor,  bool _buttonEnabled)
 	{
-		// Greying handles buttons, triggers, labels and sprites before widgets are tinted.
-		// Resetting restores them after.
-		if (!_buttonEnabled) {
-			if (ButtonList != null) {
-				for (int i=0; i<ButtonList.Length; i++) {
-					UIButton b = ButtonList [i];
-					b.enabled = _buttonEnabled;
-					b.isEnabled = false;
-					if (b.GetComponent<BoxCollider> () != null) {
-						b.GetComponent<BoxCollider> ().enabled = _buttonEnabled;
-					}
-				}
-			}
-			
-			if (MVCBtnList != null ) {
-				for (int i=0; i<MVCBtnList.Length; i++) {
-					MVCEventTrigger b = MVCBtnList [i];
-					b.enabled = _buttonEnabled;
-					// Each event trigger must carry a BoxCollider.
+		// Buttons, event triggers and their colliders are switched off when greying and on when
+		// resetting. Greying then handles labels and sprites before widgets are tinted; resetting
+		// restores them after.
+		if (ButtonList != null) {
+			for (int i=0; i<ButtonList.Length; i++) {
+				UIButton b = ButtonList [i];
+				b.enabled = _buttonEnabled;
+				b.isEnabled = _buttonEnabled;
+				if (b.GetComponent<BoxCollider> () != null) {
 					b.GetComponent<BoxCollider> ().enabled = _buttonEnabled;
 				}
 			}
+		}
+		
+		if (MVCBtnList != null ) {
+			for (int i=0; i<MVCBtnList.Length; i++) {
+				MVCEventTrigger b = MVCBtnList [i];
+				b.enabled = _buttonEnabled;
+				// Each event trigger must carry a BoxCollider.
+				b.GetComponent<BoxCollider> ().enabled = _buttonEnabled;
+			}
+		}
+		if (!_buttonEnabled) {
 			if (LabelList != null ) {
 				for (int i=0; i<LabelList.Length; i++) {
 					UILabel l =LabelList[i];
@@ -117,27 +118,8 @@ public class GrayColor : MonoBehaviour
 				
 			}
 		}
-		// Resetting restores buttons, event triggers, their colliders, labels and sprites.
+		// Resetting restores labels and sprites.
 		if (_buttonEnabled) {
-			if (ButtonList != null) {
-				for (int i=0; i<ButtonList.Length; i++) {
-					UIButton b = ButtonList [i];
-					b.enabled = _buttonEnabled;
-					b.isEnabled = true;
-					if (b.GetComponent<BoxCollider> () != null) {
-						b.GetComponent<BoxCollider> ().enabled = _buttonEnabled;
-					}
-				}
-			}
-			
-			if (MVCBtnList != null ) {
-				for (int i=0; i<MVCBtnList.Length; i++) {
-					MVCEventTrigger b = MVCBtnList [i];
-					b.enabled = _buttonEnabled;
-					b.GetComponent<BoxCollider> ().enabled = _buttonEnabled;
-				}
-			}
-			
 			if (LabelList != null) {
 				for (int i=0; i<LabelList.Length; i++) {
 					UILabel l = LabelList [i];
