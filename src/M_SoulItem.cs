@@ -86,6 +86,9 @@ public class M_SoulItem : ModelBase
             {
                 _root.MVCManagerInc.add_control_json(_root.MVCConfig["Squad"]);//返回Squad
             }
+            GameObject.Find("V_GameMenu").GetComponent<UIPanel>().depth = 10;
+            GameObject.Find("V_SystemNotice").GetComponent<UIPanel>().depth = 13;
+            GameObject.Find("V_SystemNotice/Panel").GetComponent<UIPanel>().depth = 14;
         }
         else
         {

@@ -31,8 +31,8 @@ public class M_SoulList : ModelBase
             _root.MVCManagerInc.add_control_json(_root.MVCConfig["Squad"]);//返回Squad
         }
 
-        // These restore the depths raised in setTopAndBottomShow. Closing the screen any other way
-        // leaves them raised.
+        // These restore the depths raised in setTopAndBottomShow, as an equip reply does
+        // (M_SoulItem.Php_18_10).
         GameObject.Find("V_GameMenu").GetComponent<UIPanel>().depth = 10;
         GameObject.Find("V_SystemNotice").GetComponent<UIPanel>().depth = 13;
         GameObject.Find("V_SystemNotice/Panel").GetComponent<UIPanel>().depth = 14;

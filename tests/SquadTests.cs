@@ -124,6 +124,8 @@ public class SquadTests
 		Assert.Contains("\"user_hero_id\":\"1\",\"new_user_item_id\":\"11\"", s = h.WaitForRequest("area 18-10"));
 		Assert.Contains("\"position\":\"0\"", h.WaitForRequest("area 18-10"));
 		Assert.True(h.WaitUntil(() => !h.Show().Contains("V_SoulList")));
+		// The menu drops back below the squad screen, as after the list's return button.
+		Assert.Equal(10, UnityEngine.GameObject.Find("V_GameMenu").GetComponent<UIPanel>().depth);
 		Assert.Contains("Souls[0]\n      SoulName \"[00E6F0]Flame Soul\"", h.WaitFor("SoulName \"[00E6F0]Flame Soul\""));
 	}
 
