@@ -278,6 +278,8 @@ public class M_PvpWin : ModelBase
 		{
 			string tempStr = rewardDataStr[i];
 			itemMark = i;
+			itemType[i] = tempStr.Split('|')[0];
+			rewardsInfos[i] = StringUtil.getRewardInfo(_root, tempStr)["mInfo"];
 			
 			Transform itemParent = Viewer.RewardParents[i];
 			Transform tempMc = (Instantiate(Viewer.RewardItemT) as Transform);
