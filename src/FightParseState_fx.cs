@@ -180,19 +180,19 @@ public class FightParseState_fx : FightParseStateBase {
                 fx.Heji2PicNameLeftHero = _parent.get_next_word();
                 fx.Heji2PicNameRightHero = _parent.get_next_word();
                 fx.SkillName = _parent.get_next_word();
-                _parent.stack_pop_num(4);
+                _parent.stack_pop_num(5);
                 break;
             case "heji3":
                 fx.Heji2PicNameLeftHero = _parent.get_next_word();
                 fx.Heji2PicNameMiddleHero = _parent.get_next_word();
                 fx.Heji2PicNameRightHero = _parent.get_next_word();
                 fx.SkillName = _parent.get_next_word();
-                _parent.stack_pop_num(5);
+                _parent.stack_pop_num(6);
                 break;
             case "diaobao":
                 fx.DiaoBaoPicName = _parent.get_next_word();
                 fx.SkillName = _parent.get_next_word();
-                _parent.stack_pop_num(3);
+                _parent.stack_pop_num(4);
                 break;
             case "diaobao_nanzhu":
                 fx.IsNanNvZhuSkill = true;
