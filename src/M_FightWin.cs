@@ -107,14 +107,12 @@ public class M_FightWin : ModelBase
                             _root.MVCManagerInc.add_control("C_FirstKO", firstKo);
                             firstKo.Modeler.setInfo(FightData, SelectPointData);
                         }
-                        // modelDup is null-checked for the icon call only;
-                        // changeEliteCopyRemainCount below runs regardless.
                         M_Duplicate modelDup = _root.MVCManagerInc.get_model("C_Duplicate") as M_Duplicate;
                         if (modelDup != null) 
                         {
                             modelDup.setEliteCopyHoardIcon(FightData["dropranditem"], SelectPointData["index"].AsInt);
+                            modelDup.changeEliteCopyRemainCount(SelectPointData["index"].AsInt);
                         }
-                        modelDup.changeEliteCopyRemainCount(SelectPointData["index"].AsInt);
                         break;
                     case "17-4":
                         _root.MVCManagerInc.add_control_json(_root.MVCConfig["DuplicateOther"]);
