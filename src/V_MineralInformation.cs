@@ -1,9 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// The file name differs from the class name; Unity needs them to match for a MonoBehaviour to be
-/// attached as a component.
-/// </summary>
 public class V_MineralInformation : MonoBehaviour {
 	public MVCEventTrigger CloseBtn;
 	public MVCEventTrigger NormalLineBtn;
